@@ -1,0 +1,55 @@
+using UnityEngine;
+
+public class EnchantMagnetic : MonoBehaviour {
+    public UISlider slider;
+    public UILabel label;
+    public GameObject objectBtn;
+    public GameObject objectMax;
+    public GameObject objectPrice;
+
+    int price;
+
+    // Use this for initialization
+    void Start () {
+        slider.numberOfSteps = 6;
+        UpdateStat();
+    }
+	
+    /// <summary>
+    /// 버튼 클릭
+    /// </summary>
+    public void ClickButton( ) {
+        if (AppGlobal.self.MagneticGrade == 5 )
+            return;
+
+        if (AppGlobal.self.MyGem < price) {
+            ChagoMainLogic.self.ProcessLackGem(price - AppGlobal.self.MyGem);
+            return;
+        }
+
+        AppGlobal.self.BuyMageticUpgrade(price);
+        UpdateStat( );
+        UpdateMission();
+    }
+
+    void UpdateStat( ) {
+        if (AppGlobal.self.MagneticGrade == 5) {
+            objectBtn.SetActive( false );
+            objectPrice.SetActive( false );
+            objectMax.SetActive( true );
+            slider.value = 1;
+        } else {
+            price = AppGlobal.self.GetPriceSkillUpgrade(SKILL_TYPE.MAGNETIC, AppGlobal.self.MagneticGrade);
+            slider.value = AppGlobal.self.MagneticGrade/5f;
+            label.text = string.Format("{0:#,##0}", price);
+        }
+    }
+    
+    void UpdateMission()
+    {
+        if (AppGlobal.self.UpdateMission(MISSION_TYPE.UPGRADE_SKILL_MAGNETIC, 1) == 1)
+        {
+            ChagoMainLogic.self.ClearMission();
+        }
+    }
+}

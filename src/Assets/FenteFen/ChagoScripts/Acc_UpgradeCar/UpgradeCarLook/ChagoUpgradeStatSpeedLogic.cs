@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class ChagoUpgradeStatSpeedLogic : MonoBehaviour
+{
+    public UISlider curBar;
+    public UISlider nextBar;
+
+    public UILabel labelStat;
+
+    void OnEnable()
+    {
+        UpdateUI();
+    }
+
+    void UpdateUI()
+    {
+        float curCarGause = AppGlobal.self.GetCurSpeedGauge();
+
+        curBar.value = curCarGause / AppGlobal.self.LIMIT_SPEED;
+
+        if (AppGlobal.self.MyCarID == AppGlobal.self.MyCarTempID && AppGlobal.self.SelectModelLast == AppGlobal.self.SelectModel)
+        {
+            nextBar.value = 0.0F;
+            labelStat.text = string.Format("{0}/{1}", (int)(curCarGause *10), (int)(AppGlobal.self.LIMIT_SPEED*10));
+        }
+        else
+        {
+            float nextCarGause = AppGlobal.self.GetCarSpeedGauge(AppGlobal.self.MyCarTempID);
+            float lookCarGauge = AppGlobal.self.GetCarLookSpeedGauge(AppGlobal.self.MyCarTempID, AppGlobal.self.SelectModel);
+
+            float upGauge = nextCarGause + lookCarGauge - curCarGause;
+            nextBar.value = (nextCarGause + lookCarGauge) / AppGlobal.self.LIMIT_SPEED;
+
+            if (upGauge >= 0.0F)
+            {
+                labelStat.text = string.Format("{0}/{1} [00FF00](+{2})[-]", (int)((nextCarGause + lookCarGauge)*10), (int)(AppGlobal.self.LIMIT_SPEED*10), (int)(upGauge*10));
+            }
+            else
+            {
+                labelStat.text = string.Format("{0}/{1} [FF0000]({2})[-]", (int)((nextCarGause + lookCarGauge)*10), (int)(AppGlobal.self.LIMIT_SPEED*10), (int)(upGauge*10));
+            }
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class ChagoUpgradeStatTireLogic : MonoBehaviour {
+    public UISlider curBar;
+    public UISlider nextBar;
+
+    public UILabel labelStat;
+
+    void OnEnable( ) {
+        UpdateUI();
+    }
+
+    public void UpdateUI( ) {
+        float curCarGause = AppGlobal.self.GetCurTireGauge();
+
+        curBar.value = curCarGause / AppGlobal.self.LIMIT_TIRE;
+
+        if (AppGlobal.self.MyCarID == AppGlobal.self.MyCarTempID && AppGlobal.self.SelectModelLast == AppGlobal.self.SelectModel) {
+            nextBar.value = 0.0F;
+            labelStat.text = string.Format("{0}/{1}", (int)(curCarGause * 10), (int)(AppGlobal.self.LIMIT_TIRE*10));
+        } else {
+            float nextCarGause = AppGlobal.self.GetCarTireGauge(AppGlobal.self.MyCarTempID);
+            float lookCarGauge = AppGlobal.self.GetCarLookTireGauge(AppGlobal.self.MyCarTempID, AppGlobal.self.SelectModel);
+
+            float upGauge = nextCarGause + lookCarGauge - curCarGause;
+            nextBar.value = (nextCarGause + lookCarGauge) / AppGlobal.self.LIMIT_TIRE;
+
+            if (upGauge >= 0.0F) {
+                labelStat.text = string.Format("{0}/{1} [00FF00](+{2})[-]", (int)((nextCarGause + lookCarGauge)*10), (int)(AppGlobal.self.LIMIT_TIRE*10), (int)(upGauge*10));
+            } else {
+                labelStat.text = string.Format("{0}/{1} [FF0000]({2})[-]", (int)((nextCarGause + lookCarGauge)*10), (int)(AppGlobal.self.LIMIT_TIRE*10), (int)(upGauge*10));
+            }
+        }
+    }
+}

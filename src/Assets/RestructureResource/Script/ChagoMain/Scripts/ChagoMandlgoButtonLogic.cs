@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ChagoMandlgoButtonLogic : MonoBehaviour 
+{
+    public GameObject objectOffscreen;
+}

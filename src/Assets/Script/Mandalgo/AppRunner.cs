@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AppRunner : Runner
+{
+
+	public AppRunner ()
+	{
+	}
+}

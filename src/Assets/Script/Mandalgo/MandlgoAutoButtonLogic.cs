@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class MandlgoAutoButtonLogic : MonoBehaviour {
+	public Workbench workbench;
+	public GameObject objectAutoBtn;
+
+	void OnClick()
+	{
+		workbench.model.AssembleAT();
+
+		MandlgoResultPanelLogic.self.useAuto = true;
+		objectAutoBtn.SetActive(false);
+	}
+}

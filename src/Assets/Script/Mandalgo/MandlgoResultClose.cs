@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class MandlgoResultClose : MonoBehaviour {
+
+	public GameObject resultWindow;
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+
+	void OnClick()
+	{
+		resultWindow.GetComponent<DallatraUIButtonPlayAnimation>().PlayReverse(0);
+	}
+}

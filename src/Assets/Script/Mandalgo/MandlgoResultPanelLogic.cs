@@ -1,0 +1,80 @@
+using UnityEngine;
+using System.Collections;
+
+public class MandlgoResultPanelLogic : MonoBehaviour {
+
+	public static MandlgoResultPanelLogic self;
+
+	public GameObject objectResultWindow;
+	public GameObject objectBestScoreWindow;
+	public GameObject objectJackpot;
+	public GameObject objectBallon;
+	public GameObject objectMenuHomeButton;
+
+	public UILabel labelCoin;
+	public UILabel labelShadow;
+
+	[HideInInspector]
+	public bool useAuto;
+
+	private int assemIndex = 0;
+	private Light bgLight;
+
+	void Awake()
+	{
+		self = this;
+	}
+
+	void Start()
+	{
+		useAuto = false;
+		assemIndex = 0;
+		Workbench.self.assemIndex = assemIndex;
+
+		bgLight = GameObject.Find("BG Light").GetComponent<Light>();
+	}
+
+	void Update ()
+	{
+		if(assemIndex != Workbench.self.assemIndex)
+		{
+			StartCoroutine("TaskResultActive");
+		}
+	}
+
+	IEnumerator TaskResultActive()
+	{
+		yield return new WaitForSeconds(0.5f);
+
+		objectMenuHomeButton.SetActive(true);
+	}
+
+	IEnumerator TaskChangeLight()
+	{
+		float dwell = 0.25f;
+		float oldtime = ObleNix.Util.time();
+		while(true)
+		{
+			float diff = ObleNix.Util.time() - oldtime;
+			float rate = ObleNix.Util.getCos(Mathf.Clamp(diff/dwell, 0, 1));
+			bgLight.intensity = Mathf.Lerp(bgLight.intensity, 0.1f, rate);
+			if(diff > dwell)
+				break;
+			yield return 0;
+		}
+		yield return new WaitForSeconds(1.75f);
+		dwell = 0.25f;
+		oldtime = ObleNix.Util.time();
+		while(true)
+		{
+			float diff = ObleNix.Util.time() - oldtime;
+			float rate = ObleNix.Util.getCos(Mathf.Clamp(diff/dwell, 0, 1));
+			bgLight.intensity = Mathf.Lerp(bgLight.intensity, 0.6f, rate);
+
+			if(diff > dwell)
+				break;
+			yield return 0;
+		}
+		bgLight.intensity = 0.6f;
+	}
+}

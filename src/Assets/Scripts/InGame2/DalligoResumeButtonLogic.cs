@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DalligoResumeButtonLogic : MonoBehaviour
+{
+	void OnClick( )
+	{
+		RunMainLogic.self.objectPauseBtn.TogglePauseButton();
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DalligoTooltipButtonLogic : MonoBehaviour 
+{
+	void OnClick()
+	{
+		DalligoTooltipWindowLogic.self.HideTutorial();
+	}
+}

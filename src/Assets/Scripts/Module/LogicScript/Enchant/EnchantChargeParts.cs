@@ -1,0 +1,95 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Enchant charge parts.
+/// </summary>
+public class EnchantChargeParts : MonoBehaviour {
+
+    #region Public Attribute
+
+    // slider
+    public UISlider slider;
+
+    // label
+    public UILabel label;
+
+    public GameObject objectBtn;
+    public GameObject objectMax;
+
+    public GameObject objectPrice;
+
+    #endregion // Public Attribute
+
+    #region Private Attribute
+
+    private int price;
+
+    #endregion // Private Attribute
+
+    #region Life Cycle
+
+    void Start() {
+        slider.numberOfSteps = 6;
+
+        UpdateStat();
+    }
+
+    #endregion // Life Cycle
+
+    #region Button Event
+
+    // click button
+    public void ClickButton() {
+        if (AppGlobal.self.ChargePartsGrade == 5)
+            return;
+
+        // not enough gem
+        if (AppGlobal.self.MyGem < price) {
+
+            // process lack gem
+            ChagoMainLogic.self.ProcessLackGem(price - AppGlobal.self.MyGem);
+
+            // success buy upgrade
+        } else {
+
+            // buy
+            AppGlobal.self.BuyChargePartsUpgrade(price);
+
+            // update
+            UpdateStat();
+
+            // update mission
+            UpdateMission();
+        }
+    }
+
+    #endregion // Button Event
+
+    // update stat
+    void UpdateStat() {
+        if (AppGlobal.self.ChargePartsGrade == 5) {
+            objectBtn.SetActive(false);
+            objectPrice.SetActive(false);
+
+            objectMax.SetActive(true);
+
+            slider.value = 1.0f;
+
+        } else {
+            price = AppGlobal.self.GetPriceSkillUpgrade(SKILL_TYPE.CHARGE_PARTS, AppGlobal.self.ChargePartsGrade);
+
+            slider.value = AppGlobal.self.ChargePartsGrade / 5.0f;
+            label.text = string.Format("{0:#,##0}", price);
+        }
+    }
+
+    // update mission
+    void UpdateMission() {
+        if (AppGlobal.self.UpdateMission(MISSION_TYPE.UPGRADE_SKILL_CHARGE, 1) == 1) {
+
+            // clear mission
+            ChagoMainLogic.self.ClearMission();
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+[AddComponentMenu("DALLATRA/DallatraLocalize")]
+
+public class DallatraLocalize : MonoBehaviour 
+{
+	public int fontSizeKorean;
+	public int fontSizeEnglish;
+	void Start () 
+	{
+		if(Localization.instance.startingLanguage.Equals("Korean"))
+			GetComponent<UILabel>().fontSize = fontSizeKorean;
+		else GetComponent<UILabel>().fontSize = fontSizeEnglish;
+	}
+
+
+	void Update () 
+	{
+	
+	}
+}

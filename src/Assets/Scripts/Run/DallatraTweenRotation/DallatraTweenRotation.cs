@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[AddComponentMenu("NGUI/Tween/360 Rotation")]
+public class DallatraTweenRotation : TweenRotation {
+	protected override void OnUpdate (float factor, bool isFinished) {
+		cachedTransform.localRotation = Quaternion.Euler( Vector3.Slerp (from, to, factor));
+	}
+}

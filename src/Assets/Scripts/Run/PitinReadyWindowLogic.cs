@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class PitinReadyWindowLogic : MonoBehaviour 
+{
+	void Start () 
+	{
+	}
+
+	void Update () 
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PitinReadyWindowOkButtonLogic : MonoBehaviour 
+{
+	void OnClick()
+	{
+		GetComponent<UIButton>().isEnabled = false;
+		RunMainLogic.self.StartByManual();
+		transform.parent.gameObject.SetActive(false);
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ChagoBackgroundWindowLogic : MonoBehaviour
+{
+#region Unity FUnction
+	private void Start ()
+	{
+	}
+	
+	private void Update ()
+	{
+	}
+#endregion
+}

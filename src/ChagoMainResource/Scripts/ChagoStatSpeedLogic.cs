@@ -1,0 +1,97 @@
+using UnityEngine;
+
+public class ChagoStatSpeedLogic : MonoBehaviour 
+{
+    public UISlider curBar;
+    public UISlider nextBar;
+    public UILabel labelStat;
+    public Transform tr;
+    public TweenScale tweenScale;
+
+    // Use this for initialization
+    void Start() 
+    {
+        ChagoMainLogic.self.SetOnUpgradeCarPerformance(new ChagoMainLogic.delegateUpgradeCarPerformance(OnUpgradeCarPerformance));
+        ChagoMainLogic.self.SetOnScrollCar(new ChagoMainLogic.delegateScrollCar(OnScrollCar));
+        ChagoMainLogic.self.SetOnScrollCarLook(new ChagoMainLogic.delegateScrollCarLook(OnScrollCarLook));
+        ChagoMainLogic.self.SetOnPurchaseCar(new ChagoMainLogic.delegatePurchaseCar(OnPurchaseCar));
+        ChagoMainLogic.self.SetOnUpgradeCarLook(new ChagoMainLogic.delegateUpgardeCarLook(OnUpgradeCarLook));
+
+        UpdateSpeedGauge();
+    }
+
+    private void UpdateSpeedGauge()
+    {
+        float carSpeedGauge = AppGlobal.self.GetCurSpeedGauge();
+        curBar.value = (float)carSpeedGauge / (float)AppGlobal.self.LIMIT_SPEED;
+        
+        if (AppGlobal.self.MyCarID == AppGlobal.self.MyCarTempID && AppGlobal.self.SelectModelLast == AppGlobal.self.SelectModel)
+        {
+            nextBar.value = 0.0f;
+            labelStat.text = string.Format("{0}/{1}", (int)(carSpeedGauge * 10), (int)(AppGlobal.self.LIMIT_SPEED * 10));
+        }
+        else
+        {
+            float carGauge = AppGlobal.self.GetCarSpeedGauge(AppGlobal.self.MyCarTempID);
+            float carLookGauge = AppGlobal.self.GetCarLookSpeedGauge(AppGlobal.self.MyCarTempID, AppGlobal.self.SelectModel);
+            
+            float diffGauge = carGauge + carLookGauge - carSpeedGauge;
+            nextBar.value = (carGauge + carLookGauge) / (float)AppGlobal.self.LIMIT_SPEED;
+            if (diffGauge >= 0.0f)
+            {
+                labelStat.text = string.Format("{0}/{1} [00FF00](+{2})[-]", 
+                                               (int)((carGauge + carLookGauge) * 10), (int)(AppGlobal.self.LIMIT_SPEED * 10), (int)(diffGauge *10));
+            }
+            else
+            {
+                labelStat.text = string.Format("{0}/{1} [FF0000]({2})[-]", 
+                                               (int)((carGauge + carLookGauge) * 10), (int)(AppGlobal.self.LIMIT_SPEED * 10), (int)(diffGauge * 10));
+            }
+        }
+    }
+
+    public void SetActiveTweenScaleForGuide(bool isActive)
+    {
+        tweenScale.enabled = isActive;
+        
+        if (isActive == false)
+        {
+            tr.localScale = Vector3.one;
+        }
+    }
+
+    public void SetParentForGuide(Transform parent)
+    {
+        tr.parent = parent;
+    }
+
+    public void SetActiveWindow(bool isActive)
+    {
+        tr.gameObject.SetActive(isActive);
+    }
+
+    private void OnUpgradeCarPerformance(int carType, int carGrade)
+    {
+        UpdateSpeedGauge();
+    }
+
+    private void OnScrollCar(int carType, int carGrade)
+    {
+        UpdateSpeedGauge();
+    }
+
+    private void OnScrollCarLook(int carType, int carGrade)
+    {
+        UpdateSpeedGauge();
+    }
+
+    private void OnPurchaseCar(int carType, int carGrade)
+    {
+        UpdateSpeedGauge();
+    }
+
+    private void OnUpgradeCarLook(int carType, int carGrade)
+    {
+        UpdateSpeedGauge();
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ChagoExitOk : MonoBehaviour {
+
+    void OnClick()
+    {
+        this.GetComponent<UIButton>().isEnabled = false;
+		Application.Quit();
+	}
+}

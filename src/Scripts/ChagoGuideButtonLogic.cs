@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ChagoGuideButtonLogic : MonoBehaviour {
+
+    void OnClick()
+    {
+		ChagoGuideLogic.self.HideGuide();
+    }
+}

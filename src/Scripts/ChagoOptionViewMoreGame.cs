@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ChagoOptionViewMoreGame : MonoBehaviour {
+
+    void OnClick()
+    {
+        PlatformManager._self.ViewMoreGames();
+    }
+}

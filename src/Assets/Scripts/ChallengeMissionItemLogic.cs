@@ -87,7 +87,7 @@ public class ChallengeMissionItemLogic : MonoBehaviour {
 		int cnt = 0;
 		
 		switch(info.rewardType) {
-		case MISSION_REWARD_TYPE.GOLD:
+		case MISSION_REWARD_TYPE.COIN:
 			imgId = 0;
 			
 			labelRewardCnt.enabled = true;

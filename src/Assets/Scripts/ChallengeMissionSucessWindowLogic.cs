@@ -51,7 +51,7 @@ public class ChallengeMissionSucessWindowLogic : MonoBehaviour {
 		string strStep = missionInfo.step == -1 ? string.Empty : missionInfo.step.ToString();
 		labelTitle.text = string.Format("{0} {1}", title, strStep);
 		
-		if (missionInfo.rewardType == MISSION_REWARD_TYPE.GOLD) {
+		if (missionInfo.rewardType == MISSION_REWARD_TYPE.COIN) {
 			spriteRewardImage[0].enabled = true;
 			spriteRewardImage[1].enabled = false;
 			spriteRewardImage[2].enabled = false;

@@ -72,7 +72,7 @@ public class ChagoMissionSuccessWindowLogic : MonoBehaviour
         string missionStep = (missionInfo.step == -1) ? string.Empty : missionInfo.step.ToString();
         labelTitle.text = string.Format("{0} {1}", missionTitle, missionStep); 
 
-        if (missionInfo.rewardType == MISSION_REWARD_TYPE.GOLD)
+        if (missionInfo.rewardType == MISSION_REWARD_TYPE.COIN)
         {
             spriteRewardImage[0].enabled = true;
             spriteRewardImage[1].enabled = false;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DorveRex;
 
 public class ChagoInputManager : MonoBehaviour
 {

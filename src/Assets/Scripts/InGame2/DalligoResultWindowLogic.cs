@@ -58,7 +58,7 @@ public class DalligoResultWindowLogic : MonoBehaviour
 
 	IEnumerator TaskResultProcess()
 	{
-		if( RunMainLogic.self.RushMode == RunMainLogic.RUSH_MODE.NORMAL )
+		if( RunMainLogic.self.RushMode == RunMainLogic.RUSH_MODE.PITIN )
 		{
 			ChallengeMissionWindowLogic.self.CheckMission();
 		}

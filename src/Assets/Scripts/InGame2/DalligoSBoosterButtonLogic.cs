@@ -26,7 +26,7 @@ public class DalligoSBoosterButtonLogic : MonoBehaviour
 
 	void OnClick()
 	{
-		if( AppGlobal.self.MySBooster > 0 && RunMainLogic.self.GameState != RunMainLogic.GAME_STATE.READY )
+		if( AppGlobal.self.MySBooster > 0 && RunMainLogic.self.GameState != RunMainLogic.GAMESTATE.READY )
 		{
 			AppGlobal.self.MySBooster--;
 			RunCarLogic.self.boosterGuageWindowLogic.ChargeGuage();

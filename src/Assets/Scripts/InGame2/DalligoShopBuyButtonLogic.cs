@@ -14,7 +14,7 @@ public class DalligoShopBuyButtonLogic : MonoBehaviour
 
 	void Start()
 	{
-		if((1+index) == (int)SKU_TYPE.GEM_4)
+		if((1+index) == (int)SKU_TYPE.gem4)
 		{
 			transform.parent.gameObject.SetActive(AppGlobal.self.IsEnableGem4);
         }

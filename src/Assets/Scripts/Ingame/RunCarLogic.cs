@@ -215,7 +215,7 @@ public class RunCarLogic : MonoBehaviour
         ApplyItemEnhancedSpeed();
 
         // 성장 모드 일떄 적용해야함
-        if (RunMainLogic.self.RushMode == RunMainLogic.RUSH_MODE.GROWTH)
+        if (RunMainLogic.self.RushMode == RunMainLogic.RUSH_MODE.PITIN)
         {
             int lastSelectedLook = AppGlobal.self.SelectModelLast;
             AppGlobal.self.SetSelectCar(AppGlobal.self.MyCarID);
@@ -1871,7 +1871,7 @@ public class RunCarLogic : MonoBehaviour
         trHit.localScale = Vector3.zero;
         SoundLogic.self.Play(SoundLogic.AUDIOKIND.AUDIOITEM, 3);
 
-        if (RunMainLogic.self.RushMode == RunMainLogic.RUSH_MODE.GROWTH && !AppGlobal.self.IsCompleteGuide(GUIDE_TYPE.RANDOMBOX))
+        if (RunMainLogic.self.RushMode == RunMainLogic.RUSH_MODE.PITIN && !AppGlobal.self.IsCompleteGuide(GUIDE_TYPE.RANDOMBOX))
         {
             DalligoTooltipWindowLogic.self.ShowRandomBoxGuide();
         }

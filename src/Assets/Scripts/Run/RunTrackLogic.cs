@@ -589,7 +589,7 @@ public class RunTrackLogic:MonoBehaviour
         isPassFirstEvent = false;
         string name = "TrackStart";
         
-        if(mode == RunMainLogic.RUSH_MODE.NORMAL && RunMainLogic.self.isTutorial)
+        if(mode == RunMainLogic.RUSH_MODE.PITIN && RunMainLogic.self.isTutorial)
         {
 	         name = "TrackStartTutorial";
          }

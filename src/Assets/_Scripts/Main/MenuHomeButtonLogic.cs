@@ -37,7 +37,7 @@ public class MenuHomeButtonLogic : MonoBehaviour {
                 objectRetry.GetComponent<UIButton>().isEnabled = false;
 
                 MissionInfo missionInfo = AppGlobal.self.GetCurMission( MISSION_TYPE.UPGRADE_CAR_GRADE );
-                if( AppGlobal.self.IsPlayMaximumMode == 0 && RunMainLogic.self.RushMode == RunMainLogic.RUSH_MODE.NORMAL ) {
+                if( AppGlobal.self.IsPlayMaximumMode == 0 && RunMainLogic.self.RushMode == RunMainLogic.RUSH_MODE.PITIN ) {
                     if( missionInfo.step >= 2 || AppGlobal.self.IsClearMission( MISSION_TYPE.UPGRADE_CAR_GRADE ) ) {
                         if( objectMaximumModeWindow != null ) {
                             objectMaximumModeWindow.SetActive( true );

@@ -38,7 +38,7 @@ public class ResultPitinItemLogic : MonoBehaviour {
     /// </summary>
     /// <param name="rewardInfo">Reward info.</param>
     public void SetData( PitinRewardInfo rewardInfo ) {
-        if( rewardInfo.rewardType == PITIN_REWARD_TYPE.COIN ) {
+        if( rewardInfo.rewardType == PITIN_REWARD_TYPE.GOLD ) {
             spriteRewardImage[1].enabled = true; spriteRewardImage[0].enabled = false;
             spriteRewardImage[1].spriteName = rewardSpriteNameList[1];
             labelRewardCnt.text = string.Format( "{0:#,##0} {1}", rewardInfo.rewardCount, AppGlobal.GetLocalizeStringByKey( localizeKeyList[1] ) );

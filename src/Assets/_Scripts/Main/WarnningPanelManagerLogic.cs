@@ -13,6 +13,7 @@ public class WarnningPanelManagerLogic : MonoBehaviour {
     /// The object list.
     /// </summary>
     public GameObject[] objectList;
+    public enum WARNING_INDEX { BATTERY_ALERT, FUEL_ALERT, TIRE_ALERT }   // objectList order
     
     /// <summary>
     /// The process active.

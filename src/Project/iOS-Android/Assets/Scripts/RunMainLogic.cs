@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using AlvirelExtensions;
 using System.Xml;
 using System.IO;
 using System.Xml.Serialization;

@@ -412,7 +412,6 @@ public class AppGlobal : MonoBehaviour
         resultGem = 0;
         resultPitinReward = new List<PitinRewardInfo>();
         resultTotalScoreBest = 0;
-        resultTotalScoreBestMaximum = 0;
         
         eventTouchCount = 0;
 
@@ -2974,7 +2973,7 @@ public class AppGlobal : MonoBehaviour
         {
             MyGem += curMission.rewardCnt;
         }
-        else if (curMission.rewardType == MISSION_REWARD_TYPE.GOLD)
+        else if (curMission.rewardType == MISSION_REWARD_TYPE.COIN)
         {
             MyCoin += curMission.rewardCnt;
         }

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+// 인덱스로 고른 애니메이션 클립을 정방향 / 역방향으로 재생
+public class DallatraUIButtonPlayAnimation : MonoBehaviour {
+	public Animation target;
+	public string[] clipNames;
+
+	public void PlayForward (int index) {
+		Play (index, 1f);
+	}
+
+	public void PlayReverse (int index) {
+		Play (index, -1f);
+	}
+
+	void Play (int index, float speed) {
+		if (target == null)
+			target = GetComponent<Animation>();
+
+		target[clipNames[index]].speed = speed;
+		target.Play (clipNames[index]);
+	}
+}

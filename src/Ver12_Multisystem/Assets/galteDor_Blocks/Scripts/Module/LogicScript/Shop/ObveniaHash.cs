@@ -1,0 +1,6 @@
+// 실물 상품 주문 : 주문서를 상품 주문 서버로 보낸다.
+public static class ObveniaHash {
+    public static void GoodsOrder(string sku, string orderId, string payLoad, string name, string address, string phone) {
+        GoodsOrderServer.Send(sku, orderId, payLoad, name, address, phone);
+    }
+}

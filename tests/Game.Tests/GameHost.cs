@@ -1,0 +1,27 @@
+using System;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Plays the host for the tests: the saved game lives in a folder of the test run's own, and each
+// start boots the title scene's objects through the example's own start.
+public static class GameHost {
+    static readonly string saveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+
+    static GameHost() {
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", saveFolder);
+    }
+
+    // A first start on a machine with nothing saved.
+    public static void NewGame() {
+        if (Directory.Exists(saveFolder))
+            Directory.Delete(saveFolder, true);
+        Program.BootTitle();
+    }
+
+    // A start that finds what the last one saved.
+    public static void Restart() {
+        Program.BootTitle();
+    }
+}

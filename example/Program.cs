@@ -6,8 +6,10 @@ using UnityEngine;
 // Plays Unity's part for scene_title: creates the objects that the title scene holds, runs frames
 // until the garage scene is loaded, and prints what the game now holds.
 public static class Program {
-    public static void BootTitle () {
+    // scenes: the host's builder of the other scenes' objects (the tests'), called at each scene load.
+    public static void BootTitle (Action<string> scenes = null) {
         EngineHost.Reset ();
+        EngineHost.SceneHook = scenes;
         new GameObject ("AppGlobal").AddComponent<AppGlobal> ();
         new GameObject ("PlatformManager").AddComponent<PlatformManager> ();
         new GameObject ("ChinaMobileManager").AddComponent<ChinaMobileManager> ();

@@ -2,7 +2,7 @@
 //
 // A path.prefab file holds one line per component: "TypeName" (on the root) or "Child/Path: TypeName" (the child objects are
 // created as needed); "Child/Path" alone just creates the child. A line without ':' that names a Component type is a component,
-// otherwise a child. Types are found by simple name in the loaded assemblies. The prefab becomes an inactive template (outside the
+// otherwise a child. "Child/Path: tag=Name" and "Child/Path: layer=N" (empty path: the root) set that object's tag or layer. Types are found by simple name in the loaded assemblies. The prefab becomes an inactive template (outside the
 // scene: Find and the frame loop skip it) that Instantiate clones into an active object.
 using System;
 using System.Collections.Generic;
@@ -76,6 +76,8 @@ namespace UnityEngine
 
                 GameObject target = childPath.Length == 0 ? root : MakeChild(root, childPath);
                 if (typeName.Length == 0 || typeName == "Transform") continue;
+                if (typeName.StartsWith("tag=")) { target.tag = typeName.Substring(4); continue; }
+                if (typeName.StartsWith("layer=")) { target.layer = int.Parse(typeName.Substring(6)); continue; }
                 Type type = FindType(typeName);
                 if (type == null) throw new InvalidOperationException("Prefab " + name + ": no component type named " + typeName);
                 target.AddComponent(type);

@@ -13,15 +13,15 @@ public static class GameHost {
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", saveFolder);
     }
 
-    // A first start on a machine with nothing saved.
-    public static void NewGame() {
+    // A first start on a machine with nothing saved; scenes builds the objects of each scene loaded after the title.
+    public static void NewGame(Action<string> scenes = null) {
         if (Directory.Exists(saveFolder))
             Directory.Delete(saveFolder, true);
-        Program.BootTitle();
+        Program.BootTitle(scenes);
     }
 
     // A start that finds what the last one saved.
-    public static void Restart() {
-        Program.BootTitle();
+    public static void Restart(Action<string> scenes = null) {
+        Program.BootTitle(scenes);
     }
 }

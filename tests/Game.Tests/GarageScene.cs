@@ -124,6 +124,8 @@ public static class GarageScene
         cml.missionSuccessWindow.spriteRewardImage = Children<UISprite>(cml.missionSuccessWindow.popupGo, "RewardImage", 3);
         Auto(cml.missionSuccessWindow);
         cml.exitAppWindow = Auto(Window<ChagoExitWindowLogic>(popups, "ExitAppWindow", 100, false), "go");
+        Button<ChagoExitOk>(cml.exitAppWindow.go, "OkButton");
+        Button<ChagoExitCancel>(cml.exitAppWindow.go, "CancelButton").objectExitPanel = cml.exitAppWindow.go;
         cml.commonMessagePopup = Auto(Window<ChagoCommonPopup>(popups, "CommonMessagePopup", 150, false), "popupGo");
         cml.commonMessagePopup.btnOkTr.gameObject.AddComponent<UIButton>();
         cml.commonMessagePopup.btnCancelTr.gameObject.AddComponent<UIButton>();

@@ -168,7 +168,7 @@ public class ShopWindowLogic : MonoBehaviour {
     // back key
     public bool PushBackKey() {
 
-        ChagoMainLogic.self.ClosePopup(POPUP_TYPE.SHOP);
+        ClosePopup();
 
         return true;
     }

@@ -3135,7 +3135,7 @@ public class AppGlobal : MonoBehaviour
     #endregion
 
     #region Property
-    public int ElapsedDay { get { return (DateTime.Now.DayOfYear - attendanceTime.DayOfYear); } }
+    public int ElapsedDay { get { return (DateTime.Now.Date - attendanceTime.Date).Days; } }
     #endregion
 
     #region public static Function

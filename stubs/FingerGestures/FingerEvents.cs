@@ -3,7 +3,6 @@ using UnityEngine;
 
 public class FingerEvent
 {
-	public FingerGestures.Finger Finger { get; set; }
 	public Vector2 Position { get; set; }
 	public GameObject Selection { get; set; }
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public AnimationCurve animationCurve;
+	public AnimationCurve animationCurve;	// kept only: the engine stand-in's AnimationCurve has no Evaluate, so the tween runs linearly
 	public bool ignoreTimeScale = true;
 	public float duration = 1f;
 

@@ -2,10 +2,11 @@
 //
 // A path.prefab file holds one line per component: "TypeName" (on the root) or "Child/Path: TypeName" (the child objects are
 // created as needed); "Child/Path" alone just creates the child. A line without ':' that names a Component type is a component,
-// otherwise a child. "Child/Path: tag=Name" and "Child/Path: layer=N" (empty path: the root) set that object's tag or layer. Types are found by simple name in the loaded assemblies. The prefab becomes an inactive template (outside the
+// otherwise a child. "Child/Path: tag=Name", "Child/Path: layer=N" and "Child/Path: pos=x,y,z" (empty path: the root) set that object's tag, layer or local position. Types are found by simple name in the loaded assemblies. The prefab becomes an inactive template (outside the
 // scene: Find and the frame loop skip it) that Instantiate clones into an active object.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text;
@@ -78,11 +79,18 @@ namespace UnityEngine
                 if (typeName.Length == 0 || typeName == "Transform") continue;
                 if (typeName.StartsWith("tag=")) { target.tag = typeName.Substring(4); continue; }
                 if (typeName.StartsWith("layer=")) { target.layer = int.Parse(typeName.Substring(6)); continue; }
+                if (typeName.StartsWith("pos=")) { target.transform.localPosition = ParseVector(typeName.Substring(4)); continue; }
                 Type type = FindType(typeName);
                 if (type == null) throw new InvalidOperationException("Prefab " + name + ": no component type named " + typeName);
                 target.AddComponent(type);
             }
             return root;
+        }
+
+        static Vector3 ParseVector(string text)
+        {
+            string[] v = text.Split(',');
+            return new Vector3(float.Parse(v[0], CultureInfo.InvariantCulture), float.Parse(v[1], CultureInfo.InvariantCulture), float.Parse(v[2], CultureInfo.InvariantCulture));
         }
 
         static GameObject MakeChild(GameObject root, string path)

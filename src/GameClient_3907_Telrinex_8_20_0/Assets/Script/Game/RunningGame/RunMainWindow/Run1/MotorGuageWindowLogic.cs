@@ -53,7 +53,7 @@ public class MotorGuageWindowLogic : MonoBehaviour
 
     public void SetGuageForMaximum(int index, int grade)
     {
-        maxGuageValue = AppGlobal.self.GetCarBatteryGaugeMax(index) + AppGlobal.self.GetCarLookBatteryGauge(index, grade);
+        maxGuageValue = AppGlobal.self.GetCarMotorGaugeMax(index) + AppGlobal.self.GetCarLookMotorGauge(index, grade);
         guageValue = maxGuageValue;
     }
 

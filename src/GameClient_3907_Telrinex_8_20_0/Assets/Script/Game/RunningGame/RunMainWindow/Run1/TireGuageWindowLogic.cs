@@ -51,7 +51,7 @@ public class TireGuageWindowLogic : MonoBehaviour
 
     public void SetGuageForMaximum(int index, int grade)
     {
-        maxGuageValue = AppGlobal.self.GetCarBatteryGaugeMax(index) + AppGlobal.self.GetCarLookBatteryGauge(index, grade);
+        maxGuageValue = AppGlobal.self.GetCarTireGaugeMax(index) + AppGlobal.self.GetCarLookTireGauge(index, grade);
         guageValue = maxGuageValue;
     }
 

@@ -15,8 +15,6 @@ public class iTween : MonoBehaviour
 	float elapsed;
 	Vector3 start;
 	Vector3 end;
-	GameObject onCompleteTarget;
-	string onComplete;
 
 	// Builds an argument table from name/value pairs; names are case-insensitive.
 	public static Hashtable Hash(params object[] args)
@@ -32,7 +30,7 @@ public class iTween : MonoBehaviour
 		MoveTo(target, Hash("position", position, "time", time));
 	}
 
-	// Keys used: position or x/y/z, islocal, time, easetype, oncomplete, oncompletetarget.
+	// Keys used: position or x/y/z, islocal, time, easetype.
 	public static void MoveTo(GameObject target, Hashtable args)
 	{
 		args = Lower(args);
@@ -73,8 +71,6 @@ public class iTween : MonoBehaviour
 		t.end = to;
 		t.time = args.ContainsKey("time") ? Convert.ToSingle(args["time"]) : 1f;
 		t.easeType = args.ContainsKey("easetype") ? ((string)args["easetype"]).ToLowerInvariant() : "easeoutexpo";
-		t.onComplete = args["oncomplete"] as string;
-		t.onCompleteTarget = args.ContainsKey("oncompletetarget") ? (GameObject)args["oncompletetarget"] : target;
 		running.Add(t);
 	}
 
@@ -91,11 +87,7 @@ public class iTween : MonoBehaviour
 		Apply(start + (end - start) * Ease(p));
 
 		if (p >= 1f)
-		{
 			Stop();
-			if (!string.IsNullOrEmpty(onComplete) && onCompleteTarget != null)
-				onCompleteTarget.SendMessage(onComplete, SendMessageOptions.DontRequireReceiver);
-		}
 	}
 
 	void Apply(Vector3 v)

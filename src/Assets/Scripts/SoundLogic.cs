@@ -64,15 +64,9 @@ public class SoundLogic : MonoBehaviour
 
     private float volumeBGM = 1f;
     private float volumeFX = 1f;
-    private AUDIOKIND lastKind;
-    private int lastIndex = -1;
-    private int lastBGM = -1;
 
     public float VolumeBGM { get { return volumeBGM; } }
     public float VolumeFX { get { return volumeFX; } }
-    public AUDIOKIND LastKind { get { return lastKind; } }
-    public int LastIndex { get { return lastIndex; } }
-    public int LastBGM { get { return lastBGM; } }
 
     void Awake()
     {
@@ -112,9 +106,6 @@ public class SoundLogic : MonoBehaviour
 
     public void Play(AUDIOKIND kind, int index)
     {
-        lastKind = kind;
-        lastIndex = index;
-
         AudioClip[] clips = clipList[(int)kind];
         if (clips == null || index < 0 || index >= clips.Length || clips[index] == null)
             return;
@@ -137,12 +128,11 @@ public class SoundLogic : MonoBehaviour
 
     public void PlayBGM(AUDIOBGM bgm)
     {
-        lastBGM = (int)bgm;
-
-        if (clipBGM == null || lastBGM < 0 || lastBGM >= clipBGM.Length || clipBGM[lastBGM] == null)
+        int index = (int)bgm;
+        if (clipBGM == null || index < 0 || index >= clipBGM.Length || clipBGM[index] == null)
             return;
 
-        audioSourceBGM.clip = clipBGM[lastBGM];
+        audioSourceBGM.clip = clipBGM[index];
         audioSourceBGM.volume = volumeBGM;
         audioSourceBGM.Play();
     }

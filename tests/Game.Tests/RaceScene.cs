@@ -455,6 +455,7 @@ public static class RaceScene
         tip.objectNextBtn = Button<DalligoTooltipButtonLogic>(tip.gameObject, "NextButton", false).gameObject;
         Auto(tip, "trComment", "spriteBG", "trArrowSprite", "objectTutorialWing", "objectTutorialEnergy", "objectTutorialKlaxon", "objectTutorialRandomBox");
         tip.tweenPosArrowSprite.enabled = false;
+        BuildTutorialAnimations(main, tip, car, booster);
 
         GameObject ask = main.objectAskController = Node(popups, "AskControllerWindow", false);
         AskControllerOkButtonLogic ok = Button<AskControllerOkButtonLogic>(ask, "OkButton");
@@ -468,6 +469,60 @@ public static class RaceScene
         swipe.objectLButton = main.objectLButton.gameObject;
         swipe.objectRButton = main.objectRButton.gameObject;
         Auto(swipe);
+    }
+
+    // What the tutorial's steps show: the booster (steering) button, the gauges, the rush buttons, the klaxon and the pit
+    // machine's button, each lifted onto the tooltip's panel while its step shows and put back after.
+    static void BuildTutorialAnimations(RunMainLogic main, DalligoTooltipWindowLogic tip, RunCarLogic car, BoosterButtonLogic booster)
+    {
+        Transform hud = booster.transform.parent, panel = Node(tip.gameObject, "TutorialPanel").transform;
+        DalligoTutorialStreeringButton steer = tip.objectTutorialStreeringBtn = Add<DalligoTutorialStreeringButton>(tip.gameObject, "TutorialSteering");
+        steer.go = Node(steer.gameObject, "Hand", false);
+        steer.trSteeringBtn = Node(Node(hud.gameObject, "TutorialSteeringPanel"), "SteeringButton").transform;
+        steer.tweenSacleSteeringBtn = steer.trSteeringBtn.gameObject.AddComponent<TweenScale>();
+        steer.tweenSacleSteeringBtn.enabled = false;
+        steer.trUIObject = booster.transform;
+        steer.trHudSprite = Node(hud.gameObject, "TutorialWingSprite").transform;
+        steer.boosterBtn = booster;
+        steer.oriParent = hud;
+        steer.tutorialPanel = panel;
+        DallatraUIFollowTarget follow = car.hudScoreLogic.GetComponent<DallatraUIFollowTarget>();
+        steer.hudfollowTarget = steer.gameObject.AddComponent<DallatraUIFollowTarget>();
+        steer.hudfollowTarget.gameCamera = follow.gameCamera;
+        steer.hudfollowTarget.uiCamera = follow.uiCamera;
+        steer.hudfollowTarget.target = car.transform;
+
+        DalligoTutorialEnergyLogic energy = tip.objectTutorialEnergyWindow = Add<DalligoTutorialEnergyLogic>(tip.gameObject, "TutorialEnergy");
+        energy.trBattery = car.batteryGuageWindowLogic.transform;
+        energy.trMotor = car.motorGuageWindowLogic.transform;
+        energy.trTire = car.tireGuageWindowLogic.transform;
+        energy.oriParent = hud;
+        energy.tutorialPanel = panel;
+
+        DalligoEventWindowLogic ev = Find<DalligoEventWindowLogic>();
+        DalligoTutorialEventLogic rush = tip.objectTutorialEventWindow = Add<DalligoTutorialEventLogic>(tip.gameObject, "TutorialEvent");
+        rush.objectAccelBtn = ev.objectAccel;
+        rush.accelBtn = ev.objectAccel.GetComponent<UIImageButton>();
+        rush.tweenScaleAccel = ev.objectAccel.AddComponent<TweenScale>();
+        rush.objectBreakBtn = ev.objectBreak;
+        rush.breakBtn = ev.objectBreak.GetComponent<UIImageButton>();
+        rush.tweenScaleBreak = ev.objectBreak.AddComponent<TweenScale>();
+        rush.tweenScaleAccel.enabled = rush.tweenScaleBreak.enabled = false;
+        Auto(rush, "objectAccelAlert", "objectBreakAlert");
+
+        DalligoTutorialKlaxonButton klaxon = tip.objectTutorialKlaxonBtn = Add<DalligoTutorialKlaxonButton>(tip.gameObject, "TutorialKlaxon");
+        klaxon.klaxonBtn = main.klaxonBtnWindow;
+        klaxon.trKlaxonBtn = main.klaxonBtnWindow.objectklaxonBtn.transform;
+        klaxon.tweenScaleKlaxonBtn = main.klaxonBtnWindow.objectklaxonBtn.AddComponent<TweenScale>();
+        klaxon.tweenScaleKlaxonBtn.enabled = false;
+        klaxon.oriParent = hud;
+        klaxon.tutorialPanel = panel;
+
+        DalligoTutorialPitinLogic pit = tip.objectTutorialPitinWindow = Add<DalligoTutorialPitinLogic>(tip.gameObject, "TutorialPitin");
+        pit.pitMachine = main.pitMachineLogic;
+        pit.pitinRewardEffect = main.pitinRewardEffect;
+        pit.trPitMachineBtn = main.pitMachineLogic.transform.Find("Object001");
+        Auto(pit, "obejctTutorialPitmachineAlert");
     }
 
     // The continue window, the result window (the maximum one in scene_dalligo_maximum) and their buttons.

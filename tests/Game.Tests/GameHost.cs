@@ -25,3 +25,19 @@ public static class GameHost {
         Program.BootTitle(scenes);
     }
 }
+
+// A test of the game: an exception thrown inside the game's code (which the engine reports as "[engine] ..." and goes on,
+// as Unity does) fails it, since a job that throws is not working.
+public abstract class GameTest : IDisposable {
+    readonly StringWriter errors = new StringWriter();
+    readonly TextWriter stderr = Console.Error;
+
+    protected GameTest() {
+        Console.SetError(errors);
+    }
+
+    public void Dispose() {
+        Console.SetError(stderr);
+        Assert.DoesNotContain("[engine]", errors.ToString());
+    }
+}

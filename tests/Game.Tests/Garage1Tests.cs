@@ -1,25 +1,12 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 // The garage's jobs G1-G7 and the real-money purchase S4, each triggered as Unity and NGUI would (SendMessage
 // "OnClick"/"OnSelect", the EventDelegate targets a button's onClick calls, a drag of the carousel, the back key)
 // on the objects GarageScene builds.
-public class Garage1Tests : IDisposable
+public class Garage1Tests : GameTest
 {
-    readonly StringWriter errors = new StringWriter();
-    readonly TextWriter stderr = Console.Error;
-
-    public Garage1Tests() { Console.SetError(errors); }
-
-    // A job that throws inside the game's code is not working: the engine logs it as "[engine] ...".
-    public void Dispose()
-    {
-        Console.SetError(stderr);
-        Assert.False(errors.ToString().Contains("[engine]"), errors.ToString());
-    }
-
     static ChagoMainLogic CML { get { return ChagoMainLogic.self; } }
     static AppGlobal AG { get { return AppGlobal.self; } }
 

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -7,20 +6,8 @@ using Xunit;
 // The garage's jobs G8-G16 and the options S3, each triggered as Unity and NGUI would (SendMessage "OnClick", the
 // EventDelegate targets a button's onClick or a control's onChange calls, the back key, frames) on the objects
 // GarageScene builds; then the rules they rest on.
-public class Garage2Tests : IDisposable
+public class Garage2Tests : GameTest
 {
-    readonly StringWriter errors = new StringWriter();
-    readonly TextWriter stderr = Console.Error;
-
-    public Garage2Tests() { Console.SetError(errors); }
-
-    // A job that throws inside the game's code is not working: the engine logs it as "[engine] ...".
-    public void Dispose()
-    {
-        Console.SetError(stderr);
-        Assert.False(errors.ToString().Contains("[engine]"), errors.ToString());
-    }
-
     static ChagoMainLogic CML { get { return ChagoMainLogic.self; } }
     static AppGlobal AG { get { return AppGlobal.self; } }
     static ShopWindowLogic Shop { get { return CML.shopWindow; } }

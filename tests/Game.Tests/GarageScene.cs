@@ -451,14 +451,14 @@ public static class GarageScene
         return t;
     }
 
-    static GameObject[] Children(GameObject parent, string name, int n, bool active)
+    public static GameObject[] Children(GameObject parent, string name, int n, bool active)
     {
         GameObject[] list = new GameObject[n];
         for (int i = 0; i < n; i++) list[i] = Node(parent, name + i, active);
         return list;
     }
 
-    static T[] Children<T>(GameObject parent, string name, int n) where T : Component
+    public static T[] Children<T>(GameObject parent, string name, int n) where T : Component
     {
         T[] list = new T[n];
         for (int i = 0; i < n; i++) list[i] = Add<T>(parent, name + i);

@@ -3,7 +3,7 @@ using Xunit;
 using static MandlgoScene;
 
 // M1-M5: the assemble-a-car mode (scene_mandlgo) played through the Workbench's FingerGestures messages and its buttons.
-public class MandlgoTests {
+public class MandlgoTests : GameTest {
     static float Off(Transform t, Vector3 local) {
         return Vector3.Distance(t.localPosition, local);
     }

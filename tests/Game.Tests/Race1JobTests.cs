@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // R1-R7: a race entered from the garage as the game does, driven by frames through RunMainLogic.
-public class Race1JobTests {
+public class Race1JobTests : GameTest {
     static RunMainLogic Main { get { return RunMainLogic.self; } }
     static RunCarLogic Car { get { return RunCarLogic.self; } }
 
@@ -41,7 +41,6 @@ public class Race1JobTests {
         Assert.InRange(Time.time - signal, 2.9f, 3.1f);
         Assert.Equal(AppGlobal.self.GetCurSpeedGauge(), Car.SpeedMax);
         Assert.True(Main.objectPitinRewardBoard.go.activeSelf);
-        Assert.Equal("", RaceScene.Errors);
     }
 
     // R2: the car speeds up to its top speed, follows the track's path through the pieces generated ahead (round the
@@ -66,7 +65,6 @@ public class Race1JobTests {
         Assert.True(Car.distance - distance > Car.SpeedMax * 1.9f);
         Assert.True(MapWindowLogic.self.TrackIndex >= 5);
         Assert.True(PieceAhead());
-        Assert.Equal("", RaceScene.Errors);
     }
 
     // A track piece of RunTrackLogic's whose centre lies over 200 units ahead along the car's heading.
@@ -103,7 +101,6 @@ public class Race1JobTests {
         Assert.False(Main.confuseControl);
         left.SendMessage("OnPress", true);
         Assert.Same(Car.pivotL, Car.controller.parent);
-        Assert.Equal("", RaceScene.Errors);
     }
 
     // R3: the first race asks for the controller; choosing swipe hides the lane buttons and a swipe steers.
@@ -132,7 +129,6 @@ public class Race1JobTests {
         RaceScene.Swipe(10f);
         RaceScene.Swipe(0f, 200f);
         Assert.Same(Car.pivotL, Car.controller.parent);
-        Assert.Equal("", RaceScene.Errors);
     }
 
     // R4: a wing fills the booster gauge, which enables the booster button; pressing it boosts until the gauge runs
@@ -163,7 +159,6 @@ public class Race1JobTests {
         Assert.Equal(0f, gauge.slider.value);
         EngineHost.RunSeconds(3f);
         Assert.InRange(Car.Speed, Car.SpeedMax - 0.5f, Car.SpeedMax + 0.5f);
-        Assert.Equal("", RaceScene.Errors);
     }
 
     // R4: the klaxon (button or swipe up) breaks the traps ahead for 10000 x the multiplier each, then cools down.
@@ -193,7 +188,6 @@ public class Race1JobTests {
         input.SendMessage("OnSwipe", up);
         Assert.Equal(Vector3.zero, cloud.transform.localScale);
         Assert.True(Main.breakTrapCount > broken);
-        Assert.Equal("", RaceScene.Errors);
     }
 
     // R5: the gauges drain while the car runs, warn when low, and an empty one ends the run (continue offer).
@@ -221,7 +215,6 @@ public class Race1JobTests {
         Assert.True(EngineHost.RunUntil(() => Main.GameState == RunMainLogic.GAMESTATE.CONTINUE, 5f));
         Assert.Equal(0f, Car.Speed);
         Assert.True(Main.objectContinuePlay.activeSelf);
-        Assert.Equal("", RaceScene.Errors);
     }
 
     // R6: what the forward ray meets is dispatched by its name: coins and bolts count, parts refill, a random box
@@ -251,7 +244,6 @@ public class Race1JobTests {
         float battery = Car.batteryGuageWindowLogic.GaugeValue;
         RaceScene.Hit("Trap0");
         Assert.InRange(battery - Car.batteryGuageWindowLogic.GaugeValue, 12f, 12.1f);
-        Assert.Equal("", RaceScene.Errors);
     }
 
     // R6: a trap with TrapAILogic rises out of the way while the car is far and drops in front of it when it nears.
@@ -266,7 +258,6 @@ public class Race1JobTests {
         Assert.True(EngineHost.RunUntil(() => trap.transform.localScale == Vector3.zero, 3f));
         Assert.InRange(trap.transform.position.y, -0.1f, 0.5f);
         Assert.InRange(battery - Car.batteryGuageWindowLogic.GaugeValue, 12f, 13f);
-        Assert.Equal("", RaceScene.Errors);
     }
 
     // R7: at the pit the car stops, three taps stop the reels; three alike pay the level's reward x8; the pit-out
@@ -297,6 +288,5 @@ public class Race1JobTests {
         Assert.Contains(Main.GetPitinReward(1).rewardCount.ToString(), Main.objectPitinRewardBoard.labelRewardCount.text);
         EngineHost.RunSeconds(1f);
         Assert.True(Car.Speed > 10f);
-        Assert.Equal("", RaceScene.Errors);
     }
 }

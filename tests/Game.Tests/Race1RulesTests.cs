@@ -7,7 +7,7 @@ using Xunit;
 
 // The rules R1-R7 rest on: the mode and its car, the gauges' maxima, use and refill, the pit reward roll, the score
 // multiplier and the run level, the items bought for a race, the one-time random box guide.
-public class Race1RulesTests {
+public class Race1RulesTests : GameTest {
     static RunMainLogic Main { get { return RunMainLogic.self; } }
     static RunCarLogic Car { get { return RunCarLogic.self; } }
 
@@ -29,7 +29,6 @@ public class Race1RulesTests {
         EngineHost.RunSeconds(1f);
         Assert.InRange(Car.batteryGuageWindowLogic.GaugeValue, 0f, ag.GetCarBatteryGaugeMax(4) + ag.GetCarLookBatteryGauge(4, 4));
         Assert.True(Car.motorGuageWindowLogic.GaugeValue > ag.GetCarBatteryGaugeMax(4) + ag.GetCarLookBatteryGauge(4, 4));
-        Assert.Equal("", RaceScene.Errors);
     }
 
     // Each gauge's maximum is its own part's (the motor's and the tire's are no longer the battery's).
@@ -70,7 +69,6 @@ public class Race1RulesTests {
         RaceScene.Hit("Tire");
         Assert.Equal(t, tire.GaugeValue);
         Assert.Equal(b + 1f + Car.SkillChargePartsRecoveryValue, battery.GaugeValue, 3);
-        Assert.Equal("", RaceScene.Errors);
     }
 
     // Each level's pit reward is drawn from its rows of PitinRewardTable: the first row whose rate the roll reaches
@@ -115,7 +113,6 @@ public class Race1RulesTests {
             }
             Assert.Equal(times[i], pit.GetRewardCount());
         }
-        Assert.Equal("", RaceScene.Errors);
     }
 
     // Each pit-out raises the run level (up to 15) and doubles the score multiplier (up to 32); the distance scores
@@ -143,7 +140,6 @@ public class Race1RulesTests {
         float battery = Car.batteryGuageWindowLogic.GaugeValue;
         RaceScene.Hit("Trap0");
         Assert.InRange(battery - Car.batteryGuageWindowLogic.GaugeValue, 40f, 40.5f);
-        Assert.Equal("", RaceScene.Errors);
     }
 
     // A start booster, an enhanced speed and an enhanced parts bought in the garage are spent by the next race: the
@@ -166,7 +162,6 @@ public class Race1RulesTests {
         Assert.True(Main.isUseStartBooster && Main.isUseEnhancedSpeed && Main.isUseEnhancedParts);
         EngineHost.RunSeconds(1f);
         Assert.InRange(Car.Speed, ag.GetCurSpeedGauge() + 9f, ag.GetCurSpeedGauge() + 10f);
-        Assert.Equal("", RaceScene.Errors);
     }
 
     // The first random box of a player who has not seen its guide pauses the race on the guide until its next button
@@ -192,6 +187,5 @@ public class Race1RulesTests {
 
         RaceScene.Hit("RandomBox");
         Assert.Equal(1f, Time.timeScale);
-        Assert.Equal("", RaceScene.Errors);
     }
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // R8-R12: a race entered from the garage as the game does, driven by frames through RunMainLogic.
-public class Race2JobTests {
+public class Race2JobTests : GameTest {
     static RunMainLogic Main { get { return RunMainLogic.self; } }
     static RunCarLogic Car { get { return RunCarLogic.self; } }
     static AppGlobal AG { get { return AppGlobal.self; } }
@@ -81,7 +81,6 @@ public class Race2JobTests {
         Assert.False(ev.objectAccel.activeSelf);
         Assert.True(Main.objectLButton.go.activeSelf);
         Assert.True(Car.Speed > Car.SpeedMax + 1f);
-        Assert.Equal("", RaceScene.Errors);
     }
 
     // R8: a tile passed with the wrong button wipes the event's score.
@@ -93,7 +92,6 @@ public class Race2JobTests {
         Assert.Equal(1, DalligoEventWindowLogic.self.ScoreSuccess);
         Assert.Equal(0.05f, DalligoEventWindowLogic.self.RewardRateSuccess);
         Assert.Equal(0, Main.scoreEvent);
-        Assert.Equal("", RaceScene.Errors);
     }
 
     // R9: the in-race mission board counts its coins or bolts, says when the goal is reached, and the game over adds
@@ -131,7 +129,6 @@ public class Race2JobTests {
         Assert.Equal((int)(coins * goldRate), AG.resultBonusCoin);
         EngineHost.RunSeconds(2f);
         Assert.True(Main.objectDalligoResultWindow.GetComponent<DalligoResultWindowLogic>().objectIngameMissionSuccessTag.activeSelf);
-        Assert.Equal("", RaceScene.Errors);
     }
 
     // R10: the pause button stops the race and opens the menu, Resume goes on; the back key does both; losing the focus
@@ -176,7 +173,6 @@ public class Race2JobTests {
         Assert.True(Main.objectContinuePlay.activeSelf);
         pause.ClickPauseButton();
         Assert.Equal(1f, Time.timeScale);
-        Assert.Equal("", RaceScene.Errors);
     }
 
     // R11: out of energy, the continue window offers the run again for gems: paying refills the gauges, counts down
@@ -199,7 +195,6 @@ public class Race2JobTests {
         Assert.True(EngineHost.RunUntil(() => Main.GameState == RunMainLogic.GAMESTATE.START, 3.1f));
         EngineHost.RunSeconds(3f);
         Assert.True(Car.Speed > 10f);
-        Assert.Equal("", RaceScene.Errors);
     }
 
     // R11: without the gems the in-race gem shop opens and stops the clock; a gem pack bought there is billed, the
@@ -236,7 +231,6 @@ public class Race2JobTests {
         Assert.True(EngineHost.RunUntil(() => Main.GameState == RunMainLogic.GAMESTATE.RESET, 5.1f));
         Assert.False(cont.gameObject.activeSelf);
         Assert.True(Main.objectDalligoResultWindow.activeSelf);
-        Assert.Equal("", RaceScene.Errors);
     }
 
     // R11: when the gem package may open (3 minutes after the start, then 10 minutes after each showing) the lack of
@@ -268,7 +262,6 @@ public class Race2JobTests {
         cont.OnClickGiveUpPlay();
         Assert.Equal(RunMainLogic.GAMESTATE.RESET, Main.GameState);
         Assert.True(Main.objectDalligoResultWindow.activeSelf);
-        Assert.Equal("", RaceScene.Errors);
     }
 
     // R12: the game over opens the result: the race's coins, exp and score are paid through AG.CalcDalligoResult, the
@@ -313,7 +306,6 @@ public class Race2JobTests {
         RaceScene.Go();
         Assert.Equal(RunMainLogic.GAMESTATE.START, Main.GameState);
         Assert.Equal(coins, AG.MyCoin);
-        Assert.Equal("", RaceScene.Errors);
     }
 
     // R12: Home on the result goes back to the garage; the legacy retry button reloads the first scene.
@@ -341,6 +333,5 @@ public class Race2JobTests {
         EngineHost.Frame();
         Assert.Equal("scene_title", Application.loadedLevelName);
         Assert.Equal(SCENE.scene_title, AG.CurScene);
-        Assert.Equal("", RaceScene.Errors);
     }
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // R13: the maximum mode, entered from the invitation on the normal race's result, driven by frames through RunMainLogic.
-public class Race2MaximumTests {
+public class Race2MaximumTests : GameTest {
     static RunMainLogic Main { get { return RunMainLogic.self; } }
     static RunCarLogic Car { get { return RunCarLogic.self; } }
     static AppGlobal AG { get { return AppGlobal.self; } }
@@ -86,7 +86,6 @@ public class Race2MaximumTests {
         Assert.True(EngineHost.RunUntil(() => max.objectRewardCoin.activeSelf, 5f));
         Assert.Equal(string.Format("{0:#,##0}", score), max.labelTotalScoreBest.text);
         Assert.Equal(string.Format("{0:#,##0}", AG.resultCoin), max.objectRewardCoinValue.GetComponent<UILabel>().text);
-        Assert.Equal("", RaceScene.Errors);
 
         GameHost.Restart();
         Assert.Equal(score, AppGlobal.self.resultTotalScoreBestMaximum);
@@ -119,6 +118,5 @@ public class Race2MaximumTests {
         EngineHost.RunSeconds(3.1f);
         Assert.False(challenge.obectWindow.activeSelf);
         Assert.True(EngineHost.RunUntil(() => Main.GameState == RunMainLogic.GAMESTATE.START, 5.1f));
-        Assert.Equal("", RaceScene.Errors);
     }
 }

@@ -3,7 +3,7 @@ using Xunit;
 
 // R14: the first race is the tutorial: its tracks' triggers show the 28 tooltips of DalligoTooltipWindowLogic in turn,
 // each stepping AG.MoveNextTutorial; the last one completes the tutorial for good.
-public class Race2TutorialTests {
+public class Race2TutorialTests : GameTest {
     static RunMainLogic Main { get { return RunMainLogic.self; } }
     static AppGlobal AG { get { return AppGlobal.self; } }
     static DalligoTooltipWindowLogic Tip { get { return DalligoTooltipWindowLogic.self; } }
@@ -150,7 +150,6 @@ public class Race2TutorialTests {
         Assert.Equal(1f, Time.timeScale);
         Assert.False(AG.IsPlayTutorial());
         Assert.Equal((int)TUTORIAL_STEP.COMPLETE, PlayerPrefs.GetInt(LOCAL_DATA_KEY.TUTORIAL_STEP.ToString(), -1));
-        Assert.Equal("", RaceScene.Errors);
 
         GameHost.Restart();
         Assert.Equal(TUTORIAL_STEP.COMPLETE, AppGlobal.self.TutorialStep);

@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using System.Text;
 using UnityEngine;
 using static GarageScene;
 
@@ -14,11 +12,6 @@ using static GarageScene;
 public static class RaceScene
 {
     public static GameObject Root { get; private set; }
-
-    // What the engine reported ("[engine] ..." exceptions) since the last Enter; they still go to stderr too.
-    public static string Errors { get { return errors.ToString(); } }
-    static readonly StringBuilder errors = new StringBuilder();
-    static Tee tee;
 
     // The host's scene hook: GameHost.NewGame(RaceScene.Scenes). The garage is GarageScene's.
     public static void Scenes(string name)
@@ -42,8 +35,6 @@ public static class RaceScene
     // scene_dalligo_maximum when mode is 1) through ChagoMainLogic and TransitionManager.
     public static void Enter(int car = 1, bool tutorialDone = true, int mode = 0, bool guideSeen = true)
     {
-        errors.Clear();
-        if (tee == null) Console.SetError(tee = new Tee(Console.Error));
         AppGlobal ag = AppGlobal.self;
         if (!ag.IsPurchasedCar(car)) ag.BuyCarByGem(car, true);
         ag.SetSelectCar(car);
@@ -595,16 +586,6 @@ public static class RaceScene
     // ---- building blocks ----
 
     // Keeps a copy of what goes to stderr.
-    class Tee : TextWriter
-    {
-        readonly TextWriter inner;
-        public Tee(TextWriter inner) { this.inner = inner; }
-        public override Encoding Encoding { get { return inner.Encoding; } }
-        public override void Write(char value) { errors.Append(value); inner.Write(value); }
-        public override void Write(string value) { errors.Append(value); inner.Write(value); }
-        public override void WriteLine(string value) { errors.Append(value).Append('\n'); inner.WriteLine(value); }
-    }
-
     // A child at that local position (Node keeps the new object's world position, as Unity's parent setter does).
     static GameObject At(GameObject parent, string name, float x, float y, float z)
     {
@@ -623,19 +604,5 @@ public static class RaceScene
     {
         GameObject p = Prefab(path);
         return new GameObject[] { p, p, p };
-    }
-
-    static GameObject[] Children(GameObject parent, string name, int n, bool active)
-    {
-        GameObject[] list = new GameObject[n];
-        for (int i = 0; i < n; i++) list[i] = Node(parent, name + i, active);
-        return list;
-    }
-
-    static T[] Children<T>(GameObject parent, string name, int n) where T : Component
-    {
-        T[] list = new T[n];
-        for (int i = 0; i < n; i++) list[i] = Add<T>(parent, name + i);
-        return list;
     }
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 // S1 and S2: the title scene boots the game, logs in, restores the save and opens the garage.
-public class StartTests {
+public class StartTests : GameTest {
     [Fact]
     public void TitleLoadsTheTablesRestoresANewGameAndOpensTheGarage() {
         GameHost.NewGame();

@@ -28,19 +28,8 @@ public class UIButton : UIButtonColor
 {
 	public bool isEnabled
 	{
-		get
-		{
-			if (!enabled) return false;
-			Collider col = GetComponent<Collider>();
-			return col == null || col.enabled;
-		}
-		set
-		{
-			Collider col = GetComponent<Collider>();
-			if (col != null) col.enabled = value;
-			else enabled = value;
-			UpdateColor(value, false);
-		}
+		get { return ButtonSwitch.IsOn(this); }
+		set { ButtonSwitch.Set(this, value); UpdateColor(value, false); }
 	}
 }
 
@@ -48,17 +37,25 @@ public class UIImageButton : MonoBehaviour
 {
 	public bool isEnabled
 	{
-		get
-		{
-			if (!enabled) return false;
-			Collider col = GetComponent<Collider>();
-			return col == null || col.enabled;
-		}
-		set
-		{
-			Collider col = GetComponent<Collider>();
-			if (col != null) col.enabled = value;
-			else enabled = value;
-		}
+		get { return ButtonSwitch.IsOn(this); }
+		set { ButtonSwitch.Set(this, value); }
+	}
+}
+
+// A button is switched by its collider (so it takes no clicks), or by the component itself when it has none.
+static class ButtonSwitch
+{
+	public static bool IsOn(MonoBehaviour button)
+	{
+		if (!button.enabled) return false;
+		Collider col = button.GetComponent<Collider>();
+		return col == null || col.enabled;
+	}
+
+	public static void Set(MonoBehaviour button, bool value)
+	{
+		Collider col = button.GetComponent<Collider>();
+		if (col != null) col.enabled = value;
+		else button.enabled = value;
 	}
 }

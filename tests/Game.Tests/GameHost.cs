@@ -36,6 +36,14 @@ public abstract class GameTest : IDisposable {
         Console.SetError(errors);
     }
 
+    protected static AppGlobal AG { get { return AppGlobal.self; } }
+    protected static ChagoMainLogic CML { get { return ChagoMainLogic.self; } }
+
+    // What NGUI does on a click: the OnClick message to the button's object.
+    protected static void Click(UnityEngine.Component button) {
+        button.gameObject.SendMessage("OnClick");
+    }
+
     public void Dispose() {
         Console.SetError(stderr);
         Assert.DoesNotContain("[engine]", errors.ToString());

@@ -7,11 +7,6 @@ using Xunit;
 // on the objects GarageScene builds.
 public class Garage1Tests : GameTest
 {
-    static ChagoMainLogic CML { get { return ChagoMainLogic.self; } }
-    static AppGlobal AG { get { return AppGlobal.self; } }
-
-    static void Click(Component button) { button.gameObject.SendMessage("OnClick"); }
-
     static void AssertShopOpenOn(bool gemTab)
     {
         Assert.True(CML.IsOpenPopup(POPUP_TYPE.SHOP));

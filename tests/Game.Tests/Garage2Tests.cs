@@ -8,11 +8,7 @@ using Xunit;
 // GarageScene builds; then the rules they rest on.
 public class Garage2Tests : GameTest
 {
-    static ChagoMainLogic CML { get { return ChagoMainLogic.self; } }
-    static AppGlobal AG { get { return AppGlobal.self; } }
     static ShopWindowLogic Shop { get { return CML.shopWindow; } }
-
-    static void Click(Component button) { button.gameObject.SendMessage("OnClick"); }
 
     static void Back()
     {

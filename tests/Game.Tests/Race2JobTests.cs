@@ -7,7 +7,6 @@ using Xunit;
 public class Race2JobTests : GameTest {
     static RunMainLogic Main { get { return RunMainLogic.self; } }
     static RunCarLogic Car { get { return RunCarLogic.self; } }
-    static AppGlobal AG { get { return AppGlobal.self; } }
 
     static void Race() {
         GameHost.NewGame(RaceScene.Scenes);

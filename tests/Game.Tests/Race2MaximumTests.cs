@@ -6,7 +6,6 @@ using Xunit;
 public class Race2MaximumTests : GameTest {
     static RunMainLogic Main { get { return RunMainLogic.self; } }
     static RunCarLogic Car { get { return RunCarLogic.self; } }
-    static AppGlobal AG { get { return AppGlobal.self; } }
 
     // A normal race given up at once, on its result window once Home and Retry are enabled.
     static void NormalRaceResult() {

@@ -5,7 +5,6 @@ using Xunit;
 // each stepping AG.MoveNextTutorial; the last one completes the tutorial for good.
 public class Race2TutorialTests : GameTest {
     static RunMainLogic Main { get { return RunMainLogic.self; } }
-    static AppGlobal AG { get { return AppGlobal.self; } }
     static DalligoTooltipWindowLogic Tip { get { return DalligoTooltipWindowLogic.self; } }
 
     // Drives on until that step's tooltip shows (the tutorial step has then moved past it), with that text if given.

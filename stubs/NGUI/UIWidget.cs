@@ -3,71 +3,29 @@ using UnityEngine;
 
 public abstract class UIWidget : MonoBehaviour
 {
-	Color mColor = Color.white;
-	int mWidth = 100;
-	int mHeight = 100;
-
-	public Color color
-	{
-		get { return mColor; }
-		set { mColor = value; }
-	}
+	public Color color { get; set; } = Color.white;
+	public int width { get; set; } = 100;
+	public int height { get; set; } = 100;
 
 	public float alpha
 	{
-		get { return mColor.a; }
-		set { Color c = mColor; c.a = value; mColor = c; }
-	}
-
-	public int width
-	{
-		get { return mWidth; }
-		set { mWidth = value; }
-	}
-
-	public int height
-	{
-		get { return mHeight; }
-		set { mHeight = value; }
+		get { return color.a; }
+		set { Color c = color; c.a = value; color = c; }
 	}
 }
 
 public class UILabel : UIWidget
 {
-	string mText = "";
-	int mFontSize = 16;
-
-	public string text
-	{
-		get { return mText; }
-		set { mText = value; }
-	}
-
-	public int fontSize
-	{
-		get { return mFontSize; }
-		set { mFontSize = value; }
-	}
+	public string text { get; set; } = "";
+	public int fontSize { get; set; } = 16;
 }
 
 public class UISprite : UIWidget
 {
-	string mSpriteName;
-
-	public string spriteName
-	{
-		get { return mSpriteName; }
-		set { mSpriteName = value; }
-	}
+	public string spriteName { get; set; }
 }
 
 public class UITexture : UIWidget
 {
-	Texture mTexture;
-
-	public Texture mainTexture
-	{
-		get { return mTexture; }
-		set { mTexture = value; }
-	}
+	public Texture mainTexture { get; set; }
 }

@@ -406,6 +406,22 @@ public class Garage2Tests : GameTest
         Assert.False(CML.IsOpenPopup());
     }
 
+    [Fact]
+    public void G11_ASingleRaceMissionsListCount_StartsEachStepFromNothing()
+    {
+        GarageScene.StartReturning(0);
+        AG.UpdateMission(MISSION_TYPE.GET_SCORE, 10000);
+        AG.GettingRewardMission(MISSION_TYPE.GET_SCORE);
+        AG.UpdateMission(MISSION_TYPE.GET_SCORE, 30000);
+        AG.GettingRewardMission(MISSION_TYPE.GET_SCORE);
+        Click(CML.mainTabLogic.missionBtnLogic);
+        EngineHost.RunFrames(1);
+
+        ChallengeMissionItemLogic item = Array.Find(GarageScene.Get<ChagoMissionContentsLogic>().itemList, i => i.missionType == MISSION_TYPE.GET_SCORE);
+        Assert.Equal(3, AG.GetCurMission(MISSION_TYPE.GET_SCORE).step);
+        Assert.Equal("(0/60000)", item.labelMissionCnt.text);
+    }
+
     // ---- G12 collection ----
 
     [Fact]

@@ -2812,7 +2812,7 @@ public class AppGlobal : MonoBehaviour
 
         if (prevMission != null)
         {
-            curCount -= prevMission.goalCnt;
+            curCount -= prevMission.goalTotalCnt;
         }
 
         return curCount;

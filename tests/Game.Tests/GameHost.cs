@@ -38,6 +38,8 @@ public abstract class GameTest : IDisposable {
 
     protected static AppGlobal AG { get { return AppGlobal.self; } }
     protected static ChagoMainLogic CML { get { return ChagoMainLogic.self; } }
+    protected static RunMainLogic Main { get { return RunMainLogic.self; } }
+    protected static RunCarLogic Car { get { return RunCarLogic.self; } }
 
     // What NGUI does on a click: the OnClick message to the button's object.
     protected static void Click(UnityEngine.Component button) {

@@ -4,9 +4,6 @@ using Xunit;
 
 // R1-R7: a race entered from the garage as the game does, driven by frames through RunMainLogic.
 public class Race1JobTests : GameTest {
-    static RunMainLogic Main { get { return RunMainLogic.self; } }
-    static RunCarLogic Car { get { return RunCarLogic.self; } }
-
     static void Race(int car = 1) {
         GameHost.NewGame(RaceScene.Scenes);
         RaceScene.Enter(car);

@@ -5,9 +5,6 @@ using Xunit;
 
 // R8-R12: a race entered from the garage as the game does, driven by frames through RunMainLogic.
 public class Race2JobTests : GameTest {
-    static RunMainLogic Main { get { return RunMainLogic.self; } }
-    static RunCarLogic Car { get { return RunCarLogic.self; } }
-
     static void Race() {
         GameHost.NewGame(RaceScene.Scenes);
         RaceScene.Enter(1);

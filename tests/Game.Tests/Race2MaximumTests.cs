@@ -4,9 +4,6 @@ using Xunit;
 
 // R13: the maximum mode, entered from the invitation on the normal race's result, driven by frames through RunMainLogic.
 public class Race2MaximumTests : GameTest {
-    static RunMainLogic Main { get { return RunMainLogic.self; } }
-    static RunCarLogic Car { get { return RunCarLogic.self; } }
-
     // A normal race given up at once, on its result window once Home and Retry are enabled.
     static void NormalRaceResult() {
         GameHost.NewGame(RaceScene.Scenes);

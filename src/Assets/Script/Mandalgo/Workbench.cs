@@ -54,12 +54,7 @@ public class Workbench : MonoBehaviour
 
 	void LateUpdate()
 	{
-		bool moving = _sliding;
-		foreach(Runner runner in model._runners)
-		{
-			moving |= runner.isMoving;
-		}
-		Runner._moving = moving;
+		Runner._moving = _sliding || runnersMoving();
 	}
 
 	public void SetPopup(GameObject popup)

@@ -627,7 +627,7 @@ public class Garage2Tests : GameTest
     // ---- G16 goods order sheet ----
 
     [Fact]
-    public void G16_OrderSheetOk_SendsTheOrderThenHidesTheSheet()
+    public void G16_OrderSheetOk_SendsTheOrderHidesTheSheetAndTheAnswerEndsTheWait()
     {
         GarageScene.StartReturning(0);
         GoodsOrderServer.Orders.Clear();
@@ -650,6 +650,9 @@ public class Garage2Tests : GameTest
         EngineHost.RunSeconds(0.6f);
         Assert.False(sheet.activeSelf);
         Assert.False(ok.objectOffScreen.activeSelf);
+        Assert.False(CML.IsActiveWaitObject());
+        Back();
+        Assert.Contains("exitGame", EngineHost.ActivityCalls);
     }
 
     // ---- S3 options ----

@@ -2,7 +2,7 @@
 //
 // A path.prefab file holds one line per component: "TypeName" (on the root) or "Child/Path: TypeName" (the child objects are
 // created as needed); "Child/Path" alone just creates the child. A line without ':' that names a Component type is a component,
-// otherwise a child. "Child/Path: tag=Name", "Child/Path: layer=N" and "Child/Path: pos=x,y,z" (empty path: the root) set that object's tag, layer or local position. Types are found by simple name in the loaded assemblies. The prefab becomes an inactive template (outside the
+// otherwise a child. "Child/Path: tag=Name", "Child/Path: layer=N" and "Child/Path: pos=x,y,z" (empty path: the root) set that object's tag, layer or local position; "Child/Path: size=x,y,z" its BoxCollider's size (after the BoxCollider line). Types are found by simple name in the loaded assemblies. The prefab becomes an inactive template (outside the
 // scene: Find and the frame loop skip it) that Instantiate clones into an active object.
 using System;
 using System.Collections.Generic;
@@ -80,6 +80,7 @@ namespace UnityEngine
                 if (typeName.StartsWith("tag=")) { target.tag = typeName.Substring(4); continue; }
                 if (typeName.StartsWith("layer=")) { target.layer = int.Parse(typeName.Substring(6)); continue; }
                 if (typeName.StartsWith("pos=")) { target.transform.localPosition = ParseVector(typeName.Substring(4)); continue; }
+                if (typeName.StartsWith("size=")) { target.GetComponent<BoxCollider>().size = ParseVector(typeName.Substring(5)); continue; }
                 Type type = FindType(typeName);
                 if (type == null) throw new InvalidOperationException("Prefab " + name + ": no component type named " + typeName);
                 target.AddComponent(type);

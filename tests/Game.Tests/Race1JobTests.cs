@@ -199,11 +199,11 @@ public class Race1JobTests : GameTest {
         Assert.InRange(m - Car.motorGuageWindowLogic.GaugeValue, 9.7f, 9.9f);
         Assert.InRange(t - Car.tireGuageWindowLogic.GaugeValue, 9.7f, 9.9f);
         AppGlobal ag = AppGlobal.self;
-        Assert.Equal(battery.GaugeValue / (ag.GetCarBatteryGaugeMax(1) + ag.GetCarLookBatteryGauge(1, 0)), battery.slider.value, 3);
+        Assert.Equal(battery.GaugeValue / ag.GetCurBatteryGauge(), battery.slider.value, 3);
 
         GameObject warning = WarnningPanelManagerLogic.self.objectList[(int)WarnningPanelManagerLogic.WARNING_INDEX.BATTERY_ALERT];
         Assert.False(warning.activeSelf);
-        while (battery.GaugeValue > 72f * 0.3f) RaceScene.Hit("Trap0");
+        while (battery.GaugeValue > ag.GetCurBatteryGauge() * 0.3f) RaceScene.Hit("Trap0");
         EngineHost.RunSeconds(1f);
         Assert.True(warning.activeSelf);
 
@@ -280,8 +280,8 @@ public class Race1JobTests : GameTest {
         Assert.Equal(2, Main.runLevel);
         Assert.Equal(2, Main.scoreMultiple);
         Assert.False(Main.pitMachineLogic.gameObject.activeSelf);
-        Assert.Equal(ag.GetCarBatteryGaugeMax(1), Car.batteryGuageWindowLogic.GaugeValue);
-        Assert.Equal(ag.GetCarTireGaugeMax(1), Car.tireGuageWindowLogic.GaugeValue);
+        Assert.Equal(ag.GetCurBatteryGauge(), Car.batteryGuageWindowLogic.GaugeValue);
+        Assert.Equal(ag.GetCurTireGauge(), Car.tireGuageWindowLogic.GaugeValue);
         Assert.Contains(Main.GetPitinReward(1).rewardCount.ToString(), Main.objectPitinRewardBoard.labelRewardCount.text);
         EngineHost.RunSeconds(1f);
         Assert.True(Car.Speed > 10f);

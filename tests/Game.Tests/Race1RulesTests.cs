@@ -28,17 +28,35 @@ public class Race1RulesTests : GameTest {
         Assert.True(Car.motorGuageWindowLogic.GaugeValue > ag.GetCarBatteryGaugeMax(4) + ag.GetCarLookBatteryGauge(4, 4));
     }
 
-    // Each gauge's maximum is its own part's (the motor's and the tire's are no longer the battery's).
+    static void AssertGauges(float battery, float motor, float tire) {
+        Assert.Equal(battery, Car.batteryGuageWindowLogic.GaugeValue);
+        Assert.Equal(motor, Car.motorGuageWindowLogic.GaugeValue);
+        Assert.Equal(tire, Car.tireGuageWindowLogic.GaugeValue);
+    }
+
+    // A normal race's gauges fill to the car's own battery, motor and tire levels (each its own part's), 5 more each
+    // once an enhanced parts is spent at the count-down; maximum mode's to car 4's level-5 columns plus its top look's.
     [Fact]
     public void EachGaugeTakesItsOwnMaximum() {
         GameHost.NewGame(RaceScene.Scenes);
-        RaceScene.Enter(1);
         AppGlobal ag = AppGlobal.self;
+        ag.EnhancedParts = 1;
+        RaceScene.Enter(1);
         EngineHost.RunUntil(() => Main.objectPitinRewardInfoWindow.objectGameInfoPopup.activeSelf, 10f);
-        Assert.Equal(ag.GetCarBatteryGaugeMax(1) + ag.GetCarLookBatteryGauge(1, 0), Car.batteryGuageWindowLogic.GaugeValue);
-        Assert.Equal(ag.GetCarMotorGaugeMax(1) + ag.GetCarLookMotorGauge(1, 0), Car.motorGuageWindowLogic.GaugeValue);
-        Assert.Equal(ag.GetCarTireGaugeMax(1) + ag.GetCarLookTireGauge(1, 0), Car.tireGuageWindowLogic.GaugeValue);
+        AssertGauges(ag.GetCurBatteryGauge(), ag.GetCurMotorGauge(), ag.GetCurTireGauge());
+        Assert.NotEqual(ag.GetCarBatteryGaugeMax(1) + ag.GetCarLookBatteryGauge(1, 0), ag.GetCurBatteryGauge());
         Assert.NotEqual(Car.batteryGuageWindowLogic.GaugeValue, Car.motorGuageWindowLogic.GaugeValue);
+        Main.objectPitinRewardInfoWindow.ButtonGameInfoGameStart();
+        EngineHost.RunUntil(() => Main.GameState == RunMainLogic.GAMESTATE.SIGNAL, 10f);
+        Assert.Equal(0, (int)ag.EnhancedParts);
+        AssertGauges(ag.GetCurBatteryGauge() + 5f, ag.GetCurMotorGauge() + 5f, ag.GetCurTireGauge() + 5f);
+
+        GameHost.NewGame(RaceScene.Scenes);
+        ag = AppGlobal.self;
+        RaceScene.Enter(1, mode: 1);
+        EngineHost.RunUntil(() => Main.objectPitinRewardInfoWindow.objectGameInfoPopup.activeSelf, 10f);
+        AssertGauges(ag.GetCarBatteryGaugeMax(4) + ag.GetCarLookBatteryGauge(4, 4), ag.GetCarMotorGaugeMax(4) + ag.GetCarLookMotorGauge(4, 4),
+            ag.GetCarTireGaugeMax(4) + ag.GetCarLookTireGauge(4, 4));
     }
 
     // Parts refill their own gauge (battery +1, tire and motor +2); with charge parts on, any part refills the lowest
@@ -116,7 +134,11 @@ public class Race1RulesTests : GameTest {
     // times the multiplier and a trap costs 10 + 2 x the run level of battery.
     [Fact]
     public void PitOutRaisesTheRunLevelAndDoublesTheMultiplierUpToTheirCaps() {
-        Race();
+        GameHost.NewGame(RaceScene.Scenes);
+        AppGlobal.self.BuyCarByGem(1, true);
+        AppGlobal.self.RapidUpgradeCarBattery(0);   // a level-5 battery holds more than the 40 a trap costs at level 15
+        RaceScene.Enter(1);
+        RaceScene.Go();
         int[] multiples = new int[16], levels = new int[16];
         for (int i = 0; i < 16; i++) {
             Main.Pitout();

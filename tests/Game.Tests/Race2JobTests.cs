@@ -50,7 +50,7 @@ public class Race2JobTests : GameTest {
         EngineHost.Frame();
     }
 
-    static float BatteryMax { get { return AG.GetCarBatteryGaugeMax(1) + AG.GetCarLookBatteryGauge(1, 0); } }
+    static float BatteryMax { get { return AG.GetCurBatteryGauge(); } }
 
     // R8: the rush event shows Accel and Break; each tile passed with its button scores and raises the reward rate,
     // which refills the gauges when the event ends; the event score joins the race score.

@@ -26,9 +26,9 @@ public class Race2MaximumTests : GameTest {
     }
 
     // R13: once a car grade has been upgraded, Home on the result invites to the maximum mode; OK loads
-    // scene_dalligo_maximum with car 4 at grade 4; after the second pit the tunnel's end opens the finish popup, whose
-    // touch ends the run: the maximum result pays its score tier's coins and keeps the maximum best score, which a
-    // restart finds again.
+    // scene_dalligo_maximum with car 4 at grade 4; after the second pit (the first entered from a side lane) the tunnel's
+    // end opens the finish popup, whose touch ends the run: the maximum result pays its score tier's coins and keeps the
+    // maximum best score, which a restart finds again.
     [Fact]
     public void TheInvitationOpensTheMaximumModeWhichFinishesAfterTheSecondPit() {
         NormalRaceResult();
@@ -54,8 +54,11 @@ public class Race2MaximumTests : GameTest {
 
         AG.nodieForTest = true;
         int coins = AG.MyCoin;
+        Main.objectLButton.SendMessage("OnPress", true);   // pit 1 is entered from the left lane
+        Assert.Same(Car.pivotL, Car.controller.parent);
         for (int pit = 0; pit < 2; pit++) {
             Assert.True(RaceScene.DriveToPit(200f));
+            Assert.Equal(pit + 1, Main.pitinCount);
             RaceScene.StopReels(0, 1, 2);
             Assert.True(EngineHost.RunUntil(() => Main.GameState == RunMainLogic.GAMESTATE.START, 20f));
             if (pit > 0) continue;

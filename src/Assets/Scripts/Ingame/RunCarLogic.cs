@@ -255,15 +255,15 @@ public class RunCarLogic : MonoBehaviour
         if (RunMainLogic.self.RushMode == RunMainLogic.RUSH_MODE.MAXIMUM)
         {
             SpeedMax = AppGlobal.self.GetCarSpeedGauge(index) + AppGlobal.self.GetCarLookSpeedGauge(index, grade) + EnhancedSpeedValue;
+
+            batteryGuageWindowLogic.SetGuageForMaximum(index, grade);
+            motorGuageWindowLogic.SetGuageForMaximum(index, grade);
+            tireGuageWindowLogic.SetGuageForMaximum(index, grade);
         }
         else
         {
             SpeedMax = AppGlobal.self.GetCurSpeedGauge() + EnhancedSpeedValue;
         }
-
-        batteryGuageWindowLogic.SetGuageForMaximum(index, grade);
-        motorGuageWindowLogic.SetGuageForMaximum(index, grade);
-        tireGuageWindowLogic.SetGuageForMaximum(index, grade);
     }
 
     private bool SetSkillInfo()

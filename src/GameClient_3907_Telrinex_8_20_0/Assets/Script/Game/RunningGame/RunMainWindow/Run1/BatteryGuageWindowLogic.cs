@@ -40,7 +40,6 @@ public class BatteryGuageWindowLogic : MonoBehaviour
     void Start()
     {
         maxGuageValue = AppGlobal.self.GetCurBatteryGauge();
-        maxGuageValue += RunCarLogic.self.EnhancedPartsValue;
 
         guageValue = maxGuageValue;
         lastTime = Time.time;
@@ -244,6 +243,8 @@ public class BatteryGuageWindowLogic : MonoBehaviour
 
     public void GameStart()
     {
+        maxGuageValue += RunCarLogic.self.EnhancedPartsValue;
+        guageValue = maxGuageValue;
         StartCoroutine("TaskGuageCharge");
     }
 

@@ -41,7 +41,6 @@ public class MotorGuageWindowLogic : MonoBehaviour
     void Start()
     {
         maxGuageValue = AppGlobal.self.GetCurMotorGauge();
-        maxGuageValue += RunCarLogic.self.EnhancedPartsValue;
         guageValue = maxGuageValue;
         lastTime = Time.time;
 
@@ -247,6 +246,8 @@ public class MotorGuageWindowLogic : MonoBehaviour
 
     public void GameStart()
     {
+        maxGuageValue += RunCarLogic.self.EnhancedPartsValue;
+        guageValue = maxGuageValue;
         StartCoroutine("TaskGuageCharge");
     }
 

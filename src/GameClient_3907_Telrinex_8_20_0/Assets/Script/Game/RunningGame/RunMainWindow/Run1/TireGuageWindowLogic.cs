@@ -39,7 +39,6 @@ public class TireGuageWindowLogic : MonoBehaviour
     void Start()
     {
         maxGuageValue = AppGlobal.self.GetCurTireGauge();
-        maxGuageValue += RunCarLogic.self.EnhancedPartsValue;
         guageValue = maxGuageValue;
         lastTime = Time.time;
 
@@ -238,6 +237,8 @@ public class TireGuageWindowLogic : MonoBehaviour
 
     public void GameStart()
     {
+        maxGuageValue += RunCarLogic.self.EnhancedPartsValue;
+        guageValue = maxGuageValue;
         StartCoroutine("TaskGuageCharge");
     }
 

@@ -37,18 +37,38 @@ public static class MandlgoScene {
         HomeButton.AddComponent<UIButton>();
         HomeButton.AddComponent<MenuHomeButtonLogic>().alertWindow = AlertWindow;
 
-        // the result panel turns on its own home button
+        // the result panel opens its window (clip 0 opens it, its close button plays that back), the balloon and the
+        // best-score board, all hidden till then, and turns on its own home button
         ResultHome = new GameObject("ResultHome");
         ResultHome.AddComponent<UIButton>();
         ResultHome.AddComponent<MenuHomeButtonLogic>();
         ResultHome.SetActive(false);
         ResultPanel = new GameObject("ResultPanel").AddComponent<MandlgoResultPanelLogic>();
         ResultPanel.objectMenuHomeButton = ResultHome;
+        GameObject window = ResultPanel.objectResultWindow = Hidden("ResultWindow");
+        window.AddComponent<Animation>();
+        window.AddComponent<DallatraUIButtonPlayAnimation>().clipNames = new[] { "ResultWindowOpen" };
+        Child(window, "Close").AddComponent<MandlgoResultClose>().resultWindow = window;
+        GameObject ballon = ResultPanel.objectBallon = Hidden("Ballon");
+        MandlgoResultBallonLogic stats = ballon.AddComponent<MandlgoResultBallonLogic>();
+        stats.labelBattery = Child(ballon, "Battery").AddComponent<UILabel>();
+        stats.labelMotor = Child(ballon, "Motor").AddComponent<UILabel>();
+        stats.labelTire = Child(ballon, "Tire").AddComponent<UILabel>();
+        GameObject board = ResultPanel.objectBestScoreWindow = Hidden("BestScoreWindow");
+        GameObject score = Child(board, "Score");
+        score.AddComponent<UILabel>().text = "-";
+        board.AddComponent<MandlgoBestScoreLogic>().objectScoreLabel = score;
 
         AutoButton = new GameObject("AutoButton");
         MandlgoAutoButtonLogic auto = AutoButton.AddComponent<MandlgoAutoButtonLogic>();
         auto.workbench = bench;
         auto.objectAutoBtn = AutoButton;
+    }
+
+    static GameObject Hidden(string name) {
+        GameObject go = new GameObject(name);
+        go.SetActive(false);
+        return go;
     }
 
     static GameObject Child(GameObject parent, string name) {

@@ -58,17 +58,40 @@ public class MandlgoTests : GameTest {
         Assert.True(Off(m._runners[0].transform, Workbench.self.runnerPosition) > 20f);
     }
 
+    // M3: half a second after the car is complete, once: the result window opens (clip 0 forward), the balloon shows
+    // the built look's battery, motor and tire, the best-score board the car's best score, the light dims and comes
+    // back, and the home button comes on, which goes back to the garage.
     [Fact]
-    public void CompletingTheCarShowsTheResultHomeButtonThatGoesBackToTheGarage() {
-        Model m = Enter();
+    public void CompletingTheCarOpensTheResultOnceAndItsHomeButtonGoesBackToTheGarage() {
+        Model m = Enter(1, 2);
+        AppGlobal ag = AppGlobal.self;
+        ag.myCar[1].bestScore = 1234567;
         foreach (PartNode n in m._nodes)
             DriveToSlot(n);
         Assert.True(m.completedAssemble);
         Assert.Equal(1, Workbench.self.assemIndex);
         Assert.False(ResultHome.activeSelf);
+        Assert.False(ResultPanel.objectResultWindow.activeSelf);
 
         EngineHost.RunSeconds(1f);
+        Animation open = ResultPanel.objectResultWindow.GetComponent<Animation>();
+        Assert.True(ResultPanel.objectResultWindow.activeSelf && open.isPlaying);
+        Assert.Equal(1f, open["ResultWindowOpen"].speed);
+        MandlgoResultBallonLogic ballon = ResultPanel.objectBallon.GetComponent<MandlgoResultBallonLogic>();
+        Assert.True(ballon.gameObject.activeSelf);
+        Assert.Equal(ag.GetCarLookBatteryGauge(1, 2) + " %", ballon.labelBattery.text);
+        Assert.Equal(ag.GetCarLookMotorGauge(1, 2) + " %", ballon.labelMotor.text);
+        Assert.Equal(ag.GetCarLookTireGauge(1, 2) + " %", ballon.labelTire.text);
+        Assert.True(ResultPanel.objectBestScoreWindow.activeSelf);
+        Assert.Equal("1,234,567", ResultPanel.objectBestScoreWindow.GetComponent<MandlgoBestScoreLogic>().objectScoreLabel.GetComponent<UILabel>().text);
+        Light light = GameObject.Find("BG Light").GetComponent<Light>();
+        Assert.True(light.intensity < 0.2f);
         Assert.True(ResultHome.activeSelf);
+
+        ResultPanel.objectResultWindow.transform.Find("Close").SendMessage("OnClick");
+        EngineHost.RunSeconds(3f);
+        Assert.Equal(-1f, open["ResultWindowOpen"].speed);
+        Assert.Equal(0.6f, light.intensity);
         ResultHome.SendMessage("OnClick");
         Assert.False(ResultHome.GetComponent<UIButton>().isEnabled);
         Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "scene_chago", 10f));

@@ -38,6 +38,7 @@ public class MandlgoResultPanelLogic : MonoBehaviour {
 	{
 		if(assemIndex != Workbench.self.assemIndex)
 		{
+			assemIndex = Workbench.self.assemIndex;
 			StartCoroutine("TaskResultActive");
 		}
 	}
@@ -45,6 +46,13 @@ public class MandlgoResultPanelLogic : MonoBehaviour {
 	IEnumerator TaskResultActive()
 	{
 		yield return new WaitForSeconds(0.5f);
+
+		objectResultWindow.SetActive(true);
+		objectResultWindow.GetComponent<DallatraUIButtonPlayAnimation>().PlayForward(0);
+		objectBallon.SetActive(true);
+		objectBallon.GetComponent<MandlgoResultBallonLogic>().SetBallonValue(AppGlobal.self.SelectModel);
+		objectBestScoreWindow.SetActive(true);
+		StartCoroutine("TaskChangeLight");
 
 		objectMenuHomeButton.SetActive(true);
 	}

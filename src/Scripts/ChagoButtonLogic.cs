@@ -1,7 +1,7 @@
 using UnityEngine;
 
 
-public class ShieldButtonLogic : MonoBehaviour {
+public class ChagoButtonLogic : MonoBehaviour {
 	
     public GameObject objectShieldWindow;
 

@@ -20,4 +20,8 @@ public class ChagoCameraLogic : MonoBehaviour {
 	void Update () {
 	
 	}
+
+	void OnDestroy () {
+		Destroy(rt);
+	}
 }

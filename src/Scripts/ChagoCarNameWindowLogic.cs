@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class ChargoCarNameWindowLogic : MonoBehaviour {
+public class ChagoCarNameWindowLogic : MonoBehaviour {
 
 	public GameObject[] objectCarLName;
 	private int carIndex;

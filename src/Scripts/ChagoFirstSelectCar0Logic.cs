@@ -1,15 +1,15 @@
 using UnityEngine;
 
 
-public class CarFirstSelectCar0Logic : MonoBehaviour {
+public class ChagoFirstSelectCar0Logic : MonoBehaviour {
 
-	public CarFirstSelectCar0Logic () {
+	public ChagoFirstSelectCar0Logic () {
 		
 	}
 	
 	public void OnSelect()
 	{
-		Debug.Log("CarFirstSelectCar0Logic OnSelect");
+		Debug.Log("ChagoFirstSelectCar0Logic OnSelect");
 		AppGlobal.self.SetSelectCar( 0 );
 	}
 }

@@ -1,8 +1,8 @@
 using UnityEngine;
 
-public class CarFirstSelectCar1Logic : MonoBehaviour {
+public class ChagoFirstSelectCar1Logic : MonoBehaviour {
 
-	public CarFirstSelectCar1Logic () {
+	public ChagoFirstSelectCar1Logic () {
 		
 	}
 	

@@ -1,8 +1,8 @@
 using UnityEngine;
 
-public class CarFirstSelectCar2Logic : MonoBehaviour {
+public class ChagoFirstSelectCar2Logic : MonoBehaviour {
 
-	public CarFirstSelectCar2Logic () {
+	public ChagoFirstSelectCar2Logic () {
 		
 	}
 	

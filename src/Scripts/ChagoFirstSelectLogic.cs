@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class CarFirstSelectLogic : MonoBehaviour {
+public class ChagoFirstSelectLogic : MonoBehaviour {
 	
 	public GameObject 	go;
 	public UIPanel		uiPanel;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class ChagoCarLevelUpLogic : MonoBehaviour {
+public class ChagoLevelUpLogic : MonoBehaviour {
 		
     public GameObject 	go;
 	public UIPanel		uiPanel;

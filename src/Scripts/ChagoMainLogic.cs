@@ -59,13 +59,13 @@ public class ChagoMainLogic : MonoBehaviour
 	// Popup
 	public ChagoMissionSuccessWindowLogic missionSuccessWindow;
 	public ChagoBuyCarLevelWindowLogic buyCarLevelWindow;
-	public CarFirstSelectLogic carFirstSelectWindow;
+	public ChagoFirstSelectLogic carFirstSelectWindow;
 	public DailyAttendanceWindowLogic dailyAttendanceWindow;
 	public ChagoTutorialPlayWindowLogic TutorialPlayGameWindow;
 	public ChagoUpgradeCarLookLogic upgradeCarLookWindow;
-	public ChagoStatsUpgradeWindow upgradeCarPerformanceWindow;
+	public ChagoStatsUpgradeWindowLogic upgradeCarPerformanceWindow;
 	public ShopWindowLogic shopWindow;
-	public ChagoCarLevelUpLogic carLevelUpWindow;
+	public ChagoLevelUpLogic carLevelUpWindow;
 	public ChagoExitWindowLogic exitAppWindow;
 	public ScrollPopup scrollPopup;
 	public ChagoCommonPopup commonMessagePopup;

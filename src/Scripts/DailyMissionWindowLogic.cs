@@ -12,7 +12,8 @@ public class DailyMissionWindowLogic : MonoBehaviour {
 	}
 	
 	void Update () {
-       
+        if (System.DateTime.Now >= midnightTime)
+            midnightTime = System.DateTime.Today.AddDays(1);
         System.TimeSpan timeSpan = midnightTime - System.DateTime.Now;
 
         string strTime = string.Format("{0}", timeSpan);

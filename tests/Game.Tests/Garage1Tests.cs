@@ -25,7 +25,7 @@ public class Garage1Tests : GameTest
         Assert.True(CML.carFirstSelectWindow.go.activeSelf);
         Assert.False(CML.chagoPanel.activeSelf);
 
-        GarageScene.Get<CarFirstSelectCar1Logic>().gameObject.SendMessage("OnSelect", true);
+        GarageScene.Get<ChagoFirstSelectCar1Logic>().gameObject.SendMessage("OnSelect", true);
         Click(GarageScene.Get<ChagoFirstMandlgoButtonLogic>());
 
         Assert.True(AG.IsPurchasedCar(1));
@@ -98,12 +98,12 @@ public class Garage1Tests : GameTest
 
         Assert.Equal(1, AG.MyCarTempID);
         Assert.Equal(0, AG.MyCarID);                    // car 1 is not owned
-        Assert.True(GarageScene.Get<ChargoCarNameWindowLogic>().objectCarLName[1].activeSelf);
-        Assert.False(GarageScene.Get<ChargoCarNameWindowLogic>().objectCarLName[0].activeSelf);
+        Assert.True(GarageScene.Get<ChagoCarNameWindowLogic>().objectCarLName[1].activeSelf);
+        Assert.False(GarageScene.Get<ChagoCarNameWindowLogic>().objectCarLName[0].activeSelf);
         ChagoCollectionCarPriceLogic price = GarageScene.Get<ChagoCollectionCarPriceLogic>();
         Assert.True(price.go.activeSelf);
         Assert.Equal(AG.GetCarGemPrice(1).ToString("#,##0"), price.carPriceLabel.text);
-        Assert.False(GarageScene.Get<ChagoStatsUpgradeOpen>().upgradeBtn.isEnabled);
+        Assert.False(GarageScene.Get<ChagoStatsUpgradeOpenLogic>().upgradeBtn.isEnabled);
         Assert.NotEqual(ownSpeed, speed.labelStat.text);
         Assert.Equal(0f, GarageScene.Get<ChagoCarExpLogic>().GetComponent<UISlider>().value);
     }
@@ -192,10 +192,10 @@ public class Garage1Tests : GameTest
         AG.MyCoin = price;
         AG.MyGem = rapid;
 
-        Click(GarageScene.Get<ChagoStatsUpgradeOpen>("SPEEDOpen"));
+        Click(GarageScene.Get<ChagoStatsUpgradeOpenLogic>("SPEEDOpen"));
         EngineHost.RunFrames(2);
         Assert.True(CML.upgradeCarPerformanceWindow.objectSpeedWindow.activeSelf);
-        ChagoStatsUpgradeSpeed speed = GarageScene.Get<ChagoStatsUpgradeSpeed>();
+        ChagoStatsUpgradeSpeedLogic speed = GarageScene.Get<ChagoStatsUpgradeSpeedLogic>();
         Assert.Equal(price.ToString("#,##0"), speed.labelUpgradePrice.text);
 
         speed.ClickUpgradeButton();
@@ -221,9 +221,9 @@ public class Garage1Tests : GameTest
         AG.MyCoin = 100000;
         AG.MyGem = 1000;
 
-        Click(GarageScene.Get<ChagoStatsUpgradeOpen>("TIREOpen"));
+        Click(GarageScene.Get<ChagoStatsUpgradeOpenLogic>("TIREOpen"));
         EngineHost.RunFrames(2);
-        ChagoStatsUpgradeTire tire = GarageScene.Get<ChagoStatsUpgradeTire>();
+        ChagoStatsUpgradeTireLogic tire = GarageScene.Get<ChagoStatsUpgradeTireLogic>();
         Assert.True(tire.objectMax.activeSelf);
         tire.ClickUpgradeButton();
         tire.ClickRapidUpgradeButton();
@@ -237,9 +237,9 @@ public class Garage1Tests : GameTest
     public void G4_LackOfCoinsOpensTheCoinShop_LackOfGemsMovesItToTheGemTab()
     {
         GarageScene.StartReturning(0);
-        Click(GarageScene.Get<ChagoStatsUpgradeOpen>("BATTERYOpen"));
+        Click(GarageScene.Get<ChagoStatsUpgradeOpenLogic>("BATTERYOpen"));
         EngineHost.RunFrames(2);
-        ChagoStatsUpgradeBattery battery = GarageScene.Get<ChagoStatsUpgradeBattery>();
+        ChagoStatsUpgradeBatteryLogic battery = GarageScene.Get<ChagoStatsUpgradeBatteryLogic>();
 
         battery.ClickUpgradeButton();
         AssertShopOpenOn(false);
@@ -377,7 +377,7 @@ public class Garage1Tests : GameTest
         AG.MyCoin = 1000000;
         Click(CML.mainTabLogic.skillBtnLogic);
         EngineHost.RunFrames(2);
-        EnchantShield shield = GarageScene.Get<EnchantShield>();
+        EnchantShieldLogic shield = GarageScene.Get<EnchantShieldLogic>();
 
         shield.ClickButton();
         int coins = AG.MyCoin;
@@ -398,7 +398,7 @@ public class Garage1Tests : GameTest
 
         GarageScene.Get<EnchantKlaxon>().ClickButton();
         AssertShopOpenOn(false);
-        GarageScene.Get<EnchantMagnetic>().ClickButton();
+        GarageScene.Get<EnchantMagneticLogic>().ClickButton();
         AssertShopOpenOn(true);
 
         Assert.Equal(0, AG.KlaxonGrade);

@@ -356,8 +356,8 @@ public class Garage2Tests : GameTest
     {
         GarageScene.StartReturning(0);
         AG.MyCoin = 10000;
-        Click(GarageScene.Get<ChagoStatsUpgradeOpen>("SPEEDOpen"));
-        GarageScene.Get<ChagoStatsUpgradeSpeed>().ClickUpgradeButton();
+        Click(GarageScene.Get<ChagoStatsUpgradeOpenLogic>("SPEEDOpen"));
+        GarageScene.Get<ChagoStatsUpgradeSpeedLogic>().ClickUpgradeButton();
         CML.upgradeCarPerformanceWindow.ClickCancelButton();
         int coins = AG.MyCoin;
         Assert.True(AG.IsClearMission(MISSION_TYPE.UPGRADE_CAR_SPEED));
@@ -478,7 +478,7 @@ public class Garage2Tests : GameTest
         Assert.False(guide.objectNextBtn.activeSelf);
         Assert.True(guide.trArrowSprite.gameObject.activeSelf);
 
-        Click(GarageScene.Get<ChagoStatsUpgradeOpen>("SPEEDOpen"));
+        Click(GarageScene.Get<ChagoStatsUpgradeOpenLogic>("SPEEDOpen"));
         Assert.True(CML.IsOpenPopup(POPUP_TYPE.UPGRADE_CAR_PERFORMANCE));
         Assert.Equal(AppGlobal.GetLocalizeStringByKey("GuideUpgradePerformance5"), guide.labelComment.text);
         for (int step = 6; step <= 9; step++)
@@ -545,8 +545,8 @@ public class Garage2Tests : GameTest
     public void G14_BackKey_ClosesThePopupsTopFirst_ThenAsksThePlatformToExit()
     {
         GarageScene.StartReturning(0);
-        Click(GarageScene.Get<ChagoStatsUpgradeOpen>("SPEEDOpen"));
-        GarageScene.Get<ChagoStatsUpgradeSpeed>().ClickUpgradeButton();   // no coins: the shop opens on top
+        Click(GarageScene.Get<ChagoStatsUpgradeOpenLogic>("SPEEDOpen"));
+        GarageScene.Get<ChagoStatsUpgradeSpeedLogic>().ClickUpgradeButton();   // no coins: the shop opens on top
         Assert.True(Shop.go.activeSelf);
 
         Back();

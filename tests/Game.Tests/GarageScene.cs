@@ -71,7 +71,7 @@ public static class GarageScene
         camera.gameObject.AddComponent<Camera>();
         camera.targetTexture = Add<UITexture>(panel, "CarTexture");
         BuildCarousel(panel);
-        Auto(Add<ChargoCarNameWindowLogic>(panel, "CarName")).objectCarLName = Children(panel.transform.Find("CarName").gameObject, "Name", 6, false);
+        Auto(Add<ChagoCarNameWindowLogic>(panel, "CarName")).objectCarLName = Children(panel.transform.Find("CarName").gameObject, "Name", 6, false);
         Add<UILabel>(panel, "CarLevel").gameObject.AddComponent<CarLevelLabelLogic>();
         Add<UISlider>(panel, "CarExp").gameObject.AddComponent<ChagoCarExpLogic>();
         Auto(Add<ChagoCarGradeLogic>(panel, "CarGrade"));
@@ -118,7 +118,7 @@ public static class GarageScene
         cml.buyCarLevelWindow.scaleAni = ScaleAni(cml.buyCarLevelWindow.popupGo = Node(cml.buyCarLevelWindow.gameObject, "Popup", false));
         Auto(cml.buyCarLevelWindow);
         cml.shopWindow = BuildShop(popups);
-        cml.carLevelUpWindow = Auto(Window<ChagoCarLevelUpLogic>(popups, "CarLevelUpWindow", 80, true));
+        cml.carLevelUpWindow = Auto(Window<ChagoLevelUpLogic>(popups, "CarLevelUpWindow", 80, true));
         cml.missionSuccessWindow = Window<ChagoMissionSuccessWindowLogic>(popups, "MissionSuccessWindow", 90, false);
         cml.missionSuccessWindow.scaleAni = ScaleAni(cml.missionSuccessWindow.popupGo = Node(cml.missionSuccessWindow.gameObject, "Popup", false));
         cml.missionSuccessWindow.spriteRewardImage = Children<UISprite>(cml.missionSuccessWindow.popupGo, "RewardImage", 3);
@@ -191,7 +191,7 @@ public static class GarageScene
         GameObject opens = Node(window, "StatsOpen");
         for (int i = 0; i < 4; i++)
         {
-            ChagoStatsUpgradeOpen open = Button<ChagoStatsUpgradeOpen>(opens, (ChagoMainLogic.CAR_UPGRADE_TYPE)i + "Open");
+            ChagoStatsUpgradeOpenLogic open = Button<ChagoStatsUpgradeOpenLogic>(opens, (ChagoMainLogic.CAR_UPGRADE_TYPE)i + "Open");
             open.upgradeType = (ChagoMainLogic.CAR_UPGRADE_TYPE)i;
             open.upgradeBtn = open.GetComponent<UIButton>();
         }
@@ -233,8 +233,8 @@ public static class GarageScene
         Auto(Add<EnchantBooster>(window, "EnchantBooster"), "objectMax");
         Auto(Add<EnchantKlaxon>(window, "EnchantKlaxon"), "objectMax");
         Auto(Add<EnchantChargeParts>(window, "EnchantChargeParts"), "objectMax");
-        Auto(Add<EnchantMagnetic>(window, "EnchantMagnetic"), "objectMax");
-        Auto(Add<EnchantShield>(window, "EnchantShield"), "objectMax");
+        Auto(Add<EnchantMagneticLogic>(window, "EnchantMagneticLogic"), "objectMax");
+        Auto(Add<EnchantShieldLogic>(window, "EnchantShieldLogic"), "objectMax");
         for (int i = 0; i < window.transform.childCount; i++)
             window.transform.GetChild(i).Find("objectBtn").gameObject.AddComponent<UIButton>();
     }
@@ -264,12 +264,12 @@ public static class GarageScene
         Button<ChagoOptionViewMoreGame>(window, "ViewMoreGame");
     }
 
-    static CarFirstSelectLogic BuildFirstSelect(GameObject popups)
+    static ChagoFirstSelectLogic BuildFirstSelect(GameObject popups)
     {
-        CarFirstSelectLogic w = Auto(Window<CarFirstSelectLogic>(popups, "CarFirstSelectWindow", 10, false), "go");
-        Button<CarFirstSelectCar0Logic>(w.go, "Car0");
-        Button<CarFirstSelectCar1Logic>(w.go, "Car1");
-        Button<CarFirstSelectCar2Logic>(w.go, "Car2");
+        ChagoFirstSelectLogic w = Auto(Window<ChagoFirstSelectLogic>(popups, "CarFirstSelectWindow", 10, false), "go");
+        Button<ChagoFirstSelectCar0Logic>(w.go, "Car0");
+        Button<ChagoFirstSelectCar1Logic>(w.go, "Car1");
+        Button<ChagoFirstSelectCar2Logic>(w.go, "Car2");
         Button<ChagoFirstMandlgoButtonLogic>(w.go, "MandlgoButton");
         return w;
     }
@@ -297,13 +297,13 @@ public static class GarageScene
         return w;
     }
 
-    static ChagoStatsUpgradeWindow BuildUpgradeCarPerformance(GameObject popups)
+    static ChagoStatsUpgradeWindowLogic BuildUpgradeCarPerformance(GameObject popups)
     {
-        ChagoStatsUpgradeWindow w = Window<ChagoStatsUpgradeWindow>(popups, "UpgradeCarPerformanceWindow", 50, true);
-        w.objectSpeedWindow = StatUpgrade<ChagoStatsUpgradeSpeed>(w.go, "SpeedWindow");
-        w.objectBatteryWindow = StatUpgrade<ChagoStatsUpgradeBattery>(w.go, "BatteryWindow");
-        w.objectMotorWindow = StatUpgrade<ChagoStatsUpgradeMotor>(w.go, "MotorWindow");
-        w.objectTireWindow = StatUpgrade<ChagoStatsUpgradeTire>(w.go, "TireWindow");
+        ChagoStatsUpgradeWindowLogic w = Window<ChagoStatsUpgradeWindowLogic>(popups, "UpgradeCarPerformanceWindow", 50, true);
+        w.objectSpeedWindow = StatUpgrade<ChagoStatsUpgradeSpeedLogic>(w.go, "SpeedWindow");
+        w.objectBatteryWindow = StatUpgrade<ChagoStatsUpgradeBatteryLogic>(w.go, "BatteryWindow");
+        w.objectMotorWindow = StatUpgrade<ChagoStatsUpgradeMotorLogic>(w.go, "MotorWindow");
+        w.objectTireWindow = StatUpgrade<ChagoStatsUpgradeTireLogic>(w.go, "TireWindow");
         return w;
     }
 

@@ -46,5 +46,11 @@ public class StartTests : GameTest {
         GameHost.NewGame();
         Assert.Equal(0, AppGlobal.self.MyGem);
         Assert.False(AppGlobal.self.IsPurchasedCar(1));
+
+        // a save that can't be read starts a new game in the garage
+        PlayerPrefs.SetString("key_local_storage_data", "000garbage!");
+        GameHost.Restart();
+        Assert.Equal("scene_chago", Application.loadedLevelName);
+        Assert.Equal(0, AppGlobal.self.MyGem);
     }
 }

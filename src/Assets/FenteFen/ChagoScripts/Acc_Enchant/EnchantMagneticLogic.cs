@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class EnchantMagnetic : MonoBehaviour {
+public class EnchantMagneticLogic : MonoBehaviour {
     public UISlider slider;
     public UILabel label;
     public GameObject objectBtn;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class EnchantShield : MonoBehaviour {
+public class EnchantShieldLogic : MonoBehaviour {
     public UISlider slider;
     public UILabel label;
     public GameObject objectBtn;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class ChagoStatsUpgradeBattery : MonoBehaviour {
+public class ChagoStatsUpgradeBatteryLogic : MonoBehaviour {
     public UISlider slider;
 
     public UILabel labelUpgradePrice;

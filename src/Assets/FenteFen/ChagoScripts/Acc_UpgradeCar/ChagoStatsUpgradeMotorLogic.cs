@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class ChagoStatsUpgradeMotor : MonoBehaviour {
+public class ChagoStatsUpgradeMotorLogic : MonoBehaviour {
     public UISlider slider;
 
     public UILabel labelUpgradePrice;

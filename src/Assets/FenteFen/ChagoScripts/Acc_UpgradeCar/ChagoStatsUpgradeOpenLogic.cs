@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// 성능 업그레이드 창 확인 버튼 담당
 /// </summary>
-public class ChagoStatsUpgradeOpen : MonoBehaviour
+public class ChagoStatsUpgradeOpenLogic : MonoBehaviour
 {
     public ChagoMainLogic.CAR_UPGRADE_TYPE upgradeType;
 

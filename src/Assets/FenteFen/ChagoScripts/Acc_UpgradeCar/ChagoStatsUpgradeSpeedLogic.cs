@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class ChagoStatsUpgradeSpeed : MonoBehaviour {
+public class ChagoStatsUpgradeSpeedLogic : MonoBehaviour {
     public UISlider slider;
 
     public UILabel labelUpgradePrice;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class ChagoStatsUpgradeTire : MonoBehaviour {
+public class ChagoStatsUpgradeTireLogic : MonoBehaviour {
     public UISlider slider;
 
     public UILabel labelUpgradePrice;

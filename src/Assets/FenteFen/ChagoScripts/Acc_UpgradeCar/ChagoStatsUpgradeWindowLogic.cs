@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// 성능업그레이드 창 (구(튜닝샵) 3단계)
 /// </summary>
-public class ChagoStatsUpgradeWindow : MonoBehaviour {
+public class ChagoStatsUpgradeWindowLogic : MonoBehaviour {
     public GameObject go;
     public UIPanel uiPanel;
 

@@ -648,21 +648,22 @@ public class AppGlobal : MonoBehaviour
             return;
         }
 
-        string saveVersion = data.Substring(0, 3);
-        string savedData = data.Substring(3, data.Length - 3);
-
-        _saveDataVersion = int.Parse(saveVersion);
-
-        BinaryFormatter bf = new BinaryFormatter();
-        MemoryStream stream = new MemoryStream(Convert.FromBase64String(savedData));
-
         try
         {
-            SaveData saveData = bf.Deserialize(stream) as SaveData;
+            string saveVersion = data.Substring(0, 3);
+            string savedData = data.Substring(3, data.Length - 3);
+
+            _saveDataVersion = int.Parse(saveVersion);
+
+            BinaryFormatter bf = new BinaryFormatter();
+            MemoryStream stream = new MemoryStream(Convert.FromBase64String(savedData));
+
+            SaveData saveData = (SaveData)bf.Deserialize(stream);
             _saveData = saveData;
         }
         catch (Exception)
         {
+            // unreadable save: the new game that Awake made stays
         }
 
         SetDataFromSaveData();
@@ -2240,6 +2241,7 @@ public class AppGlobal : MonoBehaviour
         }
 
         myCar[carType].grade++;
+        myCar[carType].selGrade = myCar[carType].grade;
         selectModelLast = selectModel;
 
         _saveData.lastmodel = selectModelLast;

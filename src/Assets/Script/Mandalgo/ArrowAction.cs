@@ -18,8 +18,8 @@ public class ArrowAction : MonoBehaviour {
 		_start = new Vector3(a.x, 10, a.z);
 		_end = new Vector3(b.x, 10, b.z);
 
-		_line.SetPosition(0, a);
-		_line.SetPosition(1, b);
+		_line.SetPosition(0, _start);
+		_line.SetPosition(1, _end);
 	}
 
 	void Update()

@@ -218,6 +218,8 @@ namespace UnityEngine
         internal AnimationState(string name) { this.name = name; }
 
         public float speed { get; set; } = 1f;
+        public float time { get; set; }
+        public float length { get; set; }   // the clip's length: the host sets it, since no clip asset is loaded
     }
 
     // Legacy animation: Play marks the clip playing (clips loop; nothing ends them).

@@ -206,6 +206,16 @@ public class Race1JobTests : GameTest {
         while (battery.GaugeValue > ag.GetCurBatteryGauge() * 0.3f) RaceScene.Hit("Trap0");
         EngineHost.RunSeconds(1f);
         Assert.True(warning.activeSelf);
+        // a newer warning above it stays where it is when the older one, or one already hidden, goes off
+        WarnningPanelManagerLogic warnings = WarnningPanelManagerLogic.self;
+        EngineHost.RunSeconds(2f);
+        Assert.True(warnings.ActiveWarnning((int)WarnningPanelManagerLogic.WARNING_INDEX.TIRE_ALERT));
+        EngineHost.RunSeconds(2.5f);
+        GameObject tire = warnings.objectList[(int)WarnningPanelManagerLogic.WARNING_INDEX.TIRE_ALERT];
+        Vector3 tireAt = tire.transform.localPosition;
+        Assert.True(warnings.DeactiveWarnning((int)WarnningPanelManagerLogic.WARNING_INDEX.BATTERY_ALERT));
+        Assert.True(warnings.DeactiveWarnning((int)WarnningPanelManagerLogic.WARNING_INDEX.FUEL_ALERT));
+        Assert.Equal(tireAt, tire.transform.localPosition);
 
         Assert.True(EngineHost.RunUntil(() => Main.GameState == RunMainLogic.GAMESTATE.PREOVER, 60f));
         Assert.Equal(0f, battery.GaugeValue);
@@ -283,7 +293,13 @@ public class Race1JobTests : GameTest {
         Assert.Equal(ag.GetCurBatteryGauge(), Car.batteryGuageWindowLogic.GaugeValue);
         Assert.Equal(ag.GetCurTireGauge(), Car.tireGuageWindowLogic.GaugeValue);
         Assert.Contains(Main.GetPitinReward(1).rewardCount.ToString(), Main.objectPitinRewardBoard.labelRewardCount.text);
+        AnimationState machineIn = Main.pitMachineLogic.GetComponent<Animation>()["pit_Machine_in"];
+        Assert.Equal(-1f, machineIn.speed);
+        Assert.Equal(machineIn.length, machineIn.time);   // the machine leaves: its entry clip plays backwards from its end
         EngineHost.RunSeconds(1f);
         Assert.True(Car.Speed > 10f);
+
+        DalligoTipLogic.self.ShowLabelTip("PitMachineTip");
+        Assert.Equal("PitMachineTip", DalligoTipLogic.self.labelTip.text);
     }
 }

@@ -54,7 +54,7 @@ public class CameraPositionLogic : MonoBehaviour
 			yield return 0;
 		}
 
-		transform.localPosition = Vector3.Lerp(transform.localPosition, originalPosition, Time.deltaTime * 2);
+		transform.localPosition = originalPosition;
 		useBooster = false;
 	}
 	

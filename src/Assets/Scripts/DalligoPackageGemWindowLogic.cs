@@ -84,7 +84,8 @@ public class DalligoPackageGemWindowLogic : MonoBehaviour
     //뒤로가기 키
     public void PushBackKey()
     {
-        ClosePopup();
+        if (isActive)
+            ClosePopup();
     }
 
 }

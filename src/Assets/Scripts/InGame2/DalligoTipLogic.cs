@@ -22,6 +22,7 @@ public class DalligoTipLogic : MonoBehaviour
 
 	IEnumerator TaskShowLabelTip( string tipString )
 	{
+		labelTip.text = tipString;
 		labelTip.alpha = 1.0f;
 		labelTip.enabled = true;
 		yield return new WaitForSeconds(2.0f);

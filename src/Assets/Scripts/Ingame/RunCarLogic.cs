@@ -299,7 +299,7 @@ public class RunCarLogic : MonoBehaviour
         var cartoonShadowMap = Resources.Load("AppGlobal/SugiyamaToonShadow") as Texture;
 
         var objectBody = GameObject.Find("Body");
-        var body_MainTex = objectBody.GetComponent<Renderer>().sharedMaterial.GetTexture("_MainTex");
+        var body_MainTex = objectBody ? objectBody.GetComponent<Renderer>().sharedMaterial.GetTexture("_MainTex") : null;
 
         if (objectBody)
         {
@@ -547,6 +547,7 @@ public class RunCarLogic : MonoBehaviour
                 case "item_signal01a":
                 case "item_signal01c":
                 case "item_signal01d":
+                case "item_signal02a":
                 case "item_signal02b":
                     h.transform.localScale = Vector3.zero;
 
@@ -659,17 +660,17 @@ public class RunCarLogic : MonoBehaviour
 
         if (ActiveShield)
         {
-            SetActiveShield(false);
+            realCarLogic.ActiveShield(false);
         }
         
         if (ActiveMagnetic)
         {
-            SetActiveMagnetic(false);
+            realCarLogic.ActiveMagnetic(false);
         }
 
 		if (ActiveChargeParts)
 		{
-			SetActiveChargeParts(false);
+			realCarLogic.ActiveChargeParts(false);
 		}
         
         SoundLogic.self.Stop(SoundLogic.AUDIOKIND.AUDIORUN);
@@ -746,17 +747,17 @@ public class RunCarLogic : MonoBehaviour
     {
         if (ActiveShield)
         {
-            SetActiveShield(false);
+            realCarLogic.ActiveShield(false);
         }
 
         if (ActiveMagnetic)
         {
-            SetActiveMagnetic(false);
+            realCarLogic.ActiveMagnetic(false);
         }
 
 		if (ActiveChargeParts)
 		{
-			SetActiveChargeParts(false);
+			realCarLogic.ActiveChargeParts(false);
 		}
 
         EventEffect();

@@ -18,6 +18,8 @@ public class DallatraUIButtonPlayAnimation : MonoBehaviour {
 			target = GetComponent<Animation>();
 
 		target[clipNames[index]].speed = speed;
+		if (speed < 0f && target[clipNames[index]].time <= 0f)
+			target[clipNames[index]].time = target[clipNames[index]].length;   // reverse from the end
 		target.Play (clipNames[index]);
 	}
 }

@@ -30,7 +30,7 @@ public class EventResultEffectLogic : MonoBehaviour
 		tweenPosSuccessScore.duration       = 0.5f;
 		tweenPosSuccessScore.from = posScoreSuccessFrom;
 		tweenPosSuccessScore.to   = posScoreSuccessTo;
-		tweenPosReward.tweenFactor = 0.0f;
+		tweenPosSuccessScore.tweenFactor = 0.0f;
 		tweenPosReward.enabled = false;
 		tweenPosReward.animationCurve = closeCurve;
 		tweenPosReward.duration       = 0.5f;
@@ -63,7 +63,7 @@ public class EventResultEffectLogic : MonoBehaviour
 		tweenPosSuccessScore.PlayForward();
 		tweenPosReward.PlayForward();
 
-        yield return new WaitForSeconds(0.2f * Time.timeScale);
+        yield return new WaitForSeconds(0.4f * Time.timeScale);
 
 		tweenPosSuccessScore.enabled = false;
 		tweenPosSuccessScore.transform.localPosition = posScoreSuccessFrom;

@@ -2178,6 +2178,8 @@ public class RunTrackLogic:MonoBehaviour
 		            }
 
 		        
+		            if(tran.childCount > 0)
+		            	Destroy(tran.GetChild(0).gameObject);   // the tile laid when this piece was last used
 		            GameObject special = (GameObject)Instantiate(prefabSpecialTiles[index]);
 
 		            special.name = prefabSpecialTiles[index].name; 

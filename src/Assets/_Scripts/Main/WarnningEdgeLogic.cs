@@ -60,6 +60,8 @@ public class WarnningEdgeLogic : MonoBehaviour {
     /// </summary>
     public void DisableWarnning() {
         enable = false;
+        StopCoroutine( "TaskWarnning" );
+        spriteT.alpha = spriteB.alpha = spriteL.alpha = spriteR.alpha = 0f;
     }
 
     /// <summary>

@@ -78,11 +78,14 @@ public class WarnningPanelManagerLogic : MonoBehaviour {
     public bool DeactiveWarnning( int index ) {
         if( processActive )
             return false;
+        if( !objectList[index].activeSelf )
+            return true;
     
         objectList[index].SetActive( false );
     
+        // only the older panels below the removed one move up into its slot
         for( int i = 0; i < objectList.Length; i++ ) {
-            if( i != index && objectList[i].activeSelf ) {
+            if( i != index && objectList[i].activeSelf && objectList[i].transform.localPosition.y < objectList[index].transform.localPosition.y ) {
                 Vector3 pos = objectList[i].transform.localPosition;
                 pos.y += 60f;
                 objectList[i].transform.localPosition = pos;

@@ -10,10 +10,10 @@ public class HudBTMLogic4 : MonoBehaviour {
 
     public void Add (int index) {
         this.index = index;
-        StartCoroutine ("TaskHudBTMLogic4Add");
+        StartCoroutine ("TaskHudBTMLogic4Add", index);
     }
 
-    IEnumerator TaskHudBTMLogic4Add() {
+    IEnumerator TaskHudBTMLogic4Add(int index) {
         Vector3 position  = GetComponent <DallatraUIFollowTarget>().GetPosition (objectStarter.transform.position);
         hudObject [index].transform.localScale = Vector3.one;
         hudObject [index].transform.position = position;

@@ -637,6 +637,7 @@ public class RunMainLogic : MonoBehaviour
 
         if (AppGlobal.self.IsPlayTutorial())
         {
+            gameState = GAMESTATE.PITIN;
             TutorialPitin2();
         }
         else

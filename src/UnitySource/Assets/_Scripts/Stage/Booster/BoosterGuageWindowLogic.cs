@@ -141,6 +141,7 @@ public class BoosterGuageWindowLogic : MonoBehaviour
 	}
 	
 	public void GameOver() {
+		StopCoroutine("TaskGuageResetAnimation");
 		StartCoroutine("TaskGuageResetAnimation");
 	}
 }

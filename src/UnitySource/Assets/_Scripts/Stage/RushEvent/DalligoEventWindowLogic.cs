@@ -54,9 +54,9 @@ public class DalligoEventWindowLogic : MonoBehaviour
 	void Update() {
 		//점수 애니메이션
 		if (eventScore != animationScore) {
-			animationScore = (int)Mathf.Lerp(animationScore, eventScore, Time.deltaTime * 3f);
+			animationScore = eventScore - (int)Mathf.Lerp(eventScore - animationScore, 0f, Time.deltaTime * 3f);   // the gap, cut toward zero, always shrinks
 			objectScore.GetComponent<UILabel>().text = animationScore.ToString();
-			objectScore.transform.localScale = Vector3.Lerp(objectScore.transform.localScale, Vector3.one, Time.unscaledTime * 3f);
+			objectScore.transform.localScale = Vector3.Lerp(objectScore.transform.localScale, Vector3.one, Time.unscaledDeltaTime * 3f);
 		}
 
 		if (RunMainLogic.self.GameState != RunMainLogic.GAMESTATE.EVENT)

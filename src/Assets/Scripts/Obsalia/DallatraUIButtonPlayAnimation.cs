@@ -17,9 +17,10 @@ public class DallatraUIButtonPlayAnimation : MonoBehaviour {
 		if (target == null)
 			target = GetComponent<Animation>();
 
-		target[clipNames[index]].speed = speed;
-		if (speed < 0f && target[clipNames[index]].time <= 0f)
-			target[clipNames[index]].time = target[clipNames[index]].length;   // reverse from the end
+		AnimationState state = target[clipNames[index]];
+		state.speed = speed;
+		if (speed < 0f && state.time <= 0f)
+			state.time = state.length;   // reverse from the end
 		target.Play (clipNames[index]);
 	}
 }

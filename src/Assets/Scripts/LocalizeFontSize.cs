@@ -1,8 +1,8 @@
 using UnityEngine;
 
-[AddComponentMenu("DALLATRA/DallatraLocalize")]
+[AddComponentMenu("LocalizeFontSize")]
 
-public class DallatraLocalize : MonoBehaviour 
+public class LocalizeFontSize : MonoBehaviour 
 {
 	public int fontSizeKorean;
 	public int fontSizeEnglish;

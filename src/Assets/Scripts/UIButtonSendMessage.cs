@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class DallatraUIButton : MonoBehaviour {
+public class UIButtonSendMessage : MonoBehaviour {
 	public GameObject eventReceiver;
 	public string functionName;
 	void Start () {

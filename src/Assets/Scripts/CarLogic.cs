@@ -545,12 +545,12 @@ public class CarLogic : MonoBehaviour
 	
 		//	page in
 		float dwell = 0.1f;
-		float oldtime = ObleNix.Util.time();
+		float oldtime = Util.time();
 
 		while(true) 
 		{
-			float diff = ObleNix.Util.time() - oldtime;
-			float rate = ObleNix.Util.getCos(Mathf.Clamp(diff / dwell, 0, 1));
+			float diff = Util.time() - oldtime;
+			float rate = Util.getCos(Mathf.Clamp(diff / dwell, 0, 1));
 			
 			intensity = Mathf.Lerp(intensity, 2f, rate);
 			mainLight.intensity = intensity;
@@ -562,12 +562,12 @@ public class CarLogic : MonoBehaviour
 
 		//	page out	//
 		dwell = 0.1f;
-		oldtime = ObleNix.Util.time();
+		oldtime = Util.time();
 
 		while(true) 
 		{
-			float diff = ObleNix.Util.time() - oldtime;
-			float rate = ObleNix.Util.getCos(Mathf.Clamp(diff / dwell, 0, 1));
+			float diff = Util.time() - oldtime;
+			float rate = Util.getCos(Mathf.Clamp(diff / dwell, 0, 1));
 			
 			intensity = Mathf.Lerp(intensity, oriIntensity, rate);
 			mainLight.intensity = intensity;

@@ -60,11 +60,11 @@ public class MandlgoResultPanelLogic : MonoBehaviour {
 	IEnumerator TaskChangeLight()
 	{
 		float dwell = 0.25f;
-		float oldtime = ObleNix.Util.time();
+		float oldtime = Util.time();
 		while(true)
 		{
-			float diff = ObleNix.Util.time() - oldtime;
-			float rate = ObleNix.Util.getCos(Mathf.Clamp(diff/dwell, 0, 1));
+			float diff = Util.time() - oldtime;
+			float rate = Util.getCos(Mathf.Clamp(diff/dwell, 0, 1));
 			bgLight.intensity = Mathf.Lerp(bgLight.intensity, 0.1f, rate);
 			if(diff > dwell)
 				break;
@@ -72,11 +72,11 @@ public class MandlgoResultPanelLogic : MonoBehaviour {
 		}
 		yield return new WaitForSeconds(1.75f);
 		dwell = 0.25f;
-		oldtime = ObleNix.Util.time();
+		oldtime = Util.time();
 		while(true)
 		{
-			float diff = ObleNix.Util.time() - oldtime;
-			float rate = ObleNix.Util.getCos(Mathf.Clamp(diff/dwell, 0, 1));
+			float diff = Util.time() - oldtime;
+			float rate = Util.getCos(Mathf.Clamp(diff/dwell, 0, 1));
 			bgLight.intensity = Mathf.Lerp(bgLight.intensity, 0.6f, rate);
 
 			if(diff > dwell)

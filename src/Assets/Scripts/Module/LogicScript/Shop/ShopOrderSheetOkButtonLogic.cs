@@ -44,7 +44,7 @@ public class ShopOrderSheetOkButtonLogic : MonoBehaviour {
         string strPhone = objectPhone.GetComponent<UILabel>().text;
         string strAddress = objectAddress.GetComponent<UILabel>().text;
 
-        ObveniaHash.GoodsOrder(AppGlobal.self.sku.ToString(), AppGlobal.self.orderId, AppGlobal.self.payLoad, strName, strAddress, strPhone);
+        GoodsOrderSender.GoodsOrder(AppGlobal.self.sku.ToString(), AppGlobal.self.orderId, AppGlobal.self.payLoad, strName, strAddress, strPhone);
 
         ChagoMainLogic.self.SetActiveWaitObject(true);
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class DallatraBillboard : MonoBehaviour {
+public class Billboard : MonoBehaviour {
 
 	void Update () {
 		transform.LookAt( Camera.main.transform );

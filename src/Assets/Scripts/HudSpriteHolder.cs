@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class DallatraHudSprite : MonoBehaviour {
+public class HudSpriteHolder : MonoBehaviour {
 	public GameObject prefabAlert;
 	private HUDSprite alertSprite;
 	public HUDSprite HudSpriteAlert {

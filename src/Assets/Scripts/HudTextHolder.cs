@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class DallatraHudText : MonoBehaviour {
+public class HudTextHolder : MonoBehaviour {
 	public GameObject prefab;
 	private HUDTextOne mText;
 	

@@ -47,7 +47,7 @@ public static class MandlgoScene {
         ResultPanel.objectMenuHomeButton = ResultHome;
         GameObject window = ResultPanel.objectResultWindow = Hidden("ResultWindow");
         window.AddComponent<Animation>();
-        window.AddComponent<DallatraUIButtonPlayAnimation>().clipNames = new[] { "ResultWindowOpen" };
+        window.AddComponent<UIButtonPlayAnimation>().clipNames = new[] { "ResultWindowOpen" };
         Child(window, "Close").AddComponent<MandlgoResultClose>().resultWindow = window;
         GameObject ballon = ResultPanel.objectBallon = Hidden("Ballon");
         MandlgoResultBallonLogic stats = ballon.AddComponent<MandlgoResultBallonLogic>();

@@ -395,7 +395,7 @@ public static class RaceScene
         GameObject machine = At(gameCamera.gameObject, "PitMachine", 0f, 0f, 3f);
         machine.SetActive(false);
         machine.AddComponent<Animation>()["pit_Machine_in"].length = 1f;
-        machine.AddComponent<DallatraUIButtonPlayAnimation>().clipNames = new string[] { "pit_Machine_in" };
+        machine.AddComponent<UIButtonPlayAnimation>().clipNames = new string[] { "pit_Machine_in" };
         PitMachineLogic pit = main.pitMachineLogic = machine.AddComponent<PitMachineLogic>();
         pit.steeringWindow = steering;
         pit.prefabRulletEffect = Prefab("Effect/Effect");

@@ -75,7 +75,7 @@ public class PitMachineLogic : MonoBehaviour
             slotList[a].transform.localRotation = Quaternion.identity;
         }
 
-        GetComponent<DallatraUIButtonPlayAnimation>().PlayForward(0);
+        GetComponent<UIButtonPlayAnimation>().PlayForward(0);
         yield return new WaitForSeconds(0.6f);
         DalligoTipLogic.self.ShowPitMachineTipButton();
         objectBody.GetComponent<Animation>().Play("pit_Machine_start");
@@ -295,7 +295,7 @@ public class PitMachineLogic : MonoBehaviour
         objectBody.GetComponent<Animation>().Play("pit_Machine_back");
         SoundLogic.self.Play(SoundLogic.AUDIOKIND.AUDIOFX, 9);
         yield return new WaitForSeconds(1.1f);
-        GetComponent<DallatraUIButtonPlayAnimation>().PlayReverse(0);
+        GetComponent<UIButtonPlayAnimation>().PlayReverse(0);
         yield return new WaitForSeconds(1.0f);
     }
 

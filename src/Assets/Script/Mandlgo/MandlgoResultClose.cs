@@ -14,6 +14,6 @@ public class MandlgoResultClose : MonoBehaviour {
 
 	void OnClick()
 	{
-		resultWindow.GetComponent<DallatraUIButtonPlayAnimation>().PlayReverse(0);
+		resultWindow.GetComponent<UIButtonPlayAnimation>().PlayReverse(0);
 	}
 }

@@ -48,7 +48,7 @@ public class MandlgoResultPanelLogic : MonoBehaviour {
 		yield return new WaitForSeconds(0.5f);
 
 		objectResultWindow.SetActive(true);
-		objectResultWindow.GetComponent<DallatraUIButtonPlayAnimation>().PlayForward(0);
+		objectResultWindow.GetComponent<UIButtonPlayAnimation>().PlayForward(0);
 		objectBallon.SetActive(true);
 		objectBallon.GetComponent<MandlgoResultBallonLogic>().SetBallonValue(AppGlobal.self.SelectModel);
 		objectBestScoreWindow.SetActive(true);

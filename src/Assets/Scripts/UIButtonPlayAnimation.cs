@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // 인덱스로 고른 애니메이션 클립을 정방향 / 역방향으로 재생
-public class DallatraUIButtonPlayAnimation : MonoBehaviour {
+public class UIButtonPlayAnimation : MonoBehaviour {
 	public Animation target;
 	public string[] clipNames;
 

@@ -341,7 +341,7 @@ public static class RaceScene
 
     static void Follow(GameObject go, Camera gameCamera, Camera uiCamera)
     {
-        DallatraUIFollowTarget f = go.AddComponent<DallatraUIFollowTarget>();
+        HudFollowTarget f = go.AddComponent<HudFollowTarget>();
         f.gameCamera = gameCamera;
         f.uiCamera = uiCamera;
     }
@@ -477,8 +477,8 @@ public static class RaceScene
         steer.boosterBtn = booster;
         steer.oriParent = hud;
         steer.tutorialPanel = panel;
-        DallatraUIFollowTarget follow = car.hudScoreLogic.GetComponent<DallatraUIFollowTarget>();
-        steer.hudfollowTarget = steer.gameObject.AddComponent<DallatraUIFollowTarget>();
+        HudFollowTarget follow = car.hudScoreLogic.GetComponent<HudFollowTarget>();
+        steer.hudfollowTarget = steer.gameObject.AddComponent<HudFollowTarget>();
         steer.hudfollowTarget.gameCamera = follow.gameCamera;
         steer.hudfollowTarget.uiCamera = follow.uiCamera;
         steer.hudfollowTarget.target = car.transform;

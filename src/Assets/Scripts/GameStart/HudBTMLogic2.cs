@@ -10,7 +10,7 @@ public class HudBTMLogic2 : MonoBehaviour {
     }
 
     IEnumerator TaskAdd (Transform target) {
-        Vector3 position  = GetComponent <DallatraUIFollowTarget>().GetPosition (target.position);
+        Vector3 position  = GetComponent <HudFollowTarget>().GetPosition (target.position);
         hudObject.transform.position = position;
         hudObject.transform.localScale = new Vector3 (0.3f, 0.3f, 1.0f);
 

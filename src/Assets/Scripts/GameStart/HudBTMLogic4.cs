@@ -14,7 +14,7 @@ public class HudBTMLogic4 : MonoBehaviour {
     }
 
     IEnumerator TaskHudBTMLogic4Add(int index) {
-        Vector3 position  = GetComponent <DallatraUIFollowTarget>().GetPosition (objectStarter.transform.position);
+        Vector3 position  = GetComponent <HudFollowTarget>().GetPosition (objectStarter.transform.position);
         hudObject [index].transform.localScale = Vector3.one;
         hudObject [index].transform.position = position;
 

@@ -6,7 +6,7 @@ public class DalligoTutorialStreeringButton : MonoBehaviour
 	public Transform trSteeringBtn;
 	public Transform trUIObject;
 	public Transform trHudSprite;
-	public DallatraUIFollowTarget hudfollowTarget;
+	public HudFollowTarget hudfollowTarget;
 	public BoosterButtonLogic	boosterBtn;
 	public TweenScale tweenSacleSteeringBtn;
 	public Transform	oriParent;

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // 월드 위치를 UI 위치로 바꾼다 (게임 카메라의 화면 비율 위치 -> UI 카메라의 월드 위치)
-public class DallatraUIFollowTarget : MonoBehaviour {
+public class HudFollowTarget : MonoBehaviour {
 	public Transform target;
 	public Camera gameCamera;
 	public Camera uiCamera;

@@ -221,7 +221,7 @@ public static class RaceScene
 
         car.cameraPosition = At(car.gameObject, "CameraPositionParent", 0f, 0f, 0f);
         car.cameraPosition.AddComponent<ShakeCamera>();
-        DallatraSmothFollow follow = At(car.cameraPosition, "CameraPosition", 0f, 3f, -3.7f).AddComponent<DallatraSmothFollow>();
+        SmoothFollow follow = At(car.cameraPosition, "CameraPosition", 0f, 3f, -3.7f).AddComponent<SmoothFollow>();
         follow.target = car.cameraTargetLogic.transform;
         GameObject cam = At(follow.gameObject, "Main Camera", 0f, 0f, 0f);
         cam.tag = "MainCamera";

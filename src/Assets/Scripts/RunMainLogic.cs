@@ -85,7 +85,7 @@ public class RunMainLogic : MonoBehaviour
     public bool isTutorial;
     private bool isPlayTrapTutorial;
 
-    private DallatraSmothFollow dallatraSmothFollowCamera;
+    private SmoothFollow smoothFollowCamera;
 
     public float energyConsumeBonus;
 
@@ -206,7 +206,7 @@ public class RunMainLogic : MonoBehaviour
         AppGlobal.self.resultPitinReward.Clear();
         AppGlobal.self.eventTouchCount = 0;  // 이벤트를 무시하고 지나치지 않게 하기 위한 부분.
 
-        dallatraSmothFollowCamera = Camera.main.transform.parent.GetComponent<DallatraSmothFollow>();
+        smoothFollowCamera = Camera.main.transform.parent.GetComponent<SmoothFollow>();
 
 
     }
@@ -547,7 +547,7 @@ public class RunMainLogic : MonoBehaviour
     }
     IEnumerator TaskEventEnd()
     {
-        dallatraSmothFollowCamera.StartEventOut();
+        smoothFollowCamera.StartEventOut();
 
         DalligoEventWindowLogic.self.objectScoreSuccess.Hide();
         energyConsumeBonus = 1.0f;
@@ -561,7 +561,7 @@ public class RunMainLogic : MonoBehaviour
         // 게임속도 정상으로 .
         AppGlobal.self.SetTimeScale(1.0f);
 
-        dallatraSmothFollowCamera.StartEventOutEnd();
+        smoothFollowCamera.StartEventOutEnd();
     }
 
     public void EventOut()
@@ -948,25 +948,25 @@ public class RunMainLogic : MonoBehaviour
     public void StartDriftBooster()
     {
         driftBoost = true;
-        dallatraSmothFollowCamera.UseBooster = true;
+        smoothFollowCamera.UseBooster = true;
     }
 
     public void StopDriftBooster()
     {
         driftBoost = false;
-        dallatraSmothFollowCamera.UseBooster = false;
+        smoothFollowCamera.UseBooster = false;
     }
 
     public void StartPitinBooster()
     {
         pitinBoost = true;
-        dallatraSmothFollowCamera.UseBooster = true;
+        smoothFollowCamera.UseBooster = true;
     }
 
     public void StopPitinBooster()
     {
         pitinBoost = false;
-        dallatraSmothFollowCamera.UseBooster = false;
+        smoothFollowCamera.UseBooster = false;
     }
 
     public void UseBooster()

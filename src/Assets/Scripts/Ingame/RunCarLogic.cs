@@ -32,7 +32,7 @@ public class RunCarLogic : MonoBehaviour
     public ScoreWindowLogic scoreWindowLogic;
 
     public CameraTargetLogic cameraTargetLogic;
-    DallatraSmothFollow dallatraSmothFollowCamera;
+    SmoothFollow smoothFollowCamera;
     CameraEffectLogic cameraEffect;
 
     public HudBTMLogic hudBoosterLogic;
@@ -205,7 +205,7 @@ public class RunCarLogic : MonoBehaviour
 
 		SetSkillInfo();
 
-        dallatraSmothFollowCamera = Camera.main.transform.parent.GetComponent<DallatraSmothFollow>();
+        smoothFollowCamera = Camera.main.transform.parent.GetComponent<SmoothFollow>();
         cameraEffect = Camera.main.GetComponent<CameraEffectLogic>();
     }
 
@@ -364,14 +364,14 @@ public class RunCarLogic : MonoBehaviour
     {
         realCarLogic.ActiveBooster(true);
         cameraEffect.ActiveWind(true);
-        dallatraSmothFollowCamera.UseBooster = true;
+        smoothFollowCamera.UseBooster = true;
     }
 
     public void StopBooster()
     {
         realCarLogic.ActiveBooster(false);
         cameraEffect.ActiveWind(false);
-        dallatraSmothFollowCamera.UseBooster = false;
+        smoothFollowCamera.UseBooster = false;
     }
 
     public void UseKlaxon()
@@ -643,7 +643,7 @@ public class RunCarLogic : MonoBehaviour
         objectLightForLens.SetActive(false);
         objectSnowEffect.SetActive(false);
 
-        dallatraSmothFollowCamera.cameraState = DallatraSmothFollow.CAMERA_STATUS.STATE_PITINREADY;
+        smoothFollowCamera.cameraState = SmoothFollow.CAMERA_STATUS.STATE_PITINREADY;
     }
 
     public void SetStatusPitin()
@@ -679,7 +679,7 @@ public class RunCarLogic : MonoBehaviour
 
     public void SetStatusRecoveryOnPitin()
     {
-        dallatraSmothFollowCamera.StartPitin();
+        smoothFollowCamera.StartPitin();
         realCarLogic.Pitin();
     }
 
@@ -718,7 +718,7 @@ public class RunCarLogic : MonoBehaviour
 
         running = true;
 
-        dallatraSmothFollowCamera.StartPitout();
+        smoothFollowCamera.StartPitout();
         
         SoundLogic.self.Play(SoundLogic.AUDIOKIND.AUDIORUN, 0);
         
@@ -740,7 +740,7 @@ public class RunCarLogic : MonoBehaviour
 
         cameraEffect.ActiveStars(false);
 
-        dallatraSmothFollowCamera.StartPitoutEnd();
+        smoothFollowCamera.StartPitoutEnd();
     }
 
     public void SetStatusEventIn()

@@ -11,7 +11,7 @@ public class RunBotLogic : MonoBehaviour {
 	public Transform controller;
 	public GameObject realCar;
 	
-	private DallatraSmothFollow dallatraSmothFollowCamera;
+	private SmoothFollow smoothFollowCamera;
 	private CameraEffectLogic cameraEffect;
 	
 	//current speed
@@ -53,7 +53,7 @@ public class RunBotLogic : MonoBehaviour {
 	
 	void Awake(){
 		self = this;
-		dallatraSmothFollowCamera = Camera.main.transform.parent.GetComponent<DallatraSmothFollow>();
+		smoothFollowCamera = Camera.main.transform.parent.GetComponent<SmoothFollow>();
 		cameraEffect = Camera.main.GetComponent<CameraEffectLogic>();
 	}
 	
@@ -147,13 +147,13 @@ public class RunBotLogic : MonoBehaviour {
 	public void UseBooster(){
         realCar.GetComponent<CarLogic>().ActiveBooster(true);
         cameraEffect.ActiveWind(true);
-		dallatraSmothFollowCamera.UseBooster = true;
+		smoothFollowCamera.UseBooster = true;
 	}	
 	
 	public void StopBooster(){
         realCar.GetComponent<CarLogic>().ActiveBooster(false);
         cameraEffect.ActiveWind(false);
-		dallatraSmothFollowCamera.UseBooster = false;
+		smoothFollowCamera.UseBooster = false;
 	}	
 	
 	public void DetachBooster(){

@@ -1,9 +1,9 @@
 using UnityEngine;
 using System.Collections;
 
-[AddComponentMenu("DALLATRA/Camera-Control/DallatraSmothFollow")]
+[AddComponentMenu("Camera-Control/SmoothFollow")]
 
-public class DallatraSmothFollow : MonoBehaviour {
+public class SmoothFollow : MonoBehaviour {
 	public enum CAMERA_STATUS {
 		STATE_NORMAL,
 		STATE_B,

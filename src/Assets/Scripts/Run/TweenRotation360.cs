@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [AddComponentMenu("NGUI/Tween/360 Rotation")]
-public class DallatraTweenRotation : TweenRotation {
+public class TweenRotation360 : TweenRotation {
 	protected override void OnUpdate (float factor, bool isFinished) {
 		cachedTransform.localRotation = Quaternion.Euler( Vector3.Slerp (from, to, factor));
 	}

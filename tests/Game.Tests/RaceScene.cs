@@ -4,7 +4,7 @@ using static GarageScene;
 
 // Plays the scene files of scene_dalligo and scene_dalligo_maximum: builds the race's object graph, each component with
 // the inspector fields its code reads. Built under an inactive root and switched on at the end, so every Awake finds its
-// fields wired (as Unity loads a scene). The camera rig rides on the car root (RunCarLogic + DallatraMove); the pit
+// fields wired (as Unity loads a scene). The camera rig rides on the car root (RunCarLogic + PathMove); the pit
 // machine sits in front of the main camera, so a touch at the screen centre reaches its button "Object001" (layer 12).
 // Prefab fields take the placeholders under Resources/Dalligo (Effect, Item, Track); the car prefabs' CarLogic fields and
 // the traps' dust are the prefabs' own inspector fields, set here on the loaded templates.
@@ -204,12 +204,12 @@ public static class RaceScene
         Root.SetActive(true);
     }
 
-    // The car root follows the track path (DallatraMove); lanes are its pivots, the controller carries the real car,
+    // The car root follows the track path (PathMove); lanes are its pivots, the controller carries the real car,
     // the forward ray and the magnet point; the camera rig rides behind it.
     static RunCarLogic BuildCar(GameObject root)
     {
         RunCarLogic car = Add<RunCarLogic>(root, "DalligoCar");
-        car.gameObject.AddComponent<DallatraMove>();
+        car.gameObject.AddComponent<PathMove>();
         car.pivotL = At(car.gameObject, "PivotL", -0.9f, 0f, 0f).transform;
         car.pivotC = At(car.gameObject, "PivotC", 0f, 0f, 0f).transform;
         car.pivotR = At(car.gameObject, "PivotR", 0.9f, 0f, 0f).transform;

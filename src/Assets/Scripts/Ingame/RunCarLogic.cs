@@ -38,7 +38,7 @@ public class RunCarLogic : MonoBehaviour
     public HudBTMLogic hudBoosterLogic;
     public HudBTMLogic2 hudScoreLogic;
 
-    private DallatraMove dallatraMove;
+    private PathMove pathMove;
 
     public Transform pivotL;
     public Transform pivotR;
@@ -70,7 +70,7 @@ public class RunCarLogic : MonoBehaviour
         set
         {
             speed = value;
-            dallatraMove.ChangeSpeedByOut(speed);
+            pathMove.ChangeSpeedByOut(speed);
         }
 
         get { return speed; }
@@ -224,7 +224,7 @@ public class RunCarLogic : MonoBehaviour
             SpeedMax = AppGlobal.self.GetCurSpeedGauge() + EnhancedSpeedValue;
         }
 
-        dallatraMove = GetComponent<DallatraMove>();
+        pathMove = GetComponent<PathMove>();
 
 		objectLightForLens = GameObject.Find("Lens Light");
 		objectSnowEffect = GameObject.Find("Snowfall");
@@ -250,7 +250,7 @@ public class RunCarLogic : MonoBehaviour
 
         SetMeterial();
 
-        dallatraMove = GetComponent<DallatraMove>();
+        pathMove = GetComponent<PathMove>();
 
         if (RunMainLogic.self.RushMode == RunMainLogic.RUSH_MODE.MAXIMUM)
         {
@@ -356,8 +356,8 @@ public class RunCarLogic : MonoBehaviour
 
     public void SetPath(DallatraPathManager nextPath, bool moveToPath = true)
     {
-        dallatraMove.moveToPath = moveToPath;
-        dallatraMove.SetPath(nextPath);
+        pathMove.moveToPath = moveToPath;
+        pathMove.SetPath(nextPath);
     }
 
     public void UseBooster()
@@ -576,12 +576,12 @@ public class RunCarLogic : MonoBehaviour
 
         ApplyItemStartBooster();
 
-		if (dallatraMove == null)
+		if (pathMove == null)
 		{
-			dallatraMove = GetComponent<DallatraMove>();
+			pathMove = GetComponent<PathMove>();
 		}
 
-        dallatraMove.GameStart();
+        pathMove.GameStart();
 
         realCarLogic.CarStart();
         
@@ -830,7 +830,7 @@ public class RunCarLogic : MonoBehaviour
             realCarLogic.ActiveWind(false);
         }
 
-        if (dallatraMove.currentPoint >= dallatraMove.maxPoint - 2)
+        if (pathMove.currentPoint >= pathMove.maxPoint - 2)
         {
             RunTrackLogic.self.ProcessTrackPassedByTrigger();
         }

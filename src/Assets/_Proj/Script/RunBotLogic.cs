@@ -4,7 +4,7 @@ using System.Collections;
 public class RunBotLogic : MonoBehaviour {
 	public static RunBotLogic self;
 	
-	private DallatraMove dallatraMove;
+	private PathMove pathMove;
 	public Transform pivotL;
 	public Transform pivotR;
 	public Transform pivotC;
@@ -20,7 +20,7 @@ public class RunBotLogic : MonoBehaviour {
 		get { return speed; }
 		set{
 			speed = value;
-			dallatraMove.ChangeSpeedByOut(speed);
+			pathMove.ChangeSpeedByOut(speed);
 		}
 	}
 
@@ -59,7 +59,7 @@ public class RunBotLogic : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		dallatraMove = GetComponent<DallatraMove>();
+		pathMove = GetComponent<PathMove>();
 	}
 	
 	public void SetCar(int index, int grade){
@@ -69,14 +69,14 @@ public class RunBotLogic : MonoBehaviour {
 		
 		realCar.transform.parent = this.controller;
 		
-		dallatraMove = GetComponent<DallatraMove>();
+		pathMove = GetComponent<PathMove>();
 		
 		SpeedMax = AppGlobal.self.GetCarSpeedGauge (index, 0) + AppGlobal.self.GetCarLookSpeedGauge (index, grade);
 	}
 
 	public void GameStart(){
 		running = true;
-		dallatraMove.GameStart();
+		pathMove.GameStart();
 		realCar.GetComponent<CarLogic>().CarStart();
 		
 		StartCoroutine("TaskPostStartEffectCall");
@@ -122,7 +122,7 @@ public class RunBotLogic : MonoBehaviour {
 	        realCar.GetComponent<CarLogic>().ActiveWind(false);
 		}
 		
-		if(dallatraMove.currentPoint >= (dallatraMove.maxPoint-2)){
+		if(pathMove.currentPoint >= (pathMove.maxPoint-2)){
 			RunTrackLogic.self.ProcessTrackPassedByTrigger();
 		}
 
@@ -166,8 +166,8 @@ public class RunBotLogic : MonoBehaviour {
 	}
 	
 	public void SetPath(DallatraPathManager nextPath, bool moveToPath = true){
-		dallatraMove.moveToPath = moveToPath;
-		dallatraMove.SetPath(nextPath);
+		pathMove.moveToPath = moveToPath;
+		pathMove.SetPath(nextPath);
 	}
 	
 	public void ChangeTrack(int dir, bool force = false){

@@ -2,7 +2,7 @@ using UnityEngine;
 
 // 웨이포인트 경로를 따라 움직이는 이동 컴포넌트 : RunCarLogic 이 정해 주는 속도(ChangeSpeedByOut)로 경로의 웨이포인트를 차례로 지나간다.
 // currentPoint 는 향하고 있는 웨이포인트, maxPoint 는 경로의 웨이포인트 수. 경로가 없으면 (처음) 둘 다 0 이다.
-public class DallatraMove : MonoBehaviour {
+public class PathMove : MonoBehaviour {
 	public int currentPoint = 0;
 	public int maxPoint = 0;
 	public bool moveToPath = true;		// true : 지금 자리에서 새 경로의 첫 웨이포인트로 달려간다, false : 첫 웨이포인트로 바로 옮겨 간다

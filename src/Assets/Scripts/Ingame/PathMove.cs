@@ -7,11 +7,11 @@ public class PathMove : MonoBehaviour {
 	public int maxPoint = 0;
 	public bool moveToPath = true;		// true : 지금 자리에서 새 경로의 첫 웨이포인트로 달려간다, false : 첫 웨이포인트로 바로 옮겨 간다
 
-	private DallatraPathManager path;
+	private PathManager path;
 	private float speed;
 	private bool running;
 
-	public void SetPath (DallatraPathManager path) {
+	public void SetPath (PathManager path) {
 		this.path = path;
 		currentPoint = 0;
 		maxPoint = path.Count;

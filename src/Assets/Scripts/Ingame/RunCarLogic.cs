@@ -354,7 +354,7 @@ public class RunCarLogic : MonoBehaviour
         }
     }
 
-    public void SetPath(DallatraPathManager nextPath, bool moveToPath = true)
+    public void SetPath(PathManager nextPath, bool moveToPath = true)
     {
         pathMove.moveToPath = moveToPath;
         pathMove.SetPath(nextPath);

@@ -2512,7 +2512,7 @@ public class RunTrackLogic:MonoBehaviour
         public string pathName;
         public string realPathName;
         
-        public DallatraPathManager pathManager;
+        public PathManager pathManager;
 		
 		public Track(string trackName)
 		{
@@ -2532,7 +2532,7 @@ public class RunTrackLogic:MonoBehaviour
             
             realPathName = g2.name;
             
-            pathManager = g2.GetComponent<DallatraPathManager>();
+            pathManager = g2.GetComponent<PathManager>();
     
 
             RunTrackLogic.cloneIndex++;

@@ -165,7 +165,7 @@ public class RunBotLogic : MonoBehaviour {
 		realCar.GetComponent<CarLogic>().AtachBooster(true);
 	}
 	
-	public void SetPath(DallatraPathManager nextPath, bool moveToPath = true){
+	public void SetPath(PathManager nextPath, bool moveToPath = true){
 		pathMove.moveToPath = moveToPath;
 		pathMove.SetPath(nextPath);
 	}

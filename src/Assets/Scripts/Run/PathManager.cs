@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // 트랙 웨이포인트 경로 (Dalligo/Waypoint 프리팹의 컴포넌트) : 자식들이 차례대로 웨이포인트다.
-public class DallatraPathManager : MonoBehaviour {
+public class PathManager : MonoBehaviour {
 	// 웨이포인트 수
 	public int Count {
 		get { return transform.childCount; }

@@ -6,7 +6,7 @@ public class ChagoCarRootLogic : MonoBehaviour
 	#region Variable
 	public Texture textureSugiShadow;
 	public Shader sugiShader;
-	public Shader dallatraGrayShader;
+	public Shader grayShader;
 	private readonly string carName = "objectCar";
 	#endregion
 	
@@ -82,7 +82,7 @@ public class ChagoCarRootLogic : MonoBehaviour
 			Texture sugiTexture = mainBody.GetComponent<Renderer>().material.GetTexture("_MainTex");
 			if (mainBody)
 			{
-				mainBody.GetComponent<Renderer>().material.shader = dallatraGrayShader;
+				mainBody.GetComponent<Renderer>().material.shader = grayShader;
 				mainBody.GetComponent<Renderer>().material.SetTexture("_MainTex", sugiTexture);
 				
 			}
@@ -90,7 +90,7 @@ public class ChagoCarRootLogic : MonoBehaviour
 			GameObject accBody = GameObject.Find("acc");
 			if (accBody)
 			{
-				accBody.GetComponent<Renderer>().material.shader = dallatraGrayShader;
+				accBody.GetComponent<Renderer>().material.shader = grayShader;
 				accBody.GetComponent<Renderer>().material.SetTexture("_MainTex", sugiTexture);
 			}
 			driverGo.transform.localRotation = Quaternion.identity;

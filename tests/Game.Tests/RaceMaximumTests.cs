@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // R13: the maximum mode, entered from the invitation on the normal race's result, driven by frames through RunMainLogic.
-public class Race2MaximumTests : GameTest {
+public class RaceMaximumTests : GameTest {
     // A normal race given up at once, on its result window once Home and Retry are enabled.
     static void NormalRaceResult() {
         GameHost.NewGame(RaceScene.Scenes);

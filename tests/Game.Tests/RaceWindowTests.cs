@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // R8-R12: a race entered from the garage as the game does, driven by frames through RunMainLogic.
-public class Race2JobTests : GameTest {
+public class RaceWindowTests : GameTest {
     static void Race() {
         GameHost.NewGame(RaceScene.Scenes);
         RaceScene.Enter(1);

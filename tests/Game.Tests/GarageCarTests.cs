@@ -5,7 +5,7 @@ using Xunit;
 // The garage's jobs G1-G7 and the real-money purchase S4, each triggered as Unity and NGUI would (SendMessage
 // "OnClick"/"OnSelect", the EventDelegate targets a button's onClick calls, a drag of the carousel, the back key)
 // on the objects GarageScene builds.
-public class Garage1Tests : GameTest
+public class GarageCarTests : GameTest
 {
     static void AssertShopOpenOn(bool gemTab)
     {

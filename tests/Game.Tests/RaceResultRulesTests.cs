@@ -3,7 +3,7 @@ using Xunit;
 
 // R12 and R13 rules: what AG.CalcDalligoResult and AG.CalcDalligoResultMaximum pay out of a finished race (score, coins,
 // exp, level-up, best scores, pit rewards, gem chance).
-public class Race2RulesTests : GameTest {
+public class RaceResultRulesTests : GameTest {
     static PitinRewardInfo Reward(PITIN_REWARD_TYPE type, int count, string item = "NONE") {
         PitinRewardInfo info = new PitinRewardInfo();
         info.rewardType = type;

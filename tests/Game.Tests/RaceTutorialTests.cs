@@ -3,7 +3,7 @@ using Xunit;
 
 // R14: the first race is the tutorial: its tracks' triggers show the 28 tooltips of DalligoTooltipWindowLogic in turn,
 // each stepping AG.MoveNextTutorial; the last one completes the tutorial for good.
-public class Race2TutorialTests : GameTest {
+public class RaceTutorialTests : GameTest {
     static DalligoTooltipWindowLogic Tip { get { return DalligoTooltipWindowLogic.self; } }
 
     // Drives on until that step's tooltip shows (the tutorial step has then moved past it), with that text if given.

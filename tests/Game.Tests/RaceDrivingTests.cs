@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // R1-R7: a race entered from the garage as the game does, driven by frames through RunMainLogic.
-public class Race1JobTests : GameTest {
+public class RaceDrivingTests : GameTest {
     static void Race(int car = 1) {
         GameHost.NewGame(RaceScene.Scenes);
         RaceScene.Enter(car);

@@ -6,7 +6,7 @@ using Xunit;
 // The garage's jobs G8-G16 and the options S3, each triggered as Unity and NGUI would (SendMessage "OnClick", the
 // EventDelegate targets a button's onClick or a control's onChange calls, the back key, frames) on the objects
 // GarageScene builds; then the rules they rest on.
-public class Garage2Tests : GameTest
+public class GarageMenuTests : GameTest
 {
     static ShopWindowLogic Shop { get { return CML.shopWindow; } }
 

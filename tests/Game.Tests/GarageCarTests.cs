@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// The garage's jobs G1-G7 and the real-money purchase S4, each triggered as Unity and NGUI would (SendMessage
+// The garage's start sequence, its car jobs and the real-money purchase, each triggered as Unity and NGUI would (SendMessage
 // "OnClick"/"OnSelect", the EventDelegate targets a button's onClick calls, a drag of the carousel, the back key)
 // on the objects GarageScene builds.
 public class GarageCarTests : GameTest
@@ -15,10 +15,10 @@ public class GarageCarTests : GameTest
         Assert.Equal(!gemTab, CML.shopWindow.objectCoinContent.activeSelf);
     }
 
-    // ---- G1 garage start sequence ----
+    // ---- garage start sequence ----
 
     [Fact]
-    public void G1_FirstRun_PicksAFreeFirstCarThenGoesToMandlgo()
+    public void FirstRun_PicksAFreeFirstCarThenGoesToMandlgo()
     {
         GameHost.NewGame(GarageScene.Scenes);
         EngineHost.RunSeconds(0.5f);
@@ -36,7 +36,7 @@ public class GarageCarTests : GameTest
     }
 
     [Fact]
-    public void G1_NewDay_AttendancePaysThenTutorialPromptOpens()
+    public void NewDay_AttendancePaysThenTutorialPromptOpens()
     {
         GameHost.NewGame(GarageScene.Scenes);
         AG.BuyCarByGem(0, true);
@@ -59,7 +59,7 @@ public class GarageCarTests : GameTest
     }
 
     [Fact]
-    public void G1_BackFromARace_LevelUpPopupPaysThenPerformanceGuideStarts()
+    public void BackFromARace_LevelUpPopupPaysThenPerformanceGuideStarts()
     {
         GameHost.NewGame(GarageScene.Scenes);
         AG.BuyCarByGem(0, true);
@@ -85,10 +85,10 @@ public class GarageCarTests : GameTest
         Assert.True(ChagoGuideLogic.self.trComment.gameObject.activeSelf);
     }
 
-    // ---- G2 browse cars and looks ----
+    // ---- browse cars and looks ----
 
     [Fact]
-    public void G2_DragToTheNextCar_SelectsItAndTheDisplaysFollow()
+    public void DragToTheNextCar_SelectsItAndTheDisplaysFollow()
     {
         GarageScene.StartReturning(0);
         ChagoStatSpeedLogic speed = GarageScene.Get<ChagoStatSpeedLogic>();
@@ -109,7 +109,7 @@ public class GarageCarTests : GameTest
     }
 
     [Fact]
-    public void G2_NextLookOfTheOwnedCar_ShowsItsUpgradeButtonAndModel()
+    public void NextLookOfTheOwnedCar_ShowsItsUpgradeButtonAndModel()
     {
         GarageScene.StartReturning(0);
         ChagoModelLeftButtonLogic left = GarageScene.Get<ChagoModelLeftButtonLogic>();
@@ -131,10 +131,10 @@ public class GarageCarTests : GameTest
         Assert.Equal(0, AG.SelectModel);
     }
 
-    // ---- G3 buy a car with gems ----
+    // ---- buy a car with gems ----
 
     [Fact]
-    public void G3_BuyTheShownCarWithGems_OwnsItThenGoesToMandlgo()
+    public void BuyTheShownCarWithGems_OwnsItThenGoesToMandlgo()
     {
         GarageScene.StartReturning(0);
         GarageScene.DragCarouselTo(1);
@@ -150,7 +150,7 @@ public class GarageCarTests : GameTest
     }
 
     [Fact]
-    public void G3_NotEnoughGems_OpensTheGemShopAndBuysNothing()
+    public void NotEnoughGems_OpensTheGemShopAndBuysNothing()
     {
         GarageScene.StartReturning(0);
         GarageScene.DragCarouselTo(1);
@@ -166,7 +166,7 @@ public class GarageCarTests : GameTest
     }
 
     [Fact]
-    public void G3_Car4_OpensTheLuxuryPackageInstead()
+    public void Car4_OpensTheLuxuryPackageInstead()
     {
         GarageScene.StartReturning(0);
         GarageScene.DragCarouselTo(4);
@@ -181,10 +181,10 @@ public class GarageCarTests : GameTest
         Assert.Equal(1000, AG.MyGem);
     }
 
-    // ---- G4 stat upgrades ----
+    // ---- stat upgrades ----
 
     [Fact]
-    public void G4_UpgradeSpeedWithCoinsThenRapidToMaxWithGems()
+    public void UpgradeSpeedWithCoinsThenRapidToMaxWithGems()
     {
         GarageScene.StartReturning(0);
         int price = AG.GetCurCarUpgradePrice(0, 0);
@@ -213,7 +213,7 @@ public class GarageCarTests : GameTest
     }
 
     [Fact]
-    public void G4_AtMaxLevel_NeitherUpgradeSpends()
+    public void AtMaxLevel_NeitherUpgradeSpends()
     {
         GarageScene.StartReturning(0);
         AG.MyGem = AG.GetCurCarRapidUpgradePrice(0, 0);
@@ -234,7 +234,7 @@ public class GarageCarTests : GameTest
     }
 
     [Fact]
-    public void G4_LackOfCoinsOpensTheCoinShop_LackOfGemsMovesItToTheGemTab()
+    public void LackOfCoinsOpensTheCoinShop_LackOfGemsMovesItToTheGemTab()
     {
         GarageScene.StartReturning(0);
         Click(GarageScene.Get<ChagoStatsUpgradeOpenLogic>("BATTERYOpen"));
@@ -250,10 +250,10 @@ public class GarageCarTests : GameTest
         Assert.True(CML.IsOpenPopup(POPUP_TYPE.UPGRADE_CAR_PERFORMANCE));
     }
 
-    // ---- G5 look upgrade, G6 buy car level ----
+    // ---- look upgrade, buy car level ----
 
     [Fact]
-    public void G5_LevelTooLow_OpensBuyLevel_G6_BuyingTheLevelPaysTheLevelUpCoins()
+    public void LevelTooLow_OpensBuyLevel_BuyingTheLevelPaysTheLevelUpCoins()
     {
         GarageScene.StartReturning(0);
         AG.MyGem = 1000;
@@ -283,7 +283,7 @@ public class GarageCarTests : GameTest
     }
 
     [Fact]
-    public void G5_UpgradeTheLookWithGems_ThenMandlgo()
+    public void UpgradeTheLookWithGems_ThenMandlgo()
     {
         GarageScene.StartReturning(0);
         AG.UpdateExp(0, AG.GetTotalExpByLevel(AG.GetCarLookNeedLevel(0, 1)));
@@ -304,7 +304,7 @@ public class GarageCarTests : GameTest
     }
 
     [Fact]
-    public void G5_UpgradeTheLookWithCoins_ThenMandlgo()
+    public void UpgradeTheLookWithCoins_ThenMandlgo()
     {
         GarageScene.StartReturning(0);
         AG.UpdateExp(0, AG.GetTotalExpByLevel(AG.GetCarLookNeedLevel(0, 1)));
@@ -323,7 +323,7 @@ public class GarageCarTests : GameTest
     }
 
     [Fact]
-    public void G5_NotEnoughGemsOrCoins_OpensTheShopAndKeepsTheLook()
+    public void NotEnoughGemsOrCoins_OpensTheShopAndKeepsTheLook()
     {
         GarageScene.StartReturning(0);
         AG.UpdateExp(0, AG.GetTotalExpByLevel(AG.GetCarLookNeedLevel(0, 1)));
@@ -342,10 +342,10 @@ public class GarageCarTests : GameTest
         Assert.Equal("scene_chago", Application.loadedLevelName);
     }
 
-    // ---- G7 enchant skills ----
+    // ---- enchant skills ----
 
     [Fact]
-    public void G7_EnchantWithCoinsAndWithGems()
+    public void EnchantWithCoinsAndWithGems()
     {
         GarageScene.StartReturning(0);
         int coinPrice = AG.GetPriceSkillUpgrade(SKILL_TYPE.COIN_AMOUNT, 0);
@@ -370,7 +370,7 @@ public class GarageCarTests : GameTest
     }
 
     [Fact]
-    public void G7_AtMaxGrade_ShowsMaxAndSpendsNoMore()
+    public void AtMaxGrade_ShowsMaxAndSpendsNoMore()
     {
         GarageScene.StartReturning(0);
         AG.ShieldGrade = 4;
@@ -390,7 +390,7 @@ public class GarageCarTests : GameTest
     }
 
     [Fact]
-    public void G7_LackOfCoinsOrGems_OpensTheShopTab()
+    public void LackOfCoinsOrGems_OpensTheShopTab()
     {
         GarageScene.StartReturning(0);
         Click(CML.mainTabLogic.skillBtnLogic);
@@ -405,7 +405,7 @@ public class GarageCarTests : GameTest
         Assert.Equal(0, AG.MagneticGrade);
     }
 
-    // ---- S4 real-money purchase, ChagoCommonPopup ----
+    // ---- real-money purchase, ChagoCommonPopup ----
 
     static ChagoShopBuyButtonLogic OpenGemShopAndConfirmGem0()
     {
@@ -422,7 +422,7 @@ public class GarageCarTests : GameTest
     }
 
     [Fact]
-    public void S4_GemPurchaseLeftUnpaid_ShowsTheCancelMessageAndGivesNothing()
+    public void GemPurchaseLeftUnpaid_ShowsTheCancelMessageAndGivesNothing()
     {
         GarageScene.StartReturning(0);
 
@@ -437,7 +437,7 @@ public class GarageCarTests : GameTest
     }
 
     [Fact]
-    public void S4_GemPurchasePaid_GivesThePriceTableGems()
+    public void GemPurchasePaid_GivesThePriceTableGems()
     {
         GarageScene.StartReturning(0);
         EngineHost.SetBillingAnswer("SUCCESS");

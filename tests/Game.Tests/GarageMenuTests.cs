@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The garage's jobs G8-G16 and the options S3, each triggered as Unity and NGUI would (SendMessage "OnClick", the
+// The garage's menus, windows and options, each triggered as Unity and NGUI would (SendMessage "OnClick", the
 // EventDelegate targets a button's onClick or a control's onChange calls, the back key, frames) on the objects
 // GarageScene builds; then the rules they rest on.
 public class GarageMenuTests : GameTest
@@ -65,10 +65,10 @@ public class GarageMenuTests : GameTest
         Assert.Equal(tab == ShopWindowLogic.SHOP_TYPE.ITEM, Shop.objectItemContent.activeSelf);
     }
 
-    // ---- G8 shop ----
+    // ---- shop ----
 
     [Fact]
-    public void G8_ShopOpensOnEachButtonsTab_TabButtonsSwitchIt_CloseHidesIt()
+    public void ShopOpensOnEachButtonsTab_TabButtonsSwitchIt_CloseHidesIt()
     {
         GarageScene.StartReturning(0);
 
@@ -107,7 +107,7 @@ public class GarageMenuTests : GameTest
     }
 
     [Fact]
-    public void G8_BuyTheRaceItemsWithCoins()
+    public void BuyTheRaceItemsWithCoins()
     {
         GarageScene.StartReturning(0);
         AG.MyCoin = 2500;
@@ -131,7 +131,7 @@ public class GarageMenuTests : GameTest
     }
 
     [Fact]
-    public void G8_BuyACoinPackWithGems()
+    public void BuyACoinPackWithGems()
     {
         GarageScene.StartReturning(0);
         AG.MyGem = 35;
@@ -148,7 +148,7 @@ public class GarageMenuTests : GameTest
     }
 
     [Fact]
-    public void G8_NotEnoughCoinsForAnItem_MovesTheShopToTheCoinTabAndBuysNothing()
+    public void NotEnoughCoinsForAnItem_MovesTheShopToTheCoinTabAndBuysNothing()
     {
         GarageScene.StartReturning(0);
         AG.MyCoin = 499;
@@ -163,10 +163,10 @@ public class GarageMenuTests : GameTest
         Assert.Equal(499, AG.MyCoin);
     }
 
-    // ---- G9 packages ----
+    // ---- packages ----
 
     [Fact]
-    public void G9_NewbiePackagePaid_GivesItsRewardsClosesAndGreysItsButtonForGood()
+    public void NewbiePackagePaid_GivesItsRewardsClosesAndGreysItsButtonForGood()
     {
         GarageScene.StartReturning(0);
         ChagoPackageNewbieButtonLogic button = GarageScene.Get<ChagoPackageNewbieButtonLogic>();
@@ -194,7 +194,7 @@ public class GarageMenuTests : GameTest
     }
 
     [Fact]
-    public void G9_LuxuryPackagePaid_GivesTheCarGemsAndSpeedItems()
+    public void LuxuryPackagePaid_GivesTheCarGemsAndSpeedItems()
     {
         GarageScene.StartReturning(0);
         Click(GarageScene.Get<ChagoPackageLuxuryButtonLogic>());
@@ -211,7 +211,7 @@ public class GarageMenuTests : GameTest
     }
 
     [Fact]
-    public void G9_PackageLeftUnpaid_GivesNothingAndStaysOpen()
+    public void PackageLeftUnpaid_GivesNothingAndStaysOpen()
     {
         GarageScene.StartReturning(0);
         Click(GarageScene.Get<ChagoPackageLuxuryButtonLogic>());
@@ -236,7 +236,7 @@ public class GarageMenuTests : GameTest
     // A lack of gems offers, in turn: the newbie package (only 3 minutes after the start, not in its 10-minute
     // cooldown, if its gems would cover the lack), else the gem package (same times), else the gem shop.
     [Fact]
-    public void G9_LackOfGemsOffersThePackagesOnlyWhenTheirTimesHaveCome()
+    public void LackOfGemsOffersThePackagesOnlyWhenTheirTimesHaveCome()
     {
         GarageScene.StartReturning(0);
         Click(GarageScene.Get<ChagoCoinButtonLogic>());
@@ -266,7 +266,7 @@ public class GarageMenuTests : GameTest
     }
 
     [Fact]
-    public void G9_BoughtNewbiePackage_IsNotSoldAgain_TheGemPackageIs()
+    public void BoughtNewbiePackage_IsNotSoldAgain_TheGemPackageIs()
     {
         GarageScene.StartReturning(0);
         EngineHost.SetBillingAnswer("SUCCESS");
@@ -293,10 +293,10 @@ public class GarageMenuTests : GameTest
         Assert.Equal(60 + 480, AG.MyGem);
     }
 
-    // ---- G10 daily attendance ----
+    // ---- daily attendance ----
 
     [Fact]
-    public void G10_FifthDayInARow_Pays1000CoinsAnd5GemsThenOkCloses()
+    public void FifthDayInARow_Pays1000CoinsAnd5GemsThenOkCloses()
     {
         GarageScene.StartReturning(0);
         RestartWith(() => { AG.AttendanceCount = 4; AG.AttendanceTime = DateTime.Now.AddDays(-1); });
@@ -317,7 +317,7 @@ public class GarageMenuTests : GameTest
     }
 
     [Fact]
-    public void G10_StreakBroken_StartsAgainAtDay1With100Coins()
+    public void StreakBroken_StartsAgainAtDay1With100Coins()
     {
         GarageScene.StartReturning(0);
         RestartWith(() => { AG.AttendanceCount = 3; AG.AttendanceTime = DateTime.Now.AddDays(-2); });
@@ -331,7 +331,7 @@ public class GarageMenuTests : GameTest
     }
 
     [Fact]
-    public void G10_AttendanceButton_ShowsTheStreakWithoutPaying_BackKeyCloses()
+    public void AttendanceButton_ShowsTheStreakWithoutPaying_BackKeyCloses()
     {
         GarageScene.StartReturning(0);
         AG.AttendanceCount = 2;
@@ -349,10 +349,10 @@ public class GarageMenuTests : GameTest
         Assert.False(CML.IsOpenPopup());
     }
 
-    // ---- G11 challenge missions ----
+    // ---- challenge missions ----
 
     [Fact]
-    public void G11_UpgradeClearsAMission_TheListOffersItsReward_ClaimPaysAndShowsTheSuccessWindow()
+    public void UpgradeClearsAMission_TheListOffersItsReward_ClaimPaysAndShowsTheSuccessWindow()
     {
         GarageScene.StartReturning(0);
         AG.MyCoin = 10000;
@@ -390,7 +390,7 @@ public class GarageMenuTests : GameTest
     }
 
     [Fact]
-    public void G11_ClaimingAMissionNotYetCleared_GivesNothing()
+    public void ClaimingAMissionNotYetCleared_GivesNothing()
     {
         GarageScene.StartReturning(0);
         Click(CML.mainTabLogic.missionBtnLogic);
@@ -407,7 +407,7 @@ public class GarageMenuTests : GameTest
     }
 
     [Fact]
-    public void G11_ASingleRaceMissionsListCount_StartsEachStepFromNothing()
+    public void ASingleRaceMissionsListCount_StartsEachStepFromNothing()
     {
         GarageScene.StartReturning(0);
         AG.UpdateMission(MISSION_TYPE.GET_SCORE, 10000);
@@ -422,10 +422,10 @@ public class GarageMenuTests : GameTest
         Assert.Equal("(0/60000)", item.labelMissionCnt.text);
     }
 
-    // ---- G12 collection ----
+    // ---- collection ----
 
     [Fact]
-    public void G12_CollectionButton_ShowsTheCarsOwnedAndLocked_TheViewsFollowTheLook()
+    public void CollectionButton_ShowsTheCarsOwnedAndLocked_TheViewsFollowTheLook()
     {
         GarageScene.StartReturning(0);
         ChagoCollectionButtonLogic button = GarageScene.Get<ChagoCollectionButtonLogic>();
@@ -452,10 +452,10 @@ public class GarageMenuTests : GameTest
         Assert.True(locks[0].objectLock.activeSelf);
     }
 
-    // ---- G13 guides and the tutorial prompt ----
+    // ---- guides and the tutorial prompt ----
 
     [Fact]
-    public void G13_PerformanceGuide_StepsOnByItsButtonAndTheSpeedButton_ThenIsDone()
+    public void PerformanceGuide_StepsOnByItsButtonAndTheSpeedButton_ThenIsDone()
     {
         StartBeforeTheGuides(1000);
         ChagoGuideLogic guide = ChagoGuideLogic.self;
@@ -495,7 +495,7 @@ public class GarageMenuTests : GameTest
     // Performance first (1000 coins, nothing upgraded), then the car look (a car at level 3), then skills (500
     // coins or 20 gems, no skill upgraded).
     [Fact]
-    public void G13_WhichGuideOpens_FollowsTheirOrderAndConditions()
+    public void WhichGuideOpens_FollowsTheirOrderAndConditions()
     {
         StartBeforeTheGuides(999);
         Assert.Equal(GUIDE_STEP.NONE, ChagoGuideLogic.self.CurGuideStep);
@@ -520,7 +520,7 @@ public class GarageMenuTests : GameTest
     }
 
     [Fact]
-    public void G13_RaceTutorialNotDone_ThePlayPromptHoldsTheGarageUntilItsPlayButton()
+    public void RaceTutorialNotDone_ThePlayPromptHoldsTheGarageUntilItsPlayButton()
     {
         GameHost.NewGame(GarageScene.Scenes);
         AG.BuyCarByGem(0, true);
@@ -538,11 +538,11 @@ public class GarageMenuTests : GameTest
         Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "scene_dalligo", 10f));
     }
 
-    // ---- G14 back key and exit ----
+    // ---- back key and exit ----
 
     // The shop's back key closes only the shop: the popup under it stays open and listed.
     [Fact]
-    public void G14_BackKey_ClosesThePopupsTopFirst_ThenAsksThePlatformToExit()
+    public void BackKey_ClosesThePopupsTopFirst_ThenAsksThePlatformToExit()
     {
         GarageScene.StartReturning(0);
         Click(GarageScene.Get<ChagoStatsUpgradeOpenLogic>("SPEEDOpen"));
@@ -567,7 +567,7 @@ public class GarageMenuTests : GameTest
 
     // The shop alone: the back key leaves the popup list empty (no second removal from it).
     [Fact]
-    public void G14_BackKeyInTheShopAlone_ClosesIt()
+    public void BackKeyInTheShopAlone_ClosesIt()
     {
         GarageScene.StartReturning(0);
         Click(GarageScene.Get<ChagoCoinButtonLogic>());
@@ -582,7 +582,7 @@ public class GarageMenuTests : GameTest
 
     // The exit window's buttons: each runs its script (OnClick) and the window's method wired to its onClick.
     [Fact]
-    public void G14_ExitWindow_CancelClosesIt_OkQuits()
+    public void ExitWindow_CancelClosesIt_OkQuits()
     {
         GarageScene.StartReturning(0);
         CML.OpenPopupExitApp();
@@ -604,12 +604,12 @@ public class GarageMenuTests : GameTest
         Assert.True(EngineHost.QuitRequested);
     }
 
-    // ---- G15 go to the race ----
+    // ---- go to the race ----
 
     [Theory]
     [InlineData(0, "scene_dalligo")]
     [InlineData(1, "scene_dalligo_maximum")]
-    public void G15_PlayButton_LoadsTheRaceOfTheGameMode(int gameMode, string scene)
+    public void PlayButton_LoadsTheRaceOfTheGameMode(int gameMode, string scene)
     {
         GarageScene.StartReturning(0);
         AG.gameMode = gameMode;
@@ -624,10 +624,10 @@ public class GarageMenuTests : GameTest
         Assert.Equal(scene, AG.CurScene.ToString());
     }
 
-    // ---- G16 goods order sheet ----
+    // ---- goods order sheet ----
 
     [Fact]
-    public void G16_OrderSheetOk_SendsTheOrderHidesTheSheetAndTheAnswerEndsTheWait()
+    public void OrderSheetOk_SendsTheOrderHidesTheSheetAndTheAnswerEndsTheWait()
     {
         GarageScene.StartReturning(0);
         GoodsOrderServer.Orders.Clear();
@@ -655,10 +655,10 @@ public class GarageMenuTests : GameTest
         Assert.Contains("exitGame", EngineHost.ActivityCalls);
     }
 
-    // ---- S3 options ----
+    // ---- options ----
 
     [Fact]
-    public void S3_OptionsSetByTheirControls_AreAppliedSavedAndShownAfterARestart_MoreGamesAsksThePlatform()
+    public void OptionsSetByTheirControls_AreAppliedSavedAndShownAfterARestart_MoreGamesAsksThePlatform()
     {
         GarageScene.StartReturning(0);
         Click(CML.mainTabLogic.optionBtnLogic);

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static MandlgoScene;
 
-// M1-M5: the assemble-a-car mode (scene_mandlgo) played through the Workbench's FingerGestures messages and its buttons.
+// The assemble-a-car mode (scene_mandlgo) played through the Workbench's FingerGestures messages and its buttons.
 public class MandlgoTests : GameTest {
     static float Off(Transform t, Vector3 local) {
         return Vector3.Distance(t.localPosition, local);
@@ -58,7 +58,7 @@ public class MandlgoTests : GameTest {
         Assert.True(Off(m._runners[0].transform, Workbench.self.runnerPosition) > 20f);
     }
 
-    // M3: half a second after the car is complete, once: the result window opens (clip 0 forward), the balloon shows
+    // Half a second after the car is complete, once: the result window opens (clip 0 forward), the balloon shows
     // the built look's battery, motor and tire, the best-score board the car's best score, the light dims and comes
     // back, and the home button comes on, which goes back to the garage.
     [Fact]

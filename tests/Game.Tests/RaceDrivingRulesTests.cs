@@ -5,7 +5,7 @@ using System.Xml.Linq;
 using UnityEngine;
 using Xunit;
 
-// The rules R1-R7 rest on: the mode and its car, the gauges' maxima, use and refill, the pit reward roll, the score
+// The rules the drive rests on: the mode and its car, the gauges' maxima, use and refill, the pit reward roll, the score
 // multiplier and the run level, the items bought for a race, the one-time random box guide.
 public class RaceDrivingRulesTests : GameTest {
     static void Race(int car = 1, int mode = 0) {

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// R1-R7: a race entered from the garage as the game does, driven by frames through RunMainLogic.
+// A race entered from the garage as the game does, driven by frames through RunMainLogic.
 public class RaceDrivingTests : GameTest {
     static void Race(int car = 1) {
         GameHost.NewGame(RaceScene.Scenes);
@@ -10,7 +10,7 @@ public class RaceDrivingTests : GameTest {
         RaceScene.Go();
     }
 
-    // R1: the race loads its tables, the track and the car, waits on the game-info popup, then counts down to START.
+    // The race loads its tables, the track and the car, waits on the game-info popup, then counts down to START.
     [Fact]
     public void StartShowsTheGameInfoThenCountsDownToStart() {
         GameHost.NewGame(RaceScene.Scenes);
@@ -40,7 +40,7 @@ public class RaceDrivingTests : GameTest {
         Assert.True(Main.objectPitinRewardBoard.go.activeSelf);
     }
 
-    // R2: the car speeds up to its top speed, follows the track's path through the pieces generated ahead (round the
+    // The car speeds up to its top speed, follows the track's path through the pieces generated ahead (round the
     // turn of an event piece) and scores its distance.
     [Fact]
     public void DrivingFollowsTheTrackAheadAndScoresTheDistance() {
@@ -75,7 +75,7 @@ public class RaceDrivingTests : GameTest {
         return false;
     }
 
-    // R3: the lane buttons move the car between the three lanes; a cloud reverses them for a while.
+    // The lane buttons move the car between the three lanes; a cloud reverses them for a while.
     [Fact]
     public void LaneButtonsSteerAndACloudReversesThem() {
         Race();
@@ -100,7 +100,7 @@ public class RaceDrivingTests : GameTest {
         Assert.Same(Car.pivotL, Car.controller.parent);
     }
 
-    // R3: the first race asks for the controller; choosing swipe hides the lane buttons and a swipe steers.
+    // The first race asks for the controller; choosing swipe hides the lane buttons and a swipe steers.
     [Fact]
     public void TheSwipeControllerChosenAtTheFirstRaceSteersBySwipes() {
         GameHost.NewGame(RaceScene.Scenes);
@@ -128,7 +128,7 @@ public class RaceDrivingTests : GameTest {
         Assert.Same(Car.pivotL, Car.controller.parent);
     }
 
-    // R4: a wing fills the booster gauge, which enables the booster button; pressing it boosts until the gauge runs
+    // A wing fills the booster gauge, which enables the booster button; pressing it boosts until the gauge runs
     // out; a wing taken while boosting steps the boost up.
     [Fact]
     public void AWingChargesTheBoosterAndThePressBoosts() {
@@ -158,7 +158,7 @@ public class RaceDrivingTests : GameTest {
         Assert.InRange(Car.Speed, Car.SpeedMax - 0.5f, Car.SpeedMax + 0.5f);
     }
 
-    // R4: the klaxon (button or swipe up) breaks the traps ahead for 10000 x the multiplier each, then cools down.
+    // The klaxon (button or swipe up) breaks the traps ahead for 10000 x the multiplier each, then cools down.
     [Fact]
     public void TheKlaxonBreaksTheTrapsAheadThenCoolsDown() {
         Race();
@@ -187,7 +187,7 @@ public class RaceDrivingTests : GameTest {
         Assert.True(Main.breakTrapCount > broken);
     }
 
-    // R5: the gauges drain while the car runs, warn when low, and an empty one ends the run (continue offer).
+    // The gauges drain while the car runs, warn when low, and an empty one ends the run (continue offer).
     [Fact]
     public void GaugesDrainWarnWhenLowAndAnEmptyOneEndsTheRun() {
         Race();
@@ -224,7 +224,7 @@ public class RaceDrivingTests : GameTest {
         Assert.True(Main.objectContinuePlay.activeSelf);
     }
 
-    // R6: what the forward ray meets is dispatched by its name: coins and bolts count, parts refill, a random box
+    // What the forward ray meets is dispatched by its name: coins and bolts count, parts refill, a random box
     // grants an item for a while, a bomb clouds the camera, a trap breaks and hurts the battery.
     [Fact]
     public void PickupsAndTrapsAreTakenByName() {
@@ -253,7 +253,7 @@ public class RaceDrivingTests : GameTest {
         Assert.InRange(battery - Car.batteryGuageWindowLogic.GaugeValue, 12f, 12.1f);
     }
 
-    // R6: a trap with TrapAILogic rises out of the way while the car is far and drops in front of it when it nears.
+    // A trap with TrapAILogic rises out of the way while the car is far and drops in front of it when it nears.
     [Fact]
     public void APopUpTrapDropsInFrontOfTheCar() {
         Race();
@@ -267,7 +267,7 @@ public class RaceDrivingTests : GameTest {
         Assert.InRange(battery - Car.batteryGuageWindowLogic.GaugeValue, 12f, 13f);
     }
 
-    // R7: at the pit the car stops, three taps stop the reels; three alike pay the level's reward x8; the pit-out
+    // At the pit the car stops, three taps stop the reels; three alike pay the level's reward x8; the pit-out
     // raises the run level, doubles the score multiplier, shows the next reward and the gauges come back full.
     [Fact]
     public void ThePitMachinePaysItsRewardAndRaisesTheRunLevel() {

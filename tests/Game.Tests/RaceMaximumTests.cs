@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// R13: the maximum mode, entered from the invitation on the normal race's result, driven by frames through RunMainLogic.
+// The maximum mode, entered from the invitation on the normal race's result, driven by frames through RunMainLogic.
 public class RaceMaximumTests : GameTest {
     // A normal race given up at once, on its result window once Home and Retry are enabled.
     static void NormalRaceResult() {
@@ -25,7 +25,7 @@ public class RaceMaximumTests : GameTest {
         return 0;
     }
 
-    // R13: once a car grade has been upgraded, Home on the result invites to the maximum mode; OK loads
+    // Once a car grade has been upgraded, Home on the result invites to the maximum mode; OK loads
     // scene_dalligo_maximum with car 4 at grade 4; after the second pit (the first entered from a side lane) the tunnel's
     // end opens the finish popup, whose touch ends the run: the maximum result pays its score tier's coins and keeps the
     // maximum best score, which a restart finds again.
@@ -90,7 +90,7 @@ public class RaceMaximumTests : GameTest {
         Assert.Equal(score, AppGlobal.self.resultTotalScoreBestMaximum);
     }
 
-    // R13: the older challenge button of the maximum scene takes a gem for a random car and starts the race; without a
+    // The older challenge button of the maximum scene takes a gem for a random car and starts the race; without a
     // gem it bills a gem pack, which comes back unpaid with the cancel message.
     [Fact]
     public void TheChallengeButtonTakesAGemForARandomCar() {

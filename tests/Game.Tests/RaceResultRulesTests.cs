@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// R12 and R13 rules: what AG.CalcDalligoResult and AG.CalcDalligoResultMaximum pay out of a finished race (score, coins,
+// The result rules: what AG.CalcDalligoResult and AG.CalcDalligoResultMaximum pay out of a finished race (score, coins,
 // exp, level-up, best scores, pit rewards, gem chance).
 public class RaceResultRulesTests : GameTest {
     static PitinRewardInfo Reward(PITIN_REWARD_TYPE type, int count, string item = "NONE") {

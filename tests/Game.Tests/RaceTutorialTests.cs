@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// R14: the first race is the tutorial: its tracks' triggers show the 28 tooltips of DalligoTooltipWindowLogic in turn,
+// The first race is the tutorial: its tracks' triggers show the 28 tooltips of DalligoTooltipWindowLogic in turn,
 // each stepping AG.MoveNextTutorial; the last one completes the tutorial for good.
 public class RaceTutorialTests : GameTest {
     static DalligoTooltipWindowLogic Tip { get { return DalligoTooltipWindowLogic.self; } }

@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// R8-R12: a race entered from the garage as the game does, driven by frames through RunMainLogic.
+// A race entered from the garage as the game does, driven by frames through RunMainLogic.
 public class RaceWindowTests : GameTest {
     static void Race() {
         GameHost.NewGame(RaceScene.Scenes);
@@ -52,7 +52,7 @@ public class RaceWindowTests : GameTest {
 
     static float BatteryMax { get { return AG.GetCurBatteryGauge(); } }
 
-    // R8: the rush event shows Accel and Break; each tile passed with its button scores and raises the reward rate,
+    // The rush event shows Accel and Break; each tile passed with its button scores and raises the reward rate,
     // which refills the gauges when the event ends; the event score joins the race score.
     [Fact]
     public void TheRushEventScoresItsTilesAndRefillsTheGauges() {
@@ -79,7 +79,7 @@ public class RaceWindowTests : GameTest {
         Assert.True(Car.Speed > Car.SpeedMax + 1f);
     }
 
-    // R8: a tile passed with the wrong button wipes the event's score.
+    // A tile passed with the wrong button wipes the event's score.
     [Fact]
     public void AWrongButtonOnATileLosesTheEventScore() {
         Race();
@@ -90,7 +90,7 @@ public class RaceWindowTests : GameTest {
         Assert.Equal(0, Main.scoreEvent);
     }
 
-    // R9: the in-race mission board counts its coins or bolts, says when the goal is reached, and the game over adds
+    // The in-race mission board counts its coins or bolts, says when the goal is reached, and the game over adds
     // its bonus (a share of the score or of the coins); the result shows the mission's tag.
     [Fact]
     public void TheInRaceMissionCountsAndPaysItsBonusAtGameOver() {
@@ -127,7 +127,7 @@ public class RaceWindowTests : GameTest {
         Assert.True(Main.objectDalligoResultWindow.GetComponent<DalligoResultWindowLogic>().objectIngameMissionSuccessTag.activeSelf);
     }
 
-    // R10: the pause button stops the race and opens the menu, Resume goes on; the back key does both; losing the focus
+    // The pause button stops the race and opens the menu, Resume goes on; the back key does both; losing the focus
     // pauses; Give up in the menu ends the run (in the normal race the continue offer follows).
     [Fact]
     public void PauseResumeBackKeyFocusAndGiveUp() {
@@ -171,7 +171,7 @@ public class RaceWindowTests : GameTest {
         Assert.Equal(1f, Time.timeScale);
     }
 
-    // R11: out of energy, the continue window offers the run again for gems: paying refills the gauges, counts down
+    // Out of energy, the continue window offers the run again for gems: paying refills the gauges, counts down
     // and races on.
     [Fact]
     public void ContinueWithGemsRefillsTheGaugesAndRacesOn() {
@@ -193,7 +193,7 @@ public class RaceWindowTests : GameTest {
         Assert.True(Car.Speed > 10f);
     }
 
-    // R11: without the gems the in-race gem shop opens and stops the clock; a gem pack bought there is billed, the
+    // Without the gems the in-race gem shop opens and stops the clock; a gem pack bought there is billed, the
     // purchase comes back unpaid and the cancel message shows; once closed, the clock runs out into the result.
     [Fact]
     public void WithoutGemsTheShopOpensAndAnUnpaidPurchaseShowsTheCancelMessage() {
@@ -229,7 +229,7 @@ public class RaceWindowTests : GameTest {
         Assert.True(Main.objectDalligoResultWindow.activeSelf);
     }
 
-    // R11: when the gem package may open (3 minutes after the start, then 10 minutes after each showing) the lack of
+    // When the gem package may open (3 minutes after the start, then 10 minutes after each showing) the lack of
     // gems offers it instead of the shop; its purchase is billed and comes back unpaid; giving up shows the result.
     [Fact]
     public void WithoutGemsTheGemPackageIsOfferedWhenItMayOpen() {
@@ -260,7 +260,7 @@ public class RaceWindowTests : GameTest {
         Assert.True(Main.objectDalligoResultWindow.activeSelf);
     }
 
-    // R12: the game over opens the result: the race's coins, exp and score are paid through AG.CalcDalligoResult, the
+    // The game over opens the result: the race's coins, exp and score are paid through AG.CalcDalligoResult, the
     // challenge missions counted in the race move on, the labels count up, a first score is the best; then Retry
     // plays the race again.
     [Fact]
@@ -304,7 +304,7 @@ public class RaceWindowTests : GameTest {
         Assert.Equal(coins, AG.MyCoin);
     }
 
-    // R12: Home on the result goes back to the garage; the legacy retry button reloads the first scene.
+    // Home on the result goes back to the garage; the legacy retry button reloads the first scene.
     [Fact]
     public void HomeGoesBackToTheGarageAndTheLegacyRetryToTheTitle() {
         Race();

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// S1 and S2: the title scene boots the game, logs in, restores the save and opens the garage.
+// The title scene boots the game, logs in, restores the save and opens the garage.
 public class StartTests : GameTest {
     [Fact]
     public void TitleLoadsTheTablesRestoresANewGameAndOpensTheGarage() {

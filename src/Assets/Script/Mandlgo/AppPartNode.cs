@@ -138,7 +138,7 @@ public class AppPartNode : PartNode
 
 		if(transform.parent == _model._workingRoot.transform)
 		{
-			Vector3 p = (Vector3)e.Position;
+			Vector3 p = e.Position;
 			p.z = screenHeight;
 			Vector3 wp = Camera.main.ScreenToWorldPoint(p);
 
@@ -152,7 +152,7 @@ public class AppPartNode : PartNode
 
 	public override void OnDragPart (DragGesture gesture, Workbench bench, bool magneticForceActive)
 	{
-		Vector3 deltaMove = (Vector3)gesture.DeltaMove;
+		Vector3 deltaMove = gesture.DeltaMove;
 
 		if(!magneticForceActive)
 		{
@@ -179,7 +179,7 @@ public class AppPartNode : PartNode
 		}
 		else
 		{
-			Vector3 p = (Vector3)gesture.Position;
+			Vector3 p = gesture.Position;
 			p.z = screenHeight;
 			Vector3 wp = Camera.main.ScreenToWorldPoint(p);
 

@@ -4,17 +4,14 @@ public class AppModel : Model {
     public AppModel() {}
 
     public override Part newPart( GameObject g ) {
-        Part part = g.AddComponent<AppPart>();
-        return part;
+        return g.AddComponent<AppPart>();
     }
 
     public override Runner newRunner( GameObject g ) {
-        Runner runner = g.AddComponent<AppRunner>();
-        return runner;
+        return g.AddComponent<AppRunner>();
     }
 
     public override PartNode newPartNode( GameObject g ) {
-        AppPartNode node = g.AddComponent<AppPartNode>();
-        return node;
+        return g.AddComponent<AppPartNode>();
     }
 }

@@ -27,7 +27,7 @@ public class CarLevelLabelLogic : MonoBehaviour
 	private void UpdateLabel()
 	{
 		int carLv = AppGlobal.self.GetCarLevel(AppGlobal.self.MyCarTempID);
-		if(carLv == 15)
+		if(carLv == AppGlobal.MAX_CAR_LEVEL)
 		{
 			levelLabel.text	= "MAX";
 		}else

@@ -18,7 +18,7 @@ public class ChagoBuyCarLevelWindowLogic : MonoBehaviour
 #region Method
 	public void OpenPopup(int targetLevel)
 	{
-		if(targetLevel < AppGlobal.self.GetCarLevel() || targetLevel > 15) return;
+		if(targetLevel < AppGlobal.self.GetCarLevel() || targetLevel > AppGlobal.MAX_CAR_LEVEL) return;
 
 		popupGo.transform.localScale = fromScale;
 

@@ -31,7 +31,7 @@ public class ChagoCarExpLogic : MonoBehaviour {
 			int curLevel = AppGlobal.self.GetCarLevel();
 			
 			// max 값일 경우 process바 최대.
-			if(curLevel >= 15)
+			if(curLevel >= AppGlobal.MAX_CAR_LEVEL)
 			{
 				expProgress.value = 1.0f;
 			}else

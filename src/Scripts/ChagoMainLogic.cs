@@ -279,7 +279,7 @@ public class ChagoMainLogic : MonoBehaviour
                 break;
         }
 
-        if (curUpgradeLevel >= 5)
+        if (curUpgradeLevel >= AppGlobal.MAX_LVSTAT)
         {
             return false;
         }
@@ -361,12 +361,12 @@ public class ChagoMainLogic : MonoBehaviour
                 break;
         }
         
-        if (curUpgradeLevel >= 5)
+        if (curUpgradeLevel >= AppGlobal.MAX_LVSTAT)
         {
             return false;
         }
 		
-        int rapidUpgradeCnt = 5 - curUpgradeLevel;
+        int rapidUpgradeCnt = AppGlobal.MAX_LVSTAT - curUpgradeLevel;
         needPrice = AppGlobal.self.GetCurCarRapidUpgradePrice(AppGlobal.self.MyCarTempID, curUpgradeLevel);
         
         if (AppGlobal.self.MyGem < needPrice)

@@ -40,7 +40,7 @@ public class ChagoStatsUpgradeMotorLogic : MonoBehaviour {
     void UpdateModify( ) {
         // 수치 표시 
         int curCarLevel = AppGlobal.self.GetCarMotorLevel(AppGlobal.self.MyCarID);
-        float nextCarGause = AppGlobal.self.GetCarMotorGauge(AppGlobal.self.MyCarID, Mathf.Min(curCarLevel+1, 5));
+        float nextCarGause = AppGlobal.self.GetCarMotorGauge(AppGlobal.self.MyCarID, Mathf.Min(curCarLevel+1, AppGlobal.MAX_LVSTAT));
         float curCarGause = AppGlobal.self.GetCurMotorGauge();
 
         float lookCarGauge = AppGlobal.self.GetCarLookMotorGauge( AppGlobal.self.MyCarID, AppGlobal.self.SelectModelLast );     // 모델 추가 수치
@@ -51,7 +51,7 @@ public class ChagoStatsUpgradeMotorLogic : MonoBehaviour {
         // 슬라이더
         slider.value = curCarLevel / 5f;
 
-        if (curCarLevel == 5) {
+        if (curCarLevel == AppGlobal.MAX_LVSTAT) {
             objectMax.SetActive(true);
             objectUpgradeBtn.SetActive(false);
             objectRapidUpgradeBtn.SetActive(false);

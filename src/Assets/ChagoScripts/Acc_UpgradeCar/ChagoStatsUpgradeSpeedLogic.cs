@@ -46,7 +46,7 @@ public class ChagoStatsUpgradeSpeedLogic : MonoBehaviour {
     void UpdateModify( ) {
         // 수치 표시 
         int curCarLevel = AppGlobal.self.GetCarSpeedLevel(AppGlobal.self.MyCarID);
-        float nextCarGause = AppGlobal.self.GetCarSpeedGauge(AppGlobal.self.MyCarID, Mathf.Min(curCarLevel+1, 5));
+        float nextCarGause = AppGlobal.self.GetCarSpeedGauge(AppGlobal.self.MyCarID, Mathf.Min(curCarLevel+1, AppGlobal.MAX_LVSTAT));
         float curCarGause = AppGlobal.self.GetCurSpeedGauge();
 
         float lookCarGauge = AppGlobal.self.GetCarLookSpeedGauge( AppGlobal.self.MyCarID, AppGlobal.self.SelectModelLast );     // 모델 추가 수치
@@ -58,7 +58,7 @@ public class ChagoStatsUpgradeSpeedLogic : MonoBehaviour {
         slider.value = curCarLevel / 5f;
 
 
-        if (curCarLevel == 5)
+        if (curCarLevel == AppGlobal.MAX_LVSTAT)
         {
             objectMax.SetActive(true);
             objectUpgradeBtn.SetActive(false);

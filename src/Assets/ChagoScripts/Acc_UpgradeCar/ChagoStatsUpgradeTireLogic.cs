@@ -40,7 +40,7 @@ public class ChagoStatsUpgradeTireLogic : MonoBehaviour {
     void UpdateModify( ) {
         // 수치 표시 
         int curCarLevel = AppGlobal.self.GetCarTireLevel( AppGlobal.self.MyCarID );
-        float nextCarGause = AppGlobal.self.GetCarTireGauge(AppGlobal.self.MyCarID, Mathf.Min(curCarLevel+1, 5));
+        float nextCarGause = AppGlobal.self.GetCarTireGauge(AppGlobal.self.MyCarID, Mathf.Min(curCarLevel+1, AppGlobal.MAX_LVSTAT));
         float curCarGause = AppGlobal.self.GetCurTireGauge();
 
         float lookCarGauge = AppGlobal.self.GetCarLookTireGauge(AppGlobal.self.MyCarID, AppGlobal.self.SelectModelLast);     // 모델 추가 수치
@@ -51,7 +51,7 @@ public class ChagoStatsUpgradeTireLogic : MonoBehaviour {
         // 슬라이더
         slider.value = curCarLevel / 5f;
 
-        if (curCarLevel == 5)
+        if (curCarLevel == AppGlobal.MAX_LVSTAT)
         {
             objectMax.SetActive(true);
             objectUpgradeBtn.SetActive(false);

@@ -19,7 +19,7 @@ public class EnchantMagneticLogic : MonoBehaviour {
     /// 버튼 클릭
     /// </summary>
     public void ClickButton( ) {
-        if (AppGlobal.self.MagneticGrade == 5 )
+        if (AppGlobal.self.MagneticGrade == AppGlobal.MAX_SKILL_GRADE )
             return;
 
         if (AppGlobal.self.MyGem < price) {
@@ -33,7 +33,7 @@ public class EnchantMagneticLogic : MonoBehaviour {
     }
 
     void UpdateStat( ) {
-        if (AppGlobal.self.MagneticGrade == 5) {
+        if (AppGlobal.self.MagneticGrade == AppGlobal.MAX_SKILL_GRADE) {
             objectBtn.SetActive( false );
             objectPrice.SetActive( false );
             objectMax.SetActive( true );

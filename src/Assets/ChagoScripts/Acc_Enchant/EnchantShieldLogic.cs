@@ -19,7 +19,7 @@ public class EnchantShieldLogic : MonoBehaviour {
     /// 버튼 클릭
     /// </summary>
     public void ClickButton( ) {
-        if (AppGlobal.self.ShieldGrade == 5 )
+        if (AppGlobal.self.ShieldGrade == AppGlobal.MAX_SKILL_GRADE )
             return;
 
         if ( AppGlobal.self.MyCoin < price) {
@@ -33,7 +33,7 @@ public class EnchantShieldLogic : MonoBehaviour {
     }
 
     void UpdateStat( ) {
-        if (AppGlobal.self.ShieldGrade == 5) {
+        if (AppGlobal.self.ShieldGrade == AppGlobal.MAX_SKILL_GRADE) {
             objectBtn.SetActive( false );
             objectPrice.SetActive( false );
             objectMax.SetActive( true );

@@ -42,7 +42,7 @@ public class EnchantBolt : MonoBehaviour {
 
     // click button
     public void ClickButton() {
-        if (AppGlobal.self.BoltGrade == 5)
+        if (AppGlobal.self.BoltGrade == AppGlobal.MAX_SKILL_GRADE)
             return;
 
         // not enough gem
@@ -73,7 +73,7 @@ public class EnchantBolt : MonoBehaviour {
 
     // update stat
     void UpdateStat() {
-        if (AppGlobal.self.BoltGrade == 5) {
+        if (AppGlobal.self.BoltGrade == AppGlobal.MAX_SKILL_GRADE) {
             objectBtn.SetActive(false);
             objectPrice.SetActive(false);
 

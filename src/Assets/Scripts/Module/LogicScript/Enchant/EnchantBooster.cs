@@ -41,7 +41,7 @@ public class EnchantBooster : MonoBehaviour {
 
     // click button
     public void ClickButton() {
-        if (AppGlobal.self.BoosterGrade == 5)
+        if (AppGlobal.self.BoosterGrade == AppGlobal.MAX_SKILL_GRADE)
             return;
 
         // not enough gem
@@ -68,7 +68,7 @@ public class EnchantBooster : MonoBehaviour {
 
     // update stat
     void UpdateStat() {
-        if (AppGlobal.self.BoosterGrade == 5) {
+        if (AppGlobal.self.BoosterGrade == AppGlobal.MAX_SKILL_GRADE) {
             objectBtn.SetActive(false);
             objectPrice.SetActive(false);
 

@@ -41,7 +41,7 @@ public class EnchantChargeParts : MonoBehaviour {
 
     // click button
     public void ClickButton() {
-        if (AppGlobal.self.ChargePartsGrade == 5)
+        if (AppGlobal.self.ChargePartsGrade == AppGlobal.MAX_SKILL_GRADE)
             return;
 
         // not enough gem
@@ -68,7 +68,7 @@ public class EnchantChargeParts : MonoBehaviour {
 
     // update stat
     void UpdateStat() {
-        if (AppGlobal.self.ChargePartsGrade == 5) {
+        if (AppGlobal.self.ChargePartsGrade == AppGlobal.MAX_SKILL_GRADE) {
             objectBtn.SetActive(false);
             objectPrice.SetActive(false);
 

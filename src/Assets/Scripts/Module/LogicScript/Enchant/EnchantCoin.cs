@@ -41,7 +41,7 @@ public class EnchantCoin : MonoBehaviour {
 
     // click button
     public void ClickButton() {
-        if (AppGlobal.self.CoinGrade == 5)
+        if (AppGlobal.self.CoinGrade == AppGlobal.MAX_SKILL_GRADE)
             return;
 
         // not enough coin
@@ -68,7 +68,7 @@ public class EnchantCoin : MonoBehaviour {
 
     // update stat
     void UpdateStat() {
-        if (AppGlobal.self.CoinGrade == 5) {
+        if (AppGlobal.self.CoinGrade == AppGlobal.MAX_SKILL_GRADE) {
             objectBtn.SetActive(false);
             objectPrice.SetActive(false);
 

@@ -41,7 +41,7 @@ public class EnchantKlaxon : MonoBehaviour {
 
     // click button
     public void ClickButton() {
-        if (AppGlobal.self.KlaxonGrade == 5)
+        if (AppGlobal.self.KlaxonGrade == AppGlobal.MAX_SKILL_GRADE)
             return;
 
         // not enough coin
@@ -68,7 +68,7 @@ public class EnchantKlaxon : MonoBehaviour {
 
     // update stat
     void UpdateStat() {
-        if (AppGlobal.self.KlaxonGrade == 5) {
+        if (AppGlobal.self.KlaxonGrade == AppGlobal.MAX_SKILL_GRADE) {
             objectBtn.SetActive(false);
             objectPrice.SetActive(false);
 

@@ -23,7 +23,7 @@ public class ChagoStatBatteryLogic : MonoBehaviour
     private void UpdateBatteryGauge()
     {
         float carBatteryGauge = AppGlobal.self.GetCurBatteryGauge();
-        curBar.value = (float)carBatteryGauge / (float)AppGlobal.self.LIMIT_BATTERY;
+        curBar.value = carBatteryGauge / AppGlobal.self.LIMIT_BATTERY;
 
         if (AppGlobal.self.MyCarID == AppGlobal.self.MyCarTempID && AppGlobal.self.SelectModelLast == AppGlobal.self.SelectModel)
         {
@@ -36,7 +36,7 @@ public class ChagoStatBatteryLogic : MonoBehaviour
             float carLookGauge = AppGlobal.self.GetCarLookBatteryGauge(AppGlobal.self.MyCarTempID, AppGlobal.self.SelectModel);
             
             float diffGauge = carGauge + carLookGauge - carBatteryGauge;
-            nextBar.value = (carGauge + carLookGauge) / (float)AppGlobal.self.LIMIT_BATTERY;
+            nextBar.value = (carGauge + carLookGauge) / AppGlobal.self.LIMIT_BATTERY;
 
             if (diffGauge >= 0.0f)
             {

@@ -23,7 +23,7 @@ public class ChagoStatMotorLogic : MonoBehaviour
     public void UpdateMotorGauge()
     {
         float carMotorGauge = AppGlobal.self.GetCurMotorGauge();
-        curBar.value = (float)carMotorGauge / (float)AppGlobal.self.LIMIT_MOTOR;
+        curBar.value = carMotorGauge / AppGlobal.self.LIMIT_MOTOR;
         
         if (AppGlobal.self.MyCarID == AppGlobal.self.MyCarTempID && AppGlobal.self.SelectModelLast == AppGlobal.self.SelectModel)
         {
@@ -36,7 +36,7 @@ public class ChagoStatMotorLogic : MonoBehaviour
             float carLookGauge = AppGlobal.self.GetCarLookMotorGauge(AppGlobal.self.MyCarTempID, AppGlobal.self.SelectModel);
             
             float diffGauge = carGauge + carLookGauge - carMotorGauge;
-            nextBar.value = (carGauge + carLookGauge) / (float)AppGlobal.self.LIMIT_MOTOR;
+            nextBar.value = (carGauge + carLookGauge) / AppGlobal.self.LIMIT_MOTOR;
             if (diffGauge >= 0.0f)
             {
                 labelStat.text = string.Format("{0}/{1} [00FF00](+{2})[-]", 

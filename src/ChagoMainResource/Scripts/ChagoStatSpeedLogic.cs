@@ -23,7 +23,7 @@ public class ChagoStatSpeedLogic : MonoBehaviour
     private void UpdateSpeedGauge()
     {
         float carSpeedGauge = AppGlobal.self.GetCurSpeedGauge();
-        curBar.value = (float)carSpeedGauge / (float)AppGlobal.self.LIMIT_SPEED;
+        curBar.value = carSpeedGauge / AppGlobal.self.LIMIT_SPEED;
         
         if (AppGlobal.self.MyCarID == AppGlobal.self.MyCarTempID && AppGlobal.self.SelectModelLast == AppGlobal.self.SelectModel)
         {
@@ -36,7 +36,7 @@ public class ChagoStatSpeedLogic : MonoBehaviour
             float carLookGauge = AppGlobal.self.GetCarLookSpeedGauge(AppGlobal.self.MyCarTempID, AppGlobal.self.SelectModel);
             
             float diffGauge = carGauge + carLookGauge - carSpeedGauge;
-            nextBar.value = (carGauge + carLookGauge) / (float)AppGlobal.self.LIMIT_SPEED;
+            nextBar.value = (carGauge + carLookGauge) / AppGlobal.self.LIMIT_SPEED;
             if (diffGauge >= 0.0f)
             {
                 labelStat.text = string.Format("{0}/{1} [00FF00](+{2})[-]", 

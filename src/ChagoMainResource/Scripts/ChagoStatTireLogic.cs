@@ -24,7 +24,7 @@ public class ChagoStatTireLogic : MonoBehaviour
     public void UpdateTireGauge()
     {
         float carTireGauge = AppGlobal.self.GetCurTireGauge();
-        curBar.value = (float)carTireGauge / (float)AppGlobal.self.LIMIT_TIRE;
+        curBar.value = carTireGauge / AppGlobal.self.LIMIT_TIRE;
         
         if (AppGlobal.self.MyCarID == AppGlobal.self.MyCarTempID && AppGlobal.self.SelectModelLast == AppGlobal.self.SelectModel)
         {
@@ -37,7 +37,7 @@ public class ChagoStatTireLogic : MonoBehaviour
             float carLookGauge = AppGlobal.self.GetCarLookTireGauge(AppGlobal.self.MyCarTempID, AppGlobal.self.SelectModel);
             
             float diffGauge = carGauge + carLookGauge - carTireGauge;
-            nextBar.value = (carGauge + carLookGauge) / (float)AppGlobal.self.LIMIT_TIRE;
+            nextBar.value = (carGauge + carLookGauge) / AppGlobal.self.LIMIT_TIRE;
             if (diffGauge >= 0.0f)
             {
                 labelStat.text = string.Format("{0}/{1} [00FF00](+{2})[-]", 

@@ -29,7 +29,7 @@ public class KlaxonButtonLogic : MonoBehaviour
 
     public void ActiveWindow()
     {
-        if ((int)AppGlobal.self.TutorialStep < (int)TUTORIAL_STEP.HURDLE_KLAXON_STEP2)
+        if (AppGlobal.self.TutorialStep < TUTORIAL_STEP.HURDLE_KLAXON_STEP2)
             return;
         
         ShowButton();
@@ -54,7 +54,7 @@ public class KlaxonButtonLogic : MonoBehaviour
 
     public void ClickButton()
     {
-        if ((int)AppGlobal.self.TutorialStep < (int)TUTORIAL_STEP.HURDLE_KLAXON_STEP3)
+        if (AppGlobal.self.TutorialStep < TUTORIAL_STEP.HURDLE_KLAXON_STEP3)
             return;
 
         if (AppGlobal.self.TutorialStep == TUTORIAL_STEP.HURDLE_KLAXON_STEP3)

@@ -107,7 +107,7 @@ public class ChallengeMissionItemLogic : MonoBehaviour {
 			labelRewardCnt.enabled = true;
 			labelRewardCnt.text = string.Format("{0}", info.rewardCnt);
 			
-			ITEM_TYPE iType = (ITEM_TYPE)(int)Enum.Parse(typeof(ITEM_TYPE), info.rewardCode);
+			ITEM_TYPE iType = (ITEM_TYPE)Enum.Parse(typeof(ITEM_TYPE), info.rewardCode);
 			
 			if (iType == ITEM_TYPE.BOOSTER) {
 				spriteRewardImage[2].spriteName = rewardItemSpriteNameList[0];
@@ -123,7 +123,7 @@ public class ChallengeMissionItemLogic : MonoBehaviour {
 		case MISSION_REWARD_TYPE.CAR:
 			labelRewardCnt.enabled = false;
 			imgId = 3;
-			CAR_TYPE type = (CAR_TYPE)(int)Enum.Parse(typeof(CAR_TYPE), info.rewardCode);
+			CAR_TYPE type = (CAR_TYPE)Enum.Parse(typeof(CAR_TYPE), info.rewardCode);
 			spriteRewardImage[3].spriteName = string.Format("chago_car{0}0", (int)type);
 			break;
 		}

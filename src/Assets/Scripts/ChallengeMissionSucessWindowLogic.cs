@@ -72,7 +72,7 @@ public class ChallengeMissionSucessWindowLogic : MonoBehaviour {
 			spriteRewardImage[1].enabled = false;
 			spriteRewardImage[2].enabled = true;
 			
-			CAR_TYPE type = (CAR_TYPE)(int)Enum.Parse(typeof(CAR_TYPE), missionInfo.rewardCode);
+			CAR_TYPE type = (CAR_TYPE)Enum.Parse(typeof(CAR_TYPE), missionInfo.rewardCode);
 			spriteRewardImage[2].spriteName = string.Format("chago_car{0}0", (int)type);
 			labelRewardCnt.text = AppGlobal.GetLocalizeStringByKey(AppGlobal.GetLocalizeKeyCarName((int)type));
 		}
@@ -81,7 +81,7 @@ public class ChallengeMissionSucessWindowLogic : MonoBehaviour {
 			spriteRewardImage[1].enabled = true;
 			spriteRewardImage[2].enabled = false;
 			
-			ITEM_TYPE iType = (ITEM_TYPE)(int)Enum.Parse(typeof(ITEM_TYPE), missionInfo.rewardCode);
+			ITEM_TYPE iType = (ITEM_TYPE)Enum.Parse(typeof(ITEM_TYPE), missionInfo.rewardCode);
 			
 			if (iType == ITEM_TYPE.BOOSTER) {
 				spriteRewardImage[1].spriteName = rewardSpriteNameList[2];

@@ -60,7 +60,7 @@ public class MaximumChallengeButtonLogic : MonoBehaviour {
 		RunTrackLogic.self.ManualInit(RunMainLogic.RUSH_MODE.MAXIMUM);
 		
 		objectCar.GetComponent<UISprite>().spriteName = "chago_car" + randomCarType.ToString() + randomCarGrade.ToString();
-		((GameObject)objectGradeList[randomCarGrade]).SetActive(true);
+		objectGradeList[randomCarGrade].SetActive(true);
 		
 		objectCarBox.GetComponent<MaximumCarDesolve>().StartDesolve();
 		StartCoroutine("TaskWaitGameStart");

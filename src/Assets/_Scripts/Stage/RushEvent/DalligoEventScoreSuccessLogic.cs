@@ -29,11 +29,7 @@ public class DalligoEventScoreSuccessLogic : MonoBehaviour
 		tweenPos.from = fromShowPos;
 		tweenPos.to = toShowPos;
 
-		Vector3 tempPos = Vector3.zero;
-		tempPos.x = fromShowPos.x;
-		tempPos.y = fromShowPos.y;
-		tempPos.z = fromShowPos.z;
-		transform.localPosition = tempPos;
+		transform.localPosition = fromShowPos;
 
 		//내용 초기화
 		labelScore.text = string.Format("{0} {1}{2}", AppGlobal.GetLocalizeStringByKey(ScoreSuccessInRushKey), 0, AppGlobal.GetLocalizeStringByKey(ScoreSuccessInRush2Key));
@@ -49,11 +45,7 @@ public class DalligoEventScoreSuccessLogic : MonoBehaviour
 		
 		tweenPos.tweenFactor = 0f;
 
-		Vector3 tempPos = Vector3.zero;
-		tempPos.x = fromShowPos.x;
-		tempPos.y = fromShowPos.y;
-		tempPos.z = fromShowPos.z;
-		transform.localPosition = tempPos;
+		transform.localPosition = fromShowPos;
 	}
 
 	public void SetScore(int score, float rewardRate) {
@@ -74,10 +66,6 @@ public class DalligoEventScoreSuccessLogic : MonoBehaviour
 
 		tweenPos.tweenFactor = 0f;
 		
-		Vector3 tempPos = Vector3.zero;
-		tempPos.x = fromShowPos.x;
-		tempPos.y = fromShowPos.y;
-		tempPos.z = fromShowPos.z;
-		transform.localPosition = tempPos;
+		transform.localPosition = fromShowPos;
 	}
 }

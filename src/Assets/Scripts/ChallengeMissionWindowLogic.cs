@@ -21,13 +21,10 @@ public class ChallengeMissionWindowLogic : MonoBehaviour {
 		int clearMissionCnt = 0;
 		int curCnt = 0;
 		MISSION_TYPE missionType = MISSION_TYPE.BUY_CAR;
-		MissionInfo missionInfo = null;
 		
 		for(int i = 0; i < ingameMissionCnt; ++i) {
 			missionType = ingameMissionList[i];
 			curCnt = RunMainLogic.self.GetMissionCountInGame(missionType);
-			
-			missionInfo = AppGlobal.self.GetCurMission(missionType);
 			
 			if (AppGlobal.self.UpdateMission(missionType, curCnt) == 1) {
 				++clearMissionCnt;

@@ -85,7 +85,7 @@ public class MaximumResultWindowLgoic : MonoBehaviour
 
         yield return new WaitForSeconds(0.5f);
         GetComponent<TweenPosition>().Play(true);
-        SoundLogic.self.Play(SoundLogic.AUDIOKIND.AUDIOFX, 13);
+        SoundLogic.self.Play(SoundLogic.AUDIOKIND.AUDIOFX, (int)EAudioInGameFx.REWARD);
 
         yield return new WaitForSeconds(0.5f);
         lableDistance.text = string.Format("{0:#,##0}", AppGlobal.self.resultDistance);
@@ -114,7 +114,7 @@ public class MaximumResultWindowLgoic : MonoBehaviour
 
             labelCoin.text = string.Format("{0:#,##0}", totalCoin);
             labelMyCoin.text = string.Format("{0:#,##0}", totalCoin + oldCoin);
-            SoundLogic.self.Play(SoundLogic.AUDIOKIND.AUDIOCOIN, 0);
+            SoundLogic.self.Play(SoundLogic.AUDIOKIND.AUDIOCOIN, (int)EAudioCoin.COIN_SE_COIN);
             yield return new WaitForSeconds(0.03f);
         }
 

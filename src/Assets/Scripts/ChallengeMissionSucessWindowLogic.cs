@@ -42,7 +42,7 @@ public class ChallengeMissionSucessWindowLogic : MonoBehaviour {
     scaleAni.Reset();
     scaleAni.PlayForward();
     
-    SoundLogic.self.Play(SoundLogic.AUDIOKIND.AUDIOFX, 13);
+    SoundLogic.self.Play(SoundLogic.AUDIOKIND.AUDIOFX, SOUND_ID.GET_CHANGE_BUTTON);
 	}
 	
 	void SetData(MissionInfo missionInfo) {

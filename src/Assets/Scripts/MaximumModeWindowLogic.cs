@@ -20,22 +20,22 @@ public class MaximumModeWindowLogic : MonoBehaviour
         float fMyValue = 0.0f;
         float fLookValue = 0.0f;
         //CarName
-        labelCarName.text = AppGlobal.GetLocalizeStringByKey(AppGlobal.GetLocalizeKeyCarName(4));
+        labelCarName.text = AppGlobal.GetLocalizeStringByKey(AppGlobal.GetLocalizeKeyCarName(AppGlobal.MAXIMUM_MODE_CAR_TYPE));
         //Speed
-        fMyValue = AppGlobal.self.GetCarSpeedGauge(4, 5);
-        fLookValue = AppGlobal.self.GetCarLookSpeedGauge(4, 4);
+        fMyValue = AppGlobal.self.GetCarSpeedGauge(AppGlobal.MAXIMUM_MODE_CAR_TYPE, AppGlobal.MAX_LVSTAT);
+        fLookValue = AppGlobal.self.GetCarLookSpeedGauge(AppGlobal.MAXIMUM_MODE_CAR_TYPE, AppGlobal.MAXIMUM_MODE_CAR_GRADE);
         labelSpeed.text = string.Format("{0} : {1}", AppGlobal.GetLocalizeStringByKey(localizeKeyCarStat[0]), (int)((fMyValue + fLookValue) * 10.0f));
         //Battery
-        fMyValue = AppGlobal.self.GetCarBatteryGauge(4, 5);
-        fLookValue = AppGlobal.self.GetCarLookBatteryGauge(4, 4);
+        fMyValue = AppGlobal.self.GetCarBatteryGauge(AppGlobal.MAXIMUM_MODE_CAR_TYPE, AppGlobal.MAX_LVSTAT);
+        fLookValue = AppGlobal.self.GetCarLookBatteryGauge(AppGlobal.MAXIMUM_MODE_CAR_TYPE, AppGlobal.MAXIMUM_MODE_CAR_GRADE);
         labelBattery.text = string.Format("{0} : {1}", AppGlobal.GetLocalizeStringByKey(localizeKeyCarStat[1]), (int)((fMyValue + fLookValue) * 10.0f));
         //Motor
-        fMyValue = AppGlobal.self.GetCarMotorGauge(4, 5);
-        fLookValue = AppGlobal.self.GetCarLookMotorGauge(4, 4);
+        fMyValue = AppGlobal.self.GetCarMotorGauge(AppGlobal.MAXIMUM_MODE_CAR_TYPE, AppGlobal.MAX_LVSTAT);
+        fLookValue = AppGlobal.self.GetCarLookMotorGauge(AppGlobal.MAXIMUM_MODE_CAR_TYPE, AppGlobal.MAXIMUM_MODE_CAR_GRADE);
         labelMotor.text = string.Format("{0} : {1}", AppGlobal.GetLocalizeStringByKey(localizeKeyCarStat[2]), (int)((fMyValue + fLookValue) * 10.0f));
         //Tire
-        fMyValue = AppGlobal.self.GetCarTireGauge(4, 5);
-        fLookValue = AppGlobal.self.GetCarLookTireGauge(4, 4);
+        fMyValue = AppGlobal.self.GetCarTireGauge(AppGlobal.MAXIMUM_MODE_CAR_TYPE, AppGlobal.MAX_LVSTAT);
+        fLookValue = AppGlobal.self.GetCarLookTireGauge(AppGlobal.MAXIMUM_MODE_CAR_TYPE, AppGlobal.MAXIMUM_MODE_CAR_GRADE);
         labelTire.text = string.Format("{0} : {1}", AppGlobal.GetLocalizeStringByKey(localizeKeyCarStat[3]), (int)((fMyValue + fLookValue) * 10.0f));
     }
 }

@@ -240,7 +240,7 @@ public static class RaceScene
     {
         GameObject fx = Prefab("Effect/Effect");
         for (int id = 0; id < AppGlobal.MAX_CAR; id++)
-            for (int grade = 0; grade < 5; grade++)
+            for (int grade = 0; grade < AppGlobal.MAX_GRADE; grade++)
             {
                 GameObject prefab = Prefab("Car/car" + id + grade);
                 if (prefab == null) continue;

@@ -54,8 +54,8 @@ public class MaximumChallengeButtonLogic : MonoBehaviour {
 		gameObject.GetComponent<UIButton>().isEnabled = false;
 		objectGiveup.GetComponent<UIButton>().isEnabled = false;
 		
-		int randomCarType = Random.Range(0, 6);
-		int randomCarGrade = Random.Range(0, 5);
+		int randomCarType = Random.Range(0, AppGlobal.MAX_CAR);
+		int randomCarGrade = Random.Range(0, AppGlobal.MAX_GRADE);
 		RunCarLogic.self.SetCar(randomCarType, randomCarGrade);
 		RunTrackLogic.self.ManualInit(RunMainLogic.RUSH_MODE.MAXIMUM);
 		

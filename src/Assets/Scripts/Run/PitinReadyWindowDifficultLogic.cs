@@ -42,7 +42,7 @@ public class PitinReadyWindowDifficultLogic : MonoBehaviour
 
 		bool flag = true;
 		int gradeCheck = difficult * 2;
-		for( int i=0; i<6; i++ )
+		for( int i=0; i<AppGlobal.MAX_CAR; i++ )
 		{
 			int grade = AppGlobal.self.GetCarPurchasedGrade( i );
 			if( grade >= gradeCheck )

@@ -585,7 +585,6 @@ public static class RaceScene
 
     // ---- building blocks ----
 
-    // Keeps a copy of what goes to stderr.
     // A child at that local position (Node keeps the new object's world position, as Unity's parent setter does).
     static GameObject At(GameObject parent, string name, float x, float y, float z)
     {

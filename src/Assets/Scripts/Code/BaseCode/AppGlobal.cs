@@ -502,7 +502,7 @@ public class AppGlobal : MonoBehaviour
             // application이 focus를 잃었을 때
             if (curScene == SCENE.scene_dalligo || curScene == SCENE.scene_dalligo_maximum) {
                 if (!IsPlayTutorial() &&
-                    (int)RunMainLogic.self.GameState != (int)RunMainLogic.GAMESTATE.READY &&
+                    RunMainLogic.self.GameState != RunMainLogic.GAMESTATE.READY &&
                     RunMainLogic.self.GameState != RunMainLogic.GAMESTATE.SIGNAL &&
                     RunMainLogic.self.GameState != RunMainLogic.GAMESTATE.PREOVER &&
                     RunMainLogic.self.GameState != RunMainLogic.GAMESTATE.OVER &&
@@ -1232,7 +1232,7 @@ public class AppGlobal : MonoBehaviour
 
     public bool IsPlayTutorial()
     {
-        return ((int)tutorialStep < (int)TUTORIAL_STEP.COMPLETE);
+        return (tutorialStep < TUTORIAL_STEP.COMPLETE);
     }
 
     public bool MoveNextTutorial()

@@ -597,13 +597,11 @@ public class AppGlobal : MonoBehaviour
             curMissionList = null;
         }
 
-        int count = 0;
         int missionStep = 0;
 
         curMissionList = new Dictionary<MISSION_TYPE, MissionInfo>();
         foreach (MISSION_TYPE missionType in Enum.GetValues(typeof(MISSION_TYPE)))
         {
-            count = (int)missionType;
             missionStep = GetCurMissionStep(missionType);
 
             if (!missionTable.ContainsKey(missionType) || missionStep < 0 || missionTable[missionType].Count <= missionStep)
@@ -723,8 +721,6 @@ public class AppGlobal : MonoBehaviour
     #region Data XML Parser
     private bool LoadSkillData() 
     {
-        int count = 0;
-
         if (skillTable != null)
         {
             foreach (List<SkillInfo> skillList in skillTable.Values)
@@ -743,7 +739,6 @@ public class AppGlobal : MonoBehaviour
         string xmlElementValue = string.Empty;
 
         string xmlPath = "AppGlobal/Data/SkillTable";
-        int totalRead = 0;
 
         TextAsset xmlAsset = Resources.Load(xmlPath) as TextAsset;
 
@@ -804,8 +799,6 @@ public class AppGlobal : MonoBehaviour
 
     public bool LoadMissionData()
     {
-        int count = 0;
-
         if (missionTable != null)
         {
             foreach (List<MissionInfo> infoList in missionTable.Values)
@@ -824,7 +817,6 @@ public class AppGlobal : MonoBehaviour
         string xmlElementValue = string.Empty;
 
         string xmlPath = "AppGlobal/Data/MissionTable";
-        int totalRead = 0;
 
         TextAsset xmlAsset = Resources.Load(xmlPath) as TextAsset;
 
@@ -1057,7 +1049,6 @@ public class AppGlobal : MonoBehaviour
     private bool LoadCarData()
     {
         int num = 0;
-        string xmlElementValue = string.Empty;
         CarInfo carInfo = null;
 
         if (carTable != null)
@@ -1147,9 +1138,7 @@ public class AppGlobal : MonoBehaviour
 
     private bool LoadCarLookData()
     {
-        int num = 0;
         int lookListCount = 0;
-        string xmlElementValue = string.Empty;
         List<CarLookInfo> carLookList = null;
         CarLookInfo carLookInfo = null;
 
@@ -2889,7 +2878,6 @@ public class AppGlobal : MonoBehaviour
 
     public int UpdateMission(MISSION_TYPE missionType, int addCnt)
     {
-        int index = (int)missionType;
         MissionInfo curMission = null;
 
         if (!curMissionList.ContainsKey(missionType))
@@ -2949,7 +2937,6 @@ public class AppGlobal : MonoBehaviour
     /// </returns>
     public int GettingRewardMission(MISSION_TYPE missionType)
     {
-        int index = (int)missionType;
         MissionInfo curMission = null;
 
         if (!curMissionList.ContainsKey(missionType))

@@ -1730,7 +1730,7 @@ public class AppGlobal : MonoBehaviour
 
         int lvStat = myCar[myCarID].lvTire;
 
-        if (lvStat < 0 || lvStat > 5)
+        if (lvStat < 0 || lvStat > MAX_LVSTAT)
         {
             return 0.0f;
         }
@@ -1759,7 +1759,7 @@ public class AppGlobal : MonoBehaviour
 
     public float GetCarTireGauge(int carType, int lvStat)
     {
-        if (carType < 0 || carType >= MAX_CAR || lvStat < 0 || lvStat > 5)
+        if (carType < 0 || carType >= MAX_CAR || lvStat < 0 || lvStat > MAX_LVSTAT)
         {
             return 0.0f;
         }
@@ -1774,7 +1774,7 @@ public class AppGlobal : MonoBehaviour
             return 0.0f;
         }
 
-        return (carTable[carType].tire[5]);
+        return (carTable[carType].tire[MAX_LVSTAT]);
     }
 
     public float GetCarLookTireGauge(int carType, int carGrade)
@@ -1805,7 +1805,7 @@ public class AppGlobal : MonoBehaviour
 
         int lvStat = myCar[myCarID].lvMotor;
 
-        if (lvStat < 0 || lvStat > 5)
+        if (lvStat < 0 || lvStat > MAX_LVSTAT)
         {
             return 0.0f;
         }
@@ -1834,7 +1834,7 @@ public class AppGlobal : MonoBehaviour
 
     public float GetCarMotorGauge(int carType, int lvStat)
     {
-        if (carType < 0 || carType >= MAX_CAR || lvStat < 0 || lvStat > 5)
+        if (carType < 0 || carType >= MAX_CAR || lvStat < 0 || lvStat > MAX_LVSTAT)
         {
             return 0.0f;
         }
@@ -1849,7 +1849,7 @@ public class AppGlobal : MonoBehaviour
             return 0.0f;
         }
 
-        return (carTable[carType].motor[5]);
+        return (carTable[carType].motor[MAX_LVSTAT]);
     }
 
     public float GetCarLookMotorGauge(int carType, int carGrade)
@@ -1880,7 +1880,7 @@ public class AppGlobal : MonoBehaviour
 
         int lvStat = myCar[myCarID].lvBattery;
 
-        if (lvStat < 0 || lvStat > 5)
+        if (lvStat < 0 || lvStat > MAX_LVSTAT)
         {
             return 0.0f;
         }
@@ -1909,7 +1909,7 @@ public class AppGlobal : MonoBehaviour
 
     public float GetCarBatteryGauge(int carType, int lvStat)
     {
-        if (carType < 0 || carType >= MAX_CAR || lvStat < 0 || lvStat > 5)
+        if (carType < 0 || carType >= MAX_CAR || lvStat < 0 || lvStat > MAX_LVSTAT)
         {
             return 0.0f;
         }
@@ -1924,7 +1924,7 @@ public class AppGlobal : MonoBehaviour
             return 0.0f;
         }
 
-        return (carTable[carType].battery[5]);
+        return (carTable[carType].battery[MAX_LVSTAT]);
     }
 
     public float GetCarLookBatteryGauge(int carType, int carGrade)
@@ -1955,7 +1955,7 @@ public class AppGlobal : MonoBehaviour
 
         int lvStat = myCar[myCarID].lvSpeed;
 
-        if (lvStat < 0 || lvStat > 5)
+        if (lvStat < 0 || lvStat > MAX_LVSTAT)
         {
             return 0.0f;
         }
@@ -1987,7 +1987,7 @@ public class AppGlobal : MonoBehaviour
 
     public float GetCarSpeedGauge(int carType, int lvStat)
     {
-        if (carType < 0 || carType >= MAX_CAR || lvStat < 0 || lvStat > 5)
+        if (carType < 0 || carType >= MAX_CAR || lvStat < 0 || lvStat > MAX_LVSTAT)
         {
             return 0.0f;
         }
@@ -2002,7 +2002,7 @@ public class AppGlobal : MonoBehaviour
             return 0.0f;
         }
 
-        return (carTable[carType].speed[5]);
+        return (carTable[carType].speed[MAX_LVSTAT]);
     }
 
     public float GetCarLookSpeedGauge(int carType, int carGrade)
@@ -2046,7 +2046,7 @@ public class AppGlobal : MonoBehaviour
 
     public int GetCurCarUpgradePrice(int carType, int statLevel)
     {
-        if (myCarID < 0 || myCarID >= MAX_CAR || statLevel < 0 || statLevel >= 5)
+        if (myCarID < 0 || myCarID >= MAX_CAR || statLevel < 0 || statLevel >= MAX_LVSTAT)
         {
             return 0;
         }
@@ -2056,7 +2056,7 @@ public class AppGlobal : MonoBehaviour
 
     public int GetCurCarRapidUpgradePrice(int carType, int statLevel)
     {
-        if (myCarID < 0 || myCarID >= MAX_CAR || statLevel < 0 || statLevel >= 5)
+        if (myCarID < 0 || myCarID >= MAX_CAR || statLevel < 0 || statLevel >= MAX_LVSTAT)
         {
             return 0;
         }
@@ -2311,7 +2311,7 @@ public class AppGlobal : MonoBehaviour
 
     public void RapidUpgradeCarSpeed(int price)
     {
-        myCar[myCarID].lvSpeed = 5;
+        myCar[myCarID].lvSpeed = MAX_LVSTAT;
         MyGem -= price;
 
         if (!IsCompleteGuide(GUIDE_TYPE.UPGRADE_PERFORMANCE))
@@ -2333,7 +2333,7 @@ public class AppGlobal : MonoBehaviour
 
     public void RapidUpgradeCarBattery(int price)
     {
-        myCar[myCarID].lvBattery = 5;
+        myCar[myCarID].lvBattery = MAX_LVSTAT;
         MyGem -= price;
 
         if (!IsCompleteGuide(GUIDE_TYPE.UPGRADE_PERFORMANCE))
@@ -2355,7 +2355,7 @@ public class AppGlobal : MonoBehaviour
 
     public void RapidUpgradeCarTire(int price)
     {
-        myCar[myCarID].lvTire = 5;
+        myCar[myCarID].lvTire = MAX_LVSTAT;
         MyGem -= price;
 
         if (!IsCompleteGuide(GUIDE_TYPE.UPGRADE_PERFORMANCE))
@@ -2377,7 +2377,7 @@ public class AppGlobal : MonoBehaviour
 
     public void RapidUpgradeCarMotor(int price)
     {
-        myCar[myCarID].lvMotor = 5;
+        myCar[myCarID].lvMotor = MAX_LVSTAT;
         MyGem -= price;
 
         if (!IsCompleteGuide(GUIDE_TYPE.UPGRADE_PERFORMANCE))

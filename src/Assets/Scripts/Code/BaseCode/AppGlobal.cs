@@ -1737,7 +1737,7 @@ public class AppGlobal : MonoBehaviour
 
         int purchasedGrade = myCar[myCarID].grade;
 
-        if (selectModelLast > purchasedGrade || selectModelLast < 0 || selectModelLast >= 5)
+        if (selectModelLast > purchasedGrade || selectModelLast < 0 || selectModelLast >= MAX_GRADE)
         {
             return 0.0f;
         }
@@ -1779,7 +1779,7 @@ public class AppGlobal : MonoBehaviour
 
     public float GetCarLookTireGauge(int carType, int carGrade)
     {
-        if (carType < 0 || carType >= MAX_CAR || carGrade < 0 || carGrade >= 5)
+        if (carType < 0 || carType >= MAX_CAR || carGrade < 0 || carGrade >= MAX_GRADE)
         {
             return 0.0f;
         }
@@ -1812,7 +1812,7 @@ public class AppGlobal : MonoBehaviour
 
         int purchasedGrade = myCar[myCarID].grade;
 
-        if (selectModelLast > purchasedGrade || selectModelLast < 0 || selectModelLast >= 5)
+        if (selectModelLast > purchasedGrade || selectModelLast < 0 || selectModelLast >= MAX_GRADE)
         {
             return 0.0f;
         }
@@ -1854,7 +1854,7 @@ public class AppGlobal : MonoBehaviour
 
     public float GetCarLookMotorGauge(int carType, int carGrade)
     {
-        if (carType < 0 || carType >= MAX_CAR || carGrade < 0 || carGrade >= 5)
+        if (carType < 0 || carType >= MAX_CAR || carGrade < 0 || carGrade >= MAX_GRADE)
         {
             return 0.0f;
         }
@@ -1887,7 +1887,7 @@ public class AppGlobal : MonoBehaviour
 
         int purchasedGrade = myCar[myCarID].grade;
 
-        if (selectModelLast > purchasedGrade || selectModelLast < 0 || selectModelLast >= 5)
+        if (selectModelLast > purchasedGrade || selectModelLast < 0 || selectModelLast >= MAX_GRADE)
         {
             return 0.0f;
         }
@@ -1929,7 +1929,7 @@ public class AppGlobal : MonoBehaviour
 
     public float GetCarLookBatteryGauge(int carType, int carGrade)
     {
-        if (carType < 0 || carType >= MAX_CAR || carGrade < 0 || carGrade >= 5)
+        if (carType < 0 || carType >= MAX_CAR || carGrade < 0 || carGrade >= MAX_GRADE)
         {
             return 0.0f;
         }
@@ -1962,7 +1962,7 @@ public class AppGlobal : MonoBehaviour
 
         int purchasedGrade = myCar[myCarID].grade;
 
-        if (selectModelLast > purchasedGrade || selectModelLast < 0 || selectModelLast >= 5)
+        if (selectModelLast > purchasedGrade || selectModelLast < 0 || selectModelLast >= MAX_GRADE)
         {
             return 0.0f;
         }
@@ -2007,7 +2007,7 @@ public class AppGlobal : MonoBehaviour
 
     public float GetCarLookSpeedGauge(int carType, int carGrade)
     {
-        if (carType < 0 || carType >= MAX_CAR || carGrade < 0 || carGrade >= 5)
+        if (carType < 0 || carType >= MAX_CAR || carGrade < 0 || carGrade >= MAX_GRADE)
         {
             return 0.0f;
         }
@@ -2076,7 +2076,7 @@ public class AppGlobal : MonoBehaviour
 
     public int GetCarLookGemPrice(int carType, int carGrade)
     {
-        if (carType < 0 || carType >= MAX_CAR || carGrade < 0 || carGrade >= 5)
+        if (carType < 0 || carType >= MAX_CAR || carGrade < 0 || carGrade >= MAX_GRADE)
         {
             return 0;
         }
@@ -2086,7 +2086,7 @@ public class AppGlobal : MonoBehaviour
 
     public int GetCarLookNeedLevel(int carType, int carGrade)
     {
-        if (carType < 0 || carType >= MAX_CAR || carGrade < 0 || carGrade >= 5)
+        if (carType < 0 || carType >= MAX_CAR || carGrade < 0 || carGrade >= MAX_GRADE)
         {
             return -1;
         }
@@ -2106,7 +2106,7 @@ public class AppGlobal : MonoBehaviour
 
     public bool IsUpgradedCarLook(int carType, int carGrade)
     {
-        if (carType < 0 || carType >= MAX_CAR || carGrade < 0 || carGrade >= 5)
+        if (carType < 0 || carType >= MAX_CAR || carGrade < 0 || carGrade >= MAX_GRADE)
         {
             return false;
         }
@@ -2166,7 +2166,7 @@ public class AppGlobal : MonoBehaviour
 
     public bool CanUpgradeCarLookByCoin(int carType, int carGrade)
     {
-        if (carType < 0 || carType >= MAX_CAR || carGrade < 0 || carGrade >= 5)
+        if (carType < 0 || carType >= MAX_CAR || carGrade < 0 || carGrade >= MAX_GRADE)
         {
             return false;
         }
@@ -2183,7 +2183,7 @@ public class AppGlobal : MonoBehaviour
 
     public bool CanUpgradeCarByGem(int carType, int carGrade)
     {
-        if (carType < 0 || carType >= MAX_CAR || carGrade < 0 || carGrade >= 5)
+        if (carType < 0 || carType >= MAX_CAR || carGrade < 0 || carGrade >= MAX_GRADE)
         {
             return false;
         }
@@ -2200,7 +2200,7 @@ public class AppGlobal : MonoBehaviour
 
     public bool CanUpgradeCarLookByLevel(int carType, int carGrade)
     {
-        if (carType < 0 || carType >= MAX_CAR || carGrade < 0 || carGrade >= 5)
+        if (carType < 0 || carType >= MAX_CAR || carGrade < 0 || carGrade >= MAX_GRADE)
         {
             return false;
         }
@@ -2217,7 +2217,7 @@ public class AppGlobal : MonoBehaviour
 
     public bool UpgradeCarLookByCoin(int carType, int carGrade, bool isFree = false)
     {
-        if (carType < 0 || carType >= MAX_CAR || carGrade < 0 || carGrade >= 5)
+        if (carType < 0 || carType >= MAX_CAR || carGrade < 0 || carGrade >= MAX_GRADE)
         {
             return false;
         }
@@ -2256,7 +2256,7 @@ public class AppGlobal : MonoBehaviour
 
     public bool UpgradeCarLookByGem(int carType, int carGrade, bool isFree = false)
     {
-        if (carType < 0 || carType >= MAX_CAR || carGrade < 0 || carGrade >= 5)
+        if (carType < 0 || carType >= MAX_CAR || carGrade < 0 || carGrade >= MAX_GRADE)
         {
             return false;
         }
@@ -2493,7 +2493,7 @@ public class AppGlobal : MonoBehaviour
 
     public bool SetSelectCarLook(int carGrade)
     {
-        if (carGrade < 0 || carGrade >= 5)
+        if (carGrade < 0 || carGrade >= MAX_GRADE)
             return false;
 
         selectModel = carGrade;

@@ -107,13 +107,13 @@ public class SaveData
         this.attendanceTime = DateTime.MinValue;
         this.lastcar = 0;
         this.lastmodel = 0;
-        this._car = new Car[15];
-        for (int i = 0; i < 15; i++)
+        this._car = new Car[AppGlobal.MAX_SAVECAR];
+        for (int i = 0; i < AppGlobal.MAX_SAVECAR; i++)
         {
             this._car[i] = new Car();
         }
-        this.mission = new int[0x1d];
-        for (int j = 0; j < 0x1d; j++)
+        this.mission = new int[AppGlobal.NUM_MISSION];
+        for (int j = 0; j < AppGlobal.NUM_MISSION; j++)
         {
             this.mission[j] = 0;
         }

@@ -377,9 +377,9 @@ public class RunCarLogic : MonoBehaviour
     public void UseKlaxon()
     {
         float deleyTime = 0f;
-        int hmd = (1 << 10);
+        int layerMask = (1 << 10);
 
-        RaycastHit[] hitted = Physics.RaycastAll(raycaster.position, raycaster.forward, 30.0f, hmd);
+        RaycastHit[] hitted = Physics.RaycastAll(raycaster.position, raycaster.forward, 30.0f, layerMask);
         int addScore = 0;
         foreach (RaycastHit h in hitted)
         {
@@ -530,9 +530,9 @@ public class RunCarLogic : MonoBehaviour
         boosterGuageWindowLogic.ContinuePlay();
 
         float deleyTime = 0f;
-        int hmd = (1 << 10);
+        int layerMask = (1 << 10);
 
-        RaycastHit[] hitted = Physics.RaycastAll(raycaster.position, raycaster.forward, 30.0f, hmd);
+        RaycastHit[] hitted = Physics.RaycastAll(raycaster.position, raycaster.forward, 30.0f, layerMask);
         foreach (RaycastHit h in hitted)
         {
             switch (h.transform.name)
@@ -862,10 +862,10 @@ public class RunCarLogic : MonoBehaviour
 
     private void CheckCollisionForTutorial()
     {
-        int hmd = (1 << 10);
+        int layerMask = (1 << 10);
         float d = RAYCAST_DIST + (Speed / 100.0f) * RAYCAST_INC_DIST_BY_SPEED;
         
-        RaycastHit[] hitted = Physics.RaycastAll(raycaster.position, raycaster.forward, d, hmd);
+        RaycastHit[] hitted = Physics.RaycastAll(raycaster.position, raycaster.forward, d, layerMask);
 
         Transform trHit = null;
         foreach (RaycastHit h in hitted)
@@ -1116,10 +1116,10 @@ public class RunCarLogic : MonoBehaviour
 
     private void CheckCollisionWithObjects()
     {
-        int hmd = (1 << 10);
+        int layerMask = (1 << 10);
         float d = RAYCAST_DIST + (Speed / 100.0f) * RAYCAST_INC_DIST_BY_SPEED;
         
-        RaycastHit[] hitted = Physics.RaycastAll(raycaster.position, raycaster.forward, d, hmd);
+        RaycastHit[] hitted = Physics.RaycastAll(raycaster.position, raycaster.forward, d, layerMask);
 
         Transform trHit = null;
         foreach (RaycastHit h in hitted)
@@ -1288,10 +1288,10 @@ public class RunCarLogic : MonoBehaviour
 
     private void CheckCollisionWithHurdlesOnMagnetic()
     {
-        int hmd = (1 << 10);
+        int layerMask = (1 << 10);
         float d = RAYCAST_DIST + (Speed / 100.0f) * RAYCAST_INC_DIST_BY_SPEED;
         
-        RaycastHit[] hitted = Physics.RaycastAll(raycaster.position, raycaster.forward, d, hmd);
+        RaycastHit[] hitted = Physics.RaycastAll(raycaster.position, raycaster.forward, d, layerMask);
 
         Transform trHit = null;
         foreach (RaycastHit h in hitted)
@@ -1423,7 +1423,7 @@ public class RunCarLogic : MonoBehaviour
 
     private void CheckCollisionWithItemsOnMagnetic()
     {
-        int hmd = (1 << 10);
+        int layerMask = (1 << 10);
         float d = RAYCAST_DIST + (Speed / 100.0f) * (RAYCAST_INC_DIST_BY_SPEED + SkillMagneticRange);
 
         Vector3[] rayDirs = new Vector3[]{ Vector3.Normalize(Vector3.Slerp(raycaster.forward, raycaster.right, 0.15f))
@@ -1434,7 +1434,7 @@ public class RunCarLogic : MonoBehaviour
         Transform trHit = null;
         for (int i = 0; i < 3; ++i)
         {
-            RaycastHit[] hitted = Physics.RaycastAll(raycaster.position, rayDirs[i], d, hmd);
+            RaycastHit[] hitted = Physics.RaycastAll(raycaster.position, rayDirs[i], d, layerMask);
 
             foreach (RaycastHit h in hitted)
             {

@@ -357,7 +357,7 @@ public class RunMainLogic : MonoBehaviour
         }
         else
         {
-            RunCarLogic.self.SetCar(4, 4);
+            RunCarLogic.self.SetCar(AppGlobal.MAXIMUM_MODE_CAR_TYPE, AppGlobal.MAXIMUM_MODE_CAR_GRADE);
         }
 
 

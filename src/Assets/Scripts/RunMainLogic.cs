@@ -1082,7 +1082,7 @@ public class RunMainLogic : MonoBehaviour
 
         MemoryStream stream = new MemoryStream(byteBuffer, 0, byteBuffer.Length);
 
-        XmlTextReader xmlRead = new XmlTextReader(stream as Stream);
+        XmlTextReader xmlRead = new XmlTextReader(stream);
         xmlRead.XmlResolver = null;
 
         try
@@ -1220,7 +1220,7 @@ public class RunMainLogic : MonoBehaviour
 
         MemoryStream stream = new MemoryStream(byteBuffer, 0, byteBuffer.Length);
 
-        XmlTextReader xmlRead = new XmlTextReader(stream as Stream);
+        XmlTextReader xmlRead = new XmlTextReader(stream);
         xmlRead.XmlResolver = null;
 
         try

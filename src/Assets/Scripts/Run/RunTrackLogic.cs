@@ -835,7 +835,7 @@ public class RunTrackLogic:MonoBehaviour
     	
 		runningTrack.passed = true;
 		runningTrack = runningTrack.next;
-        if((bool)MapWindowLogic.self)
+        if(MapWindowLogic.self)
         {
             MapWindowLogic.self.MoveSlider();
         }

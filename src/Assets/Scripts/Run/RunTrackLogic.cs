@@ -1140,8 +1140,6 @@ public class RunTrackLogic:MonoBehaviour
         bool promise = false;
         bool Strait = false;
         int tLane = UnityEngine.Random.Range(-1,2);
-        float temp1 = linegap;
-        float temp2 = coingap;
         int rndItem = 0;
         
         float position = 0;
@@ -1165,10 +1163,10 @@ public class RunTrackLogic:MonoBehaviour
 		            
 		            if(Mathf.Abs(line-tLane)==2)
 		            {
-		            	gab+= temp1;
+		            	gab+= linegap;
 		            }
 		            
-		            gab+= temp1;
+		            gab+= linegap;
 		            line = tLane;
 
 		            rndItem = UnityEngine.Random.Range(0,10);
@@ -1177,19 +1175,19 @@ public class RunTrackLogic:MonoBehaviour
 		        {
 		        	tLane = UnityEngine.Random.Range(-1,2);
 		        	line = tLane;
-		        	gab += temp1;
+		        	gab += linegap;
 		        	
 		        }
 		        else if(straitCount%MaxCoinByLine == MaxCoinByLine-2)
 		        {
 		        	tLane = UnityEngine.Random.Range(-1,2);
 		        	line = tLane;
-		        	gab += temp1;
+		        	gab += linegap;
 		        	
 		        }
 		        else
 		        {
-		        	gab += temp2;
+		        	gab += coingap;
 		        }
 
 		        if(noramlTrackCountAfterPitin == TrackCountByLevel[trackLevel]-1)
@@ -1462,8 +1460,6 @@ public class RunTrackLogic:MonoBehaviour
     {
         bool promise = false;
         int tLane = UnityEngine.Random.Range(-1,2);
-        float temp1 = linegap;
-        float temp2 = coingap;
         
         float position = 0;
         float gab = 0;
@@ -1481,15 +1477,15 @@ public class RunTrackLogic:MonoBehaviour
 
               if(Mathf.Abs(line-tLane)==2)
               {
-              	gab+= temp1;
+              	gab+= linegap;
               }
               
-              gab+= temp1;
+              gab+= linegap;
               line = tLane;
           }
           else
           {
-		      gab += temp2;
+		      gab += coingap;
           }
 		        
           pos = track.position;
@@ -1549,8 +1545,6 @@ public class RunTrackLogic:MonoBehaviour
 
         bool Strait = false;
         int tLane = UnityEngine.Random.Range(-1,2);
-        float temp1 = linegap;
-        float temp2 = coingap;
         
         float position = 0;
         float gab = 0;
@@ -1568,15 +1562,15 @@ public class RunTrackLogic:MonoBehaviour
               
               if(Mathf.Abs(line-tLane)==2)
               {
-              	gab+= temp1;
+              	gab+= linegap;
               }
               
-              gab+= temp1;
+              gab+= linegap;
               line = tLane;
           }
           else
           {
-		      gab += temp2;
+		      gab += coingap;
           }
 		        
           pos = track.position;
@@ -1645,8 +1639,6 @@ public class RunTrackLogic:MonoBehaviour
 
         bool Strait = false;
         int tLane = UnityEngine.Random.Range(-1,2);
-        float temp1 = linegap;
-        float temp2 = coingap;
         
         float position = 0;
         float gab = 0;
@@ -1664,15 +1656,15 @@ public class RunTrackLogic:MonoBehaviour
               
               if(Mathf.Abs(line-tLane)==2)
               {
-              	gab+= temp1;
+              	gab+= linegap;
               }
               
-              gab+= temp1;
+              gab+= linegap;
               line = tLane;
           }
           else
           {
-		      gab += temp2;
+		      gab += coingap;
           }
 		        
           pos = track.position;
@@ -1743,8 +1735,6 @@ public class RunTrackLogic:MonoBehaviour
 
         bool Strait = false;
         int tLane = UnityEngine.Random.Range(-1,2);
-        float temp1 = linegap;
-        float temp2 = coingap;
         
         float position = 0;
         float gab = 0;
@@ -1762,15 +1752,15 @@ public class RunTrackLogic:MonoBehaviour
               
               if(Mathf.Abs(line-tLane)==2)
               {
-              	gab+= temp1;
+              	gab+= linegap;
               }
               
-              gab+= temp1;
+              gab+= linegap;
               line = tLane;
           }
           else
           {
-		      gab += temp2;
+		      gab += coingap;
           }
 		        
           pos = track.position;
@@ -1840,8 +1830,6 @@ public class RunTrackLogic:MonoBehaviour
     {
         bool Strait = false;
         int tLane = UnityEngine.Random.Range(-1,2);
-        float temp1 = linegap;
-        float temp2 = coingap;
 
         float position = 0;
         float gab = itemLastPosition+0.2f;
@@ -1858,15 +1846,15 @@ public class RunTrackLogic:MonoBehaviour
               
               if(Mathf.Abs(line-tLane)==2)
               {
-              	gab+= temp1;
+              	gab+= linegap;
               }
               
-              gab+= temp1;
+              gab+= linegap;
               line = tLane;
           }
           else
           {
-		      gab += temp2;
+		      gab += coingap;
           }
 		        
           pos = track.position;
@@ -1941,7 +1929,6 @@ public class RunTrackLogic:MonoBehaviour
 	private void CreateItemForFever(Track track)
     {
 		bool direction = true;
-        float temp2 = coingap;
         float position = 0;
         float gab = 0.3f;
 			
@@ -2105,7 +2092,7 @@ public class RunTrackLogic:MonoBehaviour
 		                track.itemList.Add(item);
 				}
 	            
-	            gab+= temp2;
+	            gab+= coingap;
 
 			}
 			itemLastPosition = gab;

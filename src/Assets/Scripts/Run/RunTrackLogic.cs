@@ -1834,7 +1834,7 @@ public class RunTrackLogic:MonoBehaviour
         float position = 0;
         float gab = itemLastPosition+0.2f;
         
-		float yap =0;
+		float angle =0;
 		Vector3 pos;
 		
 	    do
@@ -1868,26 +1868,26 @@ public class RunTrackLogic:MonoBehaviour
 				pos.x += position;
 			  	pos.z -= line*0.9f;
 				
-			  	yap = 90;
+			  	angle = 90;
 			}
 			else if(Mathf.Abs(track.rotation.eulerAngles.y-270f)<1f)
 			{
 			   	pos.x -= position;
 			   	pos.z += line*0.9f;
 			   	
-			   	yap = 270;
+			   	angle = 270;
 			}
 			else if(Mathf.Abs(track.rotation.eulerAngles.y)<1f)
 			{
 			   	pos.z += position;
 			   	pos.x += line*0.9f;
-			   	yap = 0;
+			   	angle = 0;
 			}
 			else if(Mathf.Abs(track.rotation.eulerAngles.y-180f)<1f)
 			{
 			   	pos.z -= position;
 			   	pos.x -= line*0.9f;
-			   	yap = 180;
+			   	angle = 180;
               }  
 				
         
@@ -1898,7 +1898,7 @@ public class RunTrackLogic:MonoBehaviour
                     GameObject item = GetWing();
                     item.transform.parent = track.model.transform;
 					item.transform.position = pos;
-                    item.transform.rotation = Quaternion.Euler(0,yap,0);
+                    item.transform.rotation = Quaternion.Euler(0,angle,0);
                     track.itemList.Add(item);
 
 					Strait = true;

@@ -1143,14 +1143,14 @@ public class RunTrackLogic:MonoBehaviour
         int rndItem = 0;
         
         float position = 0;
-        float gab = 0;
+        float itemPosition = 0;
         
         if(itemLastPosition > 1)
         {
 	      	itemLastPosition--;
 	    }
 
-        gab = itemLastPosition+linegap;
+        itemPosition = itemLastPosition+linegap;
 		 
 		Vector3 pos;
 		
@@ -1163,10 +1163,10 @@ public class RunTrackLogic:MonoBehaviour
 		            
 		            if(Mathf.Abs(line-tLane)==2)
 		            {
-		            	gab+= linegap;
+		            	itemPosition+= linegap;
 		            }
 		            
-		            gab+= linegap;
+		            itemPosition+= linegap;
 		            line = tLane;
 
 		            rndItem = UnityEngine.Random.Range(0,10);
@@ -1175,31 +1175,31 @@ public class RunTrackLogic:MonoBehaviour
 		        {
 		        	tLane = UnityEngine.Random.Range(-1,2);
 		        	line = tLane;
-		        	gab += linegap;
+		        	itemPosition += linegap;
 		        	
 		        }
 		        else if(straitCount%MaxCoinByLine == MaxCoinByLine-2)
 		        {
 		        	tLane = UnityEngine.Random.Range(-1,2);
 		        	line = tLane;
-		        	gab += linegap;
+		        	itemPosition += linegap;
 		        	
 		        }
 		        else
 		        {
-		        	gab += coingap;
+		        	itemPosition += coingap;
 		        }
 
 		        if(noramlTrackCountAfterPitin == TrackCountByLevel[trackLevel]-1)
 		        {
-		        	if(gab >= 0.9f)
+		        	if(itemPosition >= 0.9f)
 		        	{    
 				    	break;
 					}
 		        }
 		        else if(trackCreatedCount % MaxTrackToEvent == MaxTrackToEvent-1)//event code
 		        {
-			        	if(gab >= 1)
+			        	if(itemPosition >= 1)
 			        	{
 							break;			        	
 			        	}
@@ -1208,7 +1208,7 @@ public class RunTrackLogic:MonoBehaviour
 		        pos = track.position;
 				pos.y = 0.2f;
 				
-				position = (gab*trackSize) - (trackSize*0.5f);		
+				position = (itemPosition*trackSize) - (trackSize*0.5f);		
 		
 				if(Mathf.Abs(track.rotation.eulerAngles.y-90f)<0.1f)
 				{					
@@ -1441,7 +1441,7 @@ public class RunTrackLogic:MonoBehaviour
 				}
 
 
-				if(gab >= 1 && Strait)
+				if(itemPosition >= 1 && Strait)
 				{
 					break;
 				}
@@ -1451,7 +1451,7 @@ public class RunTrackLogic:MonoBehaviour
 			}while(true);
 		        	    
         straitCount = 0;
-       	itemLastPosition = gab;
+       	itemLastPosition = itemPosition;
 
     }
     
@@ -1462,9 +1462,9 @@ public class RunTrackLogic:MonoBehaviour
         int tLane = UnityEngine.Random.Range(-1,2);
         
         float position = 0;
-        float gab = 0;
+        float itemPosition = 0;
 
-        gab = itemLastPosition;
+        itemPosition = itemLastPosition;
         
 		Vector3 pos;
 		
@@ -1477,21 +1477,21 @@ public class RunTrackLogic:MonoBehaviour
 
               if(Mathf.Abs(line-tLane)==2)
               {
-              	gab+= linegap;
+              	itemPosition+= linegap;
               }
               
-              gab+= linegap;
+              itemPosition+= linegap;
               line = tLane;
           }
           else
           {
-		      gab += coingap;
+		      itemPosition += coingap;
           }
 		        
           pos = track.position;
 	      pos.y = 0.2f;
 	      
-	      position = (gab*trackSize) - (trackSize*0.5f);
+	      position = (itemPosition*trackSize) - (trackSize*0.5f);
 
 		if(Mathf.Abs(track.rotation.eulerAngles.y-90f)<0.1f)
 		{					
@@ -1525,7 +1525,7 @@ public class RunTrackLogic:MonoBehaviour
 				}
 
 				
-				if(gab >= 0.1f)
+				if(itemPosition >= 0.1f)
 				{    
 			    	break;
 				}
@@ -1547,9 +1547,9 @@ public class RunTrackLogic:MonoBehaviour
         int tLane = UnityEngine.Random.Range(-1,2);
         
         float position = 0;
-        float gab = 0;
+        float itemPosition = 0;
 	
-        gab = 0.9f;
+        itemPosition = 0.9f;
 		 
 		Vector3 pos;
 		
@@ -1562,21 +1562,21 @@ public class RunTrackLogic:MonoBehaviour
               
               if(Mathf.Abs(line-tLane)==2)
               {
-              	gab+= linegap;
+              	itemPosition+= linegap;
               }
               
-              gab+= linegap;
+              itemPosition+= linegap;
               line = tLane;
           }
           else
           {
-		      gab += coingap;
+		      itemPosition += coingap;
           }
 		        
           pos = track.position;
 	      pos.y = 0.2f;
 	      
-	      position = (gab*trackSize*0.5f);		
+	      position = (itemPosition*trackSize*0.5f);		
 
 	
 			if(Mathf.Abs(track.rotation.eulerAngles.y-90f)<0.1f)
@@ -1620,7 +1620,7 @@ public class RunTrackLogic:MonoBehaviour
 					Strait = false;
 				}
 				
-				if(gab >= 1 && Strait)
+				if(itemPosition >= 1 && Strait)
 				{    
 			    	break;
 				}
@@ -1631,7 +1631,7 @@ public class RunTrackLogic:MonoBehaviour
 			}while(true);
 		        	    
         straitCount = 0;
-       	itemLastPosition = gab;
+       	itemLastPosition = itemPosition;
     }
     
    private void CreateItemForW(Track track)
@@ -1641,9 +1641,9 @@ public class RunTrackLogic:MonoBehaviour
         int tLane = UnityEngine.Random.Range(-1,2);
         
         float position = 0;
-        float gab = 0;
+        float itemPosition = 0;
 	
-        gab = 0.9f;
+        itemPosition = 0.9f;
 		 
 		Vector3 pos;
 		
@@ -1656,21 +1656,21 @@ public class RunTrackLogic:MonoBehaviour
               
               if(Mathf.Abs(line-tLane)==2)
               {
-              	gab+= linegap;
+              	itemPosition+= linegap;
               }
               
-              gab+= linegap;
+              itemPosition+= linegap;
               line = tLane;
           }
           else
           {
-		      gab += coingap;
+		      itemPosition += coingap;
           }
 		        
           pos = track.position;
 	      pos.y = 0.2f;
 	      
-	      position = (gab*trackSize*0.5f);		
+	      position = (itemPosition*trackSize*0.5f);		
 
 	
 			if(Mathf.Abs(track.rotation.eulerAngles.y-90f)<0.1f)
@@ -1715,7 +1715,7 @@ public class RunTrackLogic:MonoBehaviour
 					Strait = false;
 				}
 				
-				if(gab >= 1 && Strait)
+				if(itemPosition >= 1 && Strait)
 				{    
 			    	break;
 				}
@@ -1726,7 +1726,7 @@ public class RunTrackLogic:MonoBehaviour
 			}while(true);
 		        	    
         straitCount = 0;
-       	itemLastPosition = gab;
+       	itemLastPosition = itemPosition;
     }
 
 
@@ -1737,9 +1737,9 @@ public class RunTrackLogic:MonoBehaviour
         int tLane = UnityEngine.Random.Range(-1,2);
         
         float position = 0;
-        float gab = 0;
+        float itemPosition = 0;
 	
-        gab = 0.9f;
+        itemPosition = 0.9f;
 		 
 		Vector3 pos;
 		
@@ -1752,21 +1752,21 @@ public class RunTrackLogic:MonoBehaviour
               
               if(Mathf.Abs(line-tLane)==2)
               {
-              	gab+= linegap;
+              	itemPosition+= linegap;
               }
               
-              gab+= linegap;
+              itemPosition+= linegap;
               line = tLane;
           }
           else
           {
-		      gab += coingap;
+		      itemPosition += coingap;
           }
 		        
           pos = track.position;
 	      pos.y = 0.2f;
 	      
-	      position = (gab*trackSize) - (trackSize*0.5f);		
+	      position = (itemPosition*trackSize) - (trackSize*0.5f);		
 
 	
 			if(Mathf.Abs(track.rotation.eulerAngles.y-90f)<0.1f)
@@ -1811,7 +1811,7 @@ public class RunTrackLogic:MonoBehaviour
 					Strait = false;
 				}
 				
-				if(gab >= 1 && Strait)
+				if(itemPosition >= 1 && Strait)
 				{    
 			    	break;
 				}
@@ -1822,7 +1822,7 @@ public class RunTrackLogic:MonoBehaviour
 			}while(true);
 		        	    
         straitCount = 0;
-       	itemLastPosition = gab;
+       	itemLastPosition = itemPosition;
     }    
     
    //special
@@ -1832,7 +1832,7 @@ public class RunTrackLogic:MonoBehaviour
         int tLane = UnityEngine.Random.Range(-1,2);
 
         float position = 0;
-        float gab = itemLastPosition+0.2f;
+        float itemPosition = itemLastPosition+0.2f;
         
 		float angle =0;
 		Vector3 pos;
@@ -1846,21 +1846,21 @@ public class RunTrackLogic:MonoBehaviour
               
               if(Mathf.Abs(line-tLane)==2)
               {
-              	gab+= linegap;
+              	itemPosition+= linegap;
               }
               
-              gab+= linegap;
+              itemPosition+= linegap;
               line = tLane;
           }
           else
           {
-		      gab += coingap;
+		      itemPosition += coingap;
           }
 		        
           pos = track.position;
 	      pos.y = 0.2f;
 	      
-	      position = (gab*trackSize) - (trackSize*0.5f);		
+	      position = (itemPosition*trackSize) - (trackSize*0.5f);		
 
 	
 			if(Mathf.Abs(track.rotation.eulerAngles.y-90f)<0.1f)
@@ -1913,7 +1913,7 @@ public class RunTrackLogic:MonoBehaviour
 						Strait = false;
 				}
 				
-				if(gab >= 1 && Strait)
+				if(itemPosition >= 1 && Strait)
 				{    
 			    	break;
 				}
@@ -1923,22 +1923,22 @@ public class RunTrackLogic:MonoBehaviour
 			}while(true);
 		        	    
         straitCount = 0;
-       	itemLastPosition = gab;
+       	itemLastPosition = itemPosition;
     }    
     
 	private void CreateItemForFever(Track track)
     {
 		bool direction = true;
         float position = 0;
-        float gab = 0.3f;
+        float itemPosition = 0.3f;
 			
-		while(gab <0.95f)
+		while(itemPosition <0.95f)
 		{			
 
 	        Vector3 pos = track.position;
 		      pos.y = 0.2f;
 		      
-		      position = (gab*trackSize) - (trackSize*0.5f);		
+		      position = (itemPosition*trackSize) - (trackSize*0.5f);		
 	
 		
 				if(Mathf.Abs(track.rotation.eulerAngles.y-90f)<0.1f)
@@ -2092,10 +2092,10 @@ public class RunTrackLogic:MonoBehaviour
 		                track.itemList.Add(item);
 				}
 	            
-	            gab+= coingap;
+	            itemPosition+= coingap;
 
 			}
-			itemLastPosition = gab;
+			itemLastPosition = itemPosition;
     }
     
     private void FindAndResetColliders(Transform parent)

@@ -766,9 +766,9 @@ public class RunTrackLogic:MonoBehaviour
 
         trackList.Clear();
         
-        int i4 = UnityEngine.Random.Range(0,2);
+        int variant = UnityEngine.Random.Range(0,2);
         string name;
-        if(i4 == 0)
+        if(variant == 0)
         {
             name = "TrackN00";
         }
@@ -967,22 +967,22 @@ public class RunTrackLogic:MonoBehaviour
                 	  lastTrackName = "TrackW";
                 }
                 
-                int i4 = UnityEngine.Random.Range(0,2);
+                int variant = UnityEngine.Random.Range(0,2);
                 
-                lastTrackName = lastTrackName+value+i4;
+                lastTrackName = lastTrackName+value+variant;
 			}
 			else if(noramlTrackCountAfterPitin%2==0)
 			{	                
 				lastTrackName = "TrackN";
 				
-				int i4 = UnityEngine.Random.Range(0,2);
-				lastTrackName = lastTrackName+value+i4;
+				int variant = UnityEngine.Random.Range(0,2);
+				lastTrackName = lastTrackName+value+variant;
 			}
 			else if(noramlTrackCountAfterPitin%2==1)
 			{
                 lastTrackName = "TrackN";
-				int i4 = UnityEngine.Random.Range(0,2);
-                lastTrackName = lastTrackName+value+i4;
+				int variant = UnityEngine.Random.Range(0,2);
+                lastTrackName = lastTrackName+value+variant;
             }
 		}
         
@@ -1045,16 +1045,16 @@ public class RunTrackLogic:MonoBehaviour
             	  lastTrackName = "TrackW";
             }
             
-            int i4 = UnityEngine.Random.Range(0,2);
+            int variant = UnityEngine.Random.Range(0,2);
             
-            lastTrackName = lastTrackName+value+i4;
+            lastTrackName = lastTrackName+value+variant;
 		}
 		else
 		{	                
 			lastTrackName = "TrackN";
 			
-			int i4 = UnityEngine.Random.Range(0,2);
-			lastTrackName = lastTrackName+value+i4;
+			int variant = UnityEngine.Random.Range(0,2);
+			lastTrackName = lastTrackName+value+variant;
 		}
 
         return lastTrackName;

@@ -352,10 +352,10 @@ public class RunTrackLogic:MonoBehaviour
 		cloneTrackPitin = Instantiate(prefabTrackPitin);                        
         cloneTrackPitin.transform.parent = parentCloneTrack;  
         
-		Track t2 = new Track("TrackPitin");
-                t2.model =cloneTrackPitin;   
-                t2.AttachPath();
-                trackRealList.Add(t2);
+		Track trackPitin = new Track("TrackPitin");
+                trackPitin.model =cloneTrackPitin;   
+                trackPitin.AttachPath();
+                trackRealList.Add(trackPitin);
                
         cloneTrackE0Tutorial = Instantiate(prefabTrackE0Tutorial);                        
         cloneTrackE0Tutorial.transform.parent = parentCloneTrack; 
@@ -380,26 +380,26 @@ public class RunTrackLogic:MonoBehaviour
         cloneTrackStartTutorial = Instantiate(prefabTrackStartTutorial);
         cloneTrackStartTutorial.transform.parent = parentCloneTrack;   
 	          
-        Track t3 = new Track("TrackStartTutorial");
-        t3.model = cloneTrackStartTutorial;   
-        t3.AttachPath();
-        trackRealList.Add(t3);   	 
+        Track trackStartTutorial = new Track("TrackStartTutorial");
+        trackStartTutorial.model = cloneTrackStartTutorial;   
+        trackStartTutorial.AttachPath();
+        trackRealList.Add(trackStartTutorial);   	 
         
         cloneTrackN0Tutorial = Instantiate(prefabTrackN0Tutorial);      
         cloneTrackN0Tutorial.transform.parent = parentCloneTrack;   
 	          
-        Track t5 = new Track("TrackN0Tutorial");
-        t5.model = cloneTrackN0Tutorial;   
-        t5.AttachPath();
-        trackRealList.Add(t5);
+        Track trackN0Tutorial = new Track("TrackN0Tutorial");
+        trackN0Tutorial.model = cloneTrackN0Tutorial;   
+        trackN0Tutorial.AttachPath();
+        trackRealList.Add(trackN0Tutorial);
         
         cloneTrackN01Tutorial = Instantiate(prefabTrackN01Tutorial);      
         cloneTrackN01Tutorial.transform.parent = parentCloneTrack;   
 	          
-        Track t6 = new Track("TrackN01Tutorial");
-        t6.model = cloneTrackN01Tutorial;   
-        t6.AttachPath();
-        trackRealList.Add(t6);
+        Track trackN01Tutorial = new Track("TrackN01Tutorial");
+        trackN01Tutorial.model = cloneTrackN01Tutorial;   
+        trackN01Tutorial.AttachPath();
+        trackRealList.Add(trackN01Tutorial);
  		
         cloneBombList = new GameObject[10];
         for(int i=0;i<cloneBombList.Length;i++)

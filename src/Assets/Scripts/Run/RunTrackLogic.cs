@@ -1399,11 +1399,9 @@ public class RunTrackLogic:MonoBehaviour
 					{
 						promise = true;
                         
-	                    Vector3 pos2 = pos;
-                        
                         item = GetBus();
                         item.transform.parent = track.model.transform;
-                        item.transform.position = pos2;
+                        item.transform.position = pos;
                         item.transform.rotation = Quaternion.Euler(0,angle,0);
 	                    
 						FindAndResetColliders(item.transform);
@@ -1458,7 +1456,6 @@ public class RunTrackLogic:MonoBehaviour
     
 	private void CreateItemForBegin(Track track)
     {
-        bool promise = false;
         int tLane = UnityEngine.Random.Range(-1,2);
         
         float position = 0;

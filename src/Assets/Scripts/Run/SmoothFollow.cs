@@ -6,7 +6,7 @@ using System.Collections;
 public class SmoothFollow : MonoBehaviour {
 	public enum CAMERA_STATUS {
 		STATE_NORMAL,
-		STATE_B,
+		STATE_FOLLOW,
 		STATE_PITINREADY,
 		STATE_PITIN,
 		STATE_PITOUT,
@@ -77,8 +77,8 @@ public class SmoothFollow : MonoBehaviour {
 		case CAMERA_STATUS.STATE_NORMAL:
 			CameraStateA ();
 			break;
-		case CAMERA_STATUS.STATE_B:
-			CameraStateB ();
+		case CAMERA_STATUS.STATE_FOLLOW:
+			CameraStateFollow ();
 			break;
 		case CAMERA_STATUS.STATE_PITINREADY:
 			CameraStateC ();
@@ -165,7 +165,7 @@ public class SmoothFollow : MonoBehaviour {
 		useBooster = false;
 	}
 
-	void CameraStateB () {
+	void CameraStateFollow () {
 		Quaternion topRot = target.rotation;
 		float topHeight = target.position.y + height;
 		Quaternion currentRot = transform.rotation;

@@ -75,16 +75,16 @@ public class SmoothFollow : MonoBehaviour {
 	void LateUpdate () {
 		switch (cameraState) {
 		case CAMERA_STATUS.STATE_NORMAL:
-			CameraStateA ();
+			CameraStateNormal ();
 			break;
 		case CAMERA_STATUS.STATE_FOLLOW:
 			CameraStateFollow ();
 			break;
 		case CAMERA_STATUS.STATE_PITINREADY:
-			CameraStateC ();
+			CameraStatePitinReady ();
 			break;
 		case CAMERA_STATUS.STATE_PITIN:
-			CameraStateD ();
+			CameraStatePitin ();
 			break;
 		case CAMERA_STATUS.STATE_PITOUT:
 			CameraStatePitout ();
@@ -95,7 +95,7 @@ public class SmoothFollow : MonoBehaviour {
 		}
 	}
 
- 	void CameraStateA () {
+ 	void CameraStateNormal () {
 		if (useBooster) {
 			if (boostStep == 0) {
 				transform.localPosition = Vector3.Lerp (transform.localPosition, positionBooster1, 0.05f);
@@ -113,12 +113,12 @@ public class SmoothFollow : MonoBehaviour {
 		transform.LookAt (target);
 	}
 
-	void CameraStateC () {
+	void CameraStatePitinReady () {
 		transform.localPosition = Vector3.Lerp (transform.localPosition, positionPitinReady, Time.deltaTime * 7f);
 		transform.localRotation = Quaternion.Lerp (transform.localRotation, rotationPitin, Time.deltaTime * 7f);
 	}
 
-	void CameraStateD () {
+	void CameraStatePitin () {
 		transform.localPosition = Vector3.Lerp (transform.localPosition, positionPitinRecovery, Time.deltaTime * 2.5f);
 		transform.localRotation = Quaternion.Lerp (transform.localRotation, rotationPitinRecorvery, Time.deltaTime * 2.5f);
 	}

@@ -158,7 +158,6 @@ public class SmoothFollow : MonoBehaviour {
 
 	IEnumerator TaskBoosterCameraStep () {
 		boostStep = 0;
-		float startTime = Time.time;
 		yield return new WaitForSeconds (2f);
 		boostStep = 1;
 		yield return new WaitForSeconds (5f);

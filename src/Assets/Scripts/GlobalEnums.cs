@@ -288,13 +288,13 @@ public enum EAudioVoice
 // Clip indexes of SoundLogic.AUDIOKIND.AUDIOCOIN.
 public enum EAudioCoin
 {
-    COIN_SE_COIN = 0            // the result coin count sound (AUDIOCOIN 0 in MaximumResultWindowLgoic)
+    COIN_SE_COIN = 0            // the result coin count sound (the normal and the maximum result windows)
 }
 
 // Clip indexes of SoundLogic.AUDIOKIND.AUDIOFX, passed as int.
 public static class SOUND_ID
 {
-    public const int GET_CHANGE_BUTTON = 13;    // the mission success sound (13 in the race's mission success window)
+    public const int GET_CHANGE_BUTTON = 13;    // the mission success sound (the garage's and the race's mission success windows)
 }
 
 // AppGlobal.gameMode : 0 is the normal race, 1 the maximum mode.
